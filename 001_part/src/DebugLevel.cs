@@ -1,0 +1,10 @@
+/// <summary>
+/// Levels of detail for debug output.
+/// </summary>
+public enum DebugLevel
+{
+    LOW,
+    MEDIUM,
+    HIGH,
+    EXTREME
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Selects one colour channel.
+/// </summary>
+public enum MegaChannel
+{
+    Red,
+    Green,
+    Blue,
+    Alpha
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// The axes an effect works on, either one of them or both.
+/// </summary>
+public enum MegaEffectAxis
+{
+    X,
+    Y,
+    XY
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Shapes of the falloff curve.
+/// </summary>
+public enum MegaFallOff
+{
+    Gauss,
+    Linear,
+    Point
+}

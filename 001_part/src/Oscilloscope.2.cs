@@ -1,0 +1,699 @@
+using System.Linq;
+
+using UnityEngine;
+
+public partial class Oscilloscope : MonoBehaviour {
+	// =========================================
+	// Parameters
+	// =========================================
+	public float		curveSpeed = 1f;
+	public float		targetSpeed = 1f;
+	public bool			useGradient = false;
+	public float		curveBlendingDuration = 3.0f;
+	private int			curveBlendingDirection = 1;
+	
+	private static  Color	oscColor = new Color(1f, 1f, 1f, 1f); 
+	private static bool		oscFadeToColorStarted = false;	
+	private static Color	oscFadeToColor = new Color(1f, 0f, 0f, 1f); 
+	private static	float  	oscFadeToColorStartTime = 0f;	
+	private static	float  	oscFadeToColorDuration = 10f; 	
+	
+	public static	float  yScale = 120f;
+	public float  lineThickness = 1f;
+	public int  targetWidth = 1024;
+	public bool  drawHighlighter = false;
+
+	// ============ Курсы ================
+	private float	gCurveCylces0; 
+	private int[]	gCurve0;
+	private	float	gCurveCylces1; 
+	private int[]	gCurve1;
+	private float	gCurveCylces2; 
+	private int[]	gCurve2;
+	private float	gCurveCylces4; 
+	private int[]	gCurve4;
+	private float	gCurveCylces5; 
+	private int[]	gCurve5;
+	
+	private float	gCurveArrhythmiaCylces0; 
+	private int[]	gCurveArrhythmia0;
+	private	float	gCurveArrhythmiaCylces1; 
+	private int[]	gCurveArrhythmia1;
+	private float	gCurveArrhythmiaCylces2; 
+	private int[]	gCurveArrhythmia2;
+	private float	gCurveArrhythmiaCylces3; 
+	private int[]	gCurveArrhythmia3;
+	private float	gCurveArrhythmiaCylces4; 
+	private int[]	gCurveArrhythmia4;
+	private	float	gCurveArrhythmiaCylces5; 
+	private int[]	gCurveArrhythmia5;
+	// ============ Курсы ================
+
+
+	public void Awake()
+	{
+		curveCylcesInTable = gCurveCylces0;
+		heartBeat = gCurve0;
+		
+		curveCylcesInTable2 = gCurveCylces0;
+		heartBeat2 = gCurve0;
+		
+		curveBlendAlpha = 0f;
+		curveBlendingStartTime = 0f;
+		curveBlendingDirection = 1;
+		
+		targetPos = 0;
+		lastTargetPos = 0;
+		// A very large starting x keeps the first frame from drawing a segment, because x0 < x1
+		// fails until a real point has been stored.
+		xOld = 1000000;
+		yOld = 0;		
+		targetTextureWidth = targetWidth;
+		// Texture columns per second at targetSpeed 1: width / 120, so one sweep across the width
+		// takes 120 / targetSpeed seconds.
+		time2TextureScale = targetTextureWidth / 120f;
+		
+		oscFadeToColorStarted = false;	
+		oscColor = new Color(1f, 1f, 1f, 1f); 
+		
+		// Get materials
+		oscPlaneMaterial = this.renderer.material;
+		
+		oscPlaneMaterial.SetColor("_Color", oscColor);
+		
+	    // Create instances
+    	mesh = GetComponent<MeshFilter>().mesh;
+
+    	mesh.Clear();
+    	
+		// Four vertices per column form one quad. The extra column's worth of space is not filled
+		// by the loops below.
+		vertices = new Vector3[(targetWidth+1)*4];
+		uvCoords = new Vector2[(targetWidth+1)*4];
+		uvCoords2 = new Vector2[(targetWidth+1)*4];
+    	triangles = new int[(targetWidth+1)*6];
+    	
+    	for (int i = 0; i < targetWidth; i++) 
+    	{
+    		int p = i*4;
+    		
+    		uvCoords[p+0] = new Vector2(0,1);
+    		uvCoords[p+1] = new Vector2(0,0);
+    		uvCoords[p+2] = new Vector2(1,1);
+    		uvCoords[p+3] = new Vector2(1,0);
+    	}
+		for (int i = 0; i < targetWidth; i++) 
+    	{
+    		int p = i*6;
+    		int n = i*4;
+    		
+    		// Two triangles per quad: (0,2,1) and (1,2,3), matching the vertex order set in
+    		// SetLineSegment.
+    		triangles[p+0] = n+0;
+    		triangles[p+1] = n+0+2;
+    		triangles[p+2] = n+1;
+
+    		triangles[p+3] = n+1;
+    		triangles[p+4] = n+0+2;
+    		triangles[p+5] = n+0+3;
+    	}
+    
+		if (useGradient)
+		{
+    		float fi = 0;
+    		float texDelta = 1.0f/targetWidth;
+		    for (int i = 0; i < targetWidth; i++) 
+    		{
+    			int p = i*4;
+    			
+    			// uv2.x runs from 0 to 1 across the width so the shader can fade the trace by
+    			// column against _FadeOutPos.
+    			uvCoords2[p+0] = new Vector2(fi*texDelta, 0);
+    			uvCoords2[p+1] = new Vector2(fi*texDelta, 0);
+    			uvCoords2[p+2] = new Vector2((fi+1)*texDelta, 0);
+    			uvCoords2[p+3] = new Vector2((fi+1)*texDelta, 0);
+    			
+    			fi += 1;
+    		}
+		}
+		else
+		{
+			oscPlaneMaterial.SetFloat("_FadeOutPos", 0);
+    		for (int i = targetWidth*4-1; i >= 0; i--) 
+    		{
+    			// Without the gradient, every vertex gets uv2.x = 1 and _FadeOutPos is 0.
+    			uvCoords2[i] = new Vector2(1, 0);
+    		}
+		}
+    	mesh.vertices = vertices;
+    	mesh.uv = uvCoords;
+    	mesh.uv2 = uvCoords2;
+    	mesh.triangles = triangles;
+    	
+    	// Save z pos
+  		zValue = transform.position.z;
+
+	    if (drawHighlighter)
+		{
+    		var hlprefab = GameObject.Find("PongHighLighter"); 
+    		hlprefab.transform.position = new Vector3(-1000000f, 0, 0);
+    		oscHighlightInstance = Instantiate(hlprefab, 
+					new Vector3(-1000000, 0, 0), Quaternion.identity) as GameObject;
+			oscHighlighterMaterial = oscHighlightInstance.renderer.material;
+    		oscHighlighterMaterial.SetColor("_TintColor", oscColor);
+		}
+  		
+    	// Scales x position and width by the screen aspect relative to 1024x768. On a 1024x768
+    	// screen the factor is 1.
+    	float sAspect = Screen.width * 768f / (Screen.height * 1024f);		// 768/1024
+    	transform.position = new Vector3(transform.position.x * sAspect, transform.position.y, transform.position.z);
+    	transform.localScale = new Vector3(transform.localScale.x * sAspect, transform.localScale.y, transform.localScale.z);
+    	
+		// Create curve tables
+		SetupCurveTables();
+	}
+
+	public void  Start(){
+		// The scene position value is 1-based, while the curve index here is 0-based.
+		setStartCurve(SceneManager.GetActualScenePositionX()-1);
+	}
+
+
+	public void SetupCurveTables()
+	{
+		// Update curve table
+		curveTableSize = heartBeat.Length;
+    	// Table samples per second at curveSpeed 1: size / (cycles * 60). For example 600 samples
+    	// holding 2 cycles gives 5 samples per second.
+    	time2CurveScale = curveTableSize / (curveCylcesInTable*(60));
+		
+		curvePos = 0;
+		curve = new float[curveTableSize+1];
+		for (int i = 0; i < curveTableSize; i++) 
+		{
+			var value = heartBeat[i];
+			// Raw samples are divided by 32768, so values in the 16-bit signed range map to about
+			// -1..1.
+			curve[i] = value/(32768f);
+		}
+		// Guard entry equal to the first sample, so linear interpolation between the last and
+		// first samples needs no index wrap.
+		curve[curveTableSize] = curve[0];
+		
+		// -----
+		curveTableSize2 = heartBeat2.Length;
+    	time2CurveScale2 = curveTableSize2 / (curveCylcesInTable2*(60));
+
+		curvePos2 = 0;
+		curve2 = new float[curveTableSize2+1];
+		for (int i = 0; i < curveTableSize2; i++) 
+		{
+			var value = heartBeat2[i];
+			curve2[i] = value/(32768f);
+		}
+		curve2[curveTableSize2] = curve2[0];
+	}
+
+	public void Update()
+	{
+		// The speed always comes from the slider each frame, so a value passed to setValue lasts
+		// only until the next Update.
+		curveSpeed = HeartWidgetManager.bPMSlider.sliderValue;
+		
+		float	cupT = time2CurveScale * Time.deltaTime;
+		float	cupT2 = time2CurveScale2 * Time.deltaTime;
+		float	ttT = time2TextureScale * Time.deltaTime;
+
+	    // doStep advances the trace for a single frame while paused. It is cleared at the end of
+	    // Update.
+	    if (
+	    	(!GlobalControl.isPaused) || 
+	    	(doStep)
+	    )
+	    {
+
+			// No matter what. Move both curvePos's and targetPos
+			curvePos += curveSpeed * cupT;
+			while (curvePos >= curveTableSize)
+				curvePos -= curveTableSize;
+			
+			curvePos2 += curveSpeed * cupT2;
+			while (curvePos2 >= curveTableSize2)
+				curvePos2 -= curveTableSize2;
+
+	    	lastTargetPos = targetPos;
+			targetPos += targetSpeed * ttT;
+			while (targetPos >= targetTextureWidth)
+			{
+				targetPos -= targetTextureWidth;
+				
+				// Restart curve
+				if (alwaysRestartCourve)
+				{
+					curvePos = 0f;
+					curvePos2 = 0f;
+					targetPos = 0f;
+				}
+			}
+			
+			// Fade in/out system
+				// Blending handling:
+				
+		    	if ((Time.time - curveBlendingStartTime >= curveBlendingDuration)  && (curveBlendingStartTime != 0f))
+	    		{
+	    			curveBlendingStartTime = 0f;
+	    			curveBlendingStarted = false;
+	    		}
+				if (curveBlendingStarted)
+				{
+					if  (curveBlendingStartTime == 0f)
+						curveBlendingStartTime = Time.time;
+
+					// Direction 1 moves alpha from 0 to 1, toward curve2. Any other direction
+					// moves it from 1 to 0, toward curve.
+					if(curveBlendingDirection == 1)
+	    				curveBlendAlpha =  Mathf.Min((Time.time - curveBlendingStartTime) / curveBlendingDuration, 1f);
+	    			else
+	    				curveBlendAlpha =  1f - Mathf.Min((Time.time - curveBlendingStartTime) / curveBlendingDuration, 1f);
+	    		}
+	    		
+			// OscilloscopeColoring
+	    	if(oscFadeToColorStarted)
+	    	{
+	    		oscPlaneMaterial.SetColor("_Color", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
+	    		if (oscHighlighterMaterial != null)
+	    			oscHighlighterMaterial.SetColor("_TintColor", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
+	    		// The colour lerp clamps t, and when the fade ends the target colour becomes the
+	    		// new base, so the next fade starts from it.
+	    		if ((Time.time - oscFadeToColorStartTime >= oscFadeToColorDuration)  && (oscFadeToColorStartTime != 0f))
+	    		{
+	    			oscFadeToColorStartTime = 0f;
+	    			oscFadeToColorStarted = false;
+	    			oscColor = oscFadeToColor;
+	    		}
+	    	}
+	    }
+
+		
+		// Curve samples passed per texture column, so the trail drawn back from the head matches
+		// how far each curve advanced per column.
+		curveTrailStep = ((cupT / ttT) * (curveSpeed/targetSpeed));
+		curveTrailStep2 = ((cupT2 / ttT) * (curveSpeed/targetSpeed));
+		curveBlendAlpha = Mathf.Clamp01(curveBlendAlpha);
+		
+		// Add oscilloscope lines
+		pos = Mathf.FloorToInt(targetPos);
+		// Columns crossed this frame, counting the current one. After targetPos wraps this can be
+		// zero or negative, and then no segment is drawn in that frame.
+		count = pos - Mathf.FloorToInt(lastTargetPos)+1;
+		
+		x0 = xOld;
+		y0 = yOld;
+		
+		// Walks from the oldest column to the newest, so each segment starts where the previous
+		// one ended.
+		for (i = count - 1; i >= 0; i--)
+		{
+			// Vertical coordinate
+			x1 = pos-i*1;
+			while (x1 < 0)
+				x1 += targetTextureWidth;
+			while (x1 >= targetTextureWidth)
+				x1 -= targetTextureWidth;
+			
+			// Heart beat 1
+			x = curvePos - i * curveTrailStep;
+			while (x < 0)
+				x += curveTableSize;
+			while (x >= curveTableSize)
+				x -= curveTableSize;
+			xInt = Mathf.FloorToInt(x);
+			// curve has one extra entry copied from entry 0, so xInt+1 stays in range when x is
+			// just under curveTableSize and the sample wraps back to the start.
+			ya = ( x-xInt ) *  (curve[xInt+1] - curve[xInt]) + curve[xInt];	
+			
+			// -----
+			x = curvePos2 - i * curveTrailStep2;
+			while (x < 0)
+				x += curveTableSize2;
+			while (x >= curveTableSize2)
+				x -= curveTableSize2;
+			xInt = Mathf.FloorToInt(x);
+			yb = ( x-xInt ) *  (curve2[xInt+1] - curve2[xInt]) + curve2[xInt];	
+			
+			y1 = ya*(1f-curveBlendAlpha) + yb*curveBlendAlpha;
+			y1 = (y1-0.3f) * yScale;
+					
+			// A segment is drawn only when x rises, so the jump back to column 0 after a wrap
+			// never draws a line across the whole width.
+			if (x0 < x1)
+			{
+				SetLineSegment(pos-i, x0, y0, x1, y1);
+			}
+			
+			xOld = x0;
+			yOld = y0;
+			x0 = x1;
+			y0 = y1;
+		}
+		
+		// Update shader params
+		if (useGradient)
+		{
+			oscPlaneMaterial.SetFloat("_FadeOutPos", 1f - targetPos/targetTextureWidth);
+		}
+		
+		mesh.vertices = vertices;
+    	mesh.uv = uvCoords;
+    	mesh.uv2 = uvCoords2;
+    	mesh.triangles = triangles;
+    	// Very large bounds keep the trace from being culled as vertices move anywhere along the
+    	// width.
+    	mesh.bounds.SetMinMax( new Vector3(-100000.0f, -100000.0f, -100000.0f), new Vector3(100000.0f, 100000.0f, 100000.0f) ); 
+    	
+    	// Draw highlighter
+    	 
+    	if (drawHighlighter)
+		{
+			x1 = pos;
+			while (x1 < 0)
+				x1 += targetTextureWidth;
+			while (x1 >= targetTextureWidth)
+				x1 -= targetTextureWidth;
+			
+			// Heart beat 1
+			x = curvePos - i * curveTrailStep;
+			while (x < 0)
+				x += curveTableSize;
+			while (x >= curveTableSize)
+				x -= curveTableSize;
+			xInt = Mathf.FloorToInt(x);
+			ya = ( x-xInt ) *  (curve[xInt+1] - curve[xInt]) + curve[xInt];	
+			
+			// -----
+			x = curvePos2 - i * curveTrailStep2;
+			while (x < 0)
+				x += curveTableSize2;
+			while (x >= curveTableSize2)
+				x -= curveTableSize2;
+			xInt = Mathf.FloorToInt(x);
+			yb = ( x-xInt ) *  (curve2[xInt+1] - curve2[xInt]) + curve2[xInt];	
+			
+			y1 = ya*(1f-curveBlendAlpha) + yb*curveBlendAlpha;
+			y1 = (y1-0.3f) * yScale;
+			
+			oscHighlightInstance.transform.position = new Vector3(transform.position.x + x1 * transform.localScale.x, transform.position.y + y1 * transform.localScale.y, transform.position.z);		
+		}
+
+		doStep = false;
+	}
+
+	public void SetLineSegment(int pos, float x0, float y0, float x1, float y1)
+	{
+		// Columns 0, 1 and the last column are never written, which keeps the wrap seam free of
+		// stretched quads.
+		if (pos <= 1 || pos >= (targetTextureWidth - 1))
+			return;
+		
+		// Perpendicular of the segment direction, scaled below to half the line thickness. A
+		// zero-length segment gives a degenerate quad.
+		ry = x0 - x1;
+		rx = y1 - y0;
+		r = Mathf.Sqrt(rx * rx + ry * ry);
+		if (r > 0)
+		{
+			r = 0.5f * lineThickness / r;
+			rx *= r;
+			ry *= r;
+		}
+		
+		p = pos * 4;
+		vertices[p+0] = new Vector3(x0 + rx, y0 + ry, zValue);
+		vertices[p+1] = new Vector3(x0 - rx, y0 - ry, zValue);
+		vertices[p+2] = new Vector3(x1 + rx, y1 + ry, zValue);
+		vertices[p+3] = new Vector3(x1 - rx, y1 - ry, zValue);
+	}
+
+	public void  setValue(float _speed){
+		curveSpeed = _speed;
+	}
+
+	public float GetHeartValue()
+	{
+		xGet = curvePos;
+		while (xGet < 0)
+			xGet += curveTableSize;
+		while (xGet >= curveTableSize)
+			xGet -= curveTableSize;
+		xIntGet = Mathf.FloorToInt(xGet);
+		yGet = (xGet-xIntGet) * (curve[xIntGet+1] - curve[xIntGet]) + curve[xIntGet];
+		
+		xGet = curvePos2;
+		while (xGet < 0)
+			xGet += curveTableSize2;
+		while (xGet >= curveTableSize2)
+			xGet -= curveTableSize2;
+		xIntGet = Mathf.FloorToInt(xGet);
+		y2Get = (xGet-xIntGet) * (curve2[xIntGet+1] - curve2[xIntGet]) + curve2[xIntGet];
+		
+		
+		yGet = yGet*(1f-curveBlendAlpha) + y2Get*curveBlendAlpha;
+		return yGet;
+	}
+
+	public float GetHeartPeriod()
+	{
+		// Fraction of the current beat: position times cycles per sample, keeping only the
+		// fractional part.
+		xGet = curvePos * curveCylcesInTable / heartBeat.Length;
+		
+		return xGet % 1;
+	}
+
+
+	/// <summary>
+	/// Loads the same curve into both slots and resets the blend, so the trace shows that curve
+	/// with no cross-fade.
+	/// </summary>
+	public void setStartCurve(int _index)
+	{
+		int[] _curve = null;
+		float _curveCyclesInTable = 1.0f;
+
+
+		switch(_index)
+ 		{
+ 			case 0:
+				_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+ 			break;
+
+			case 1:
+				_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+ 			break;
+ 			
+ 			case 2:
+				_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+ 			break;
+			
+			case 3:
+	        		_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+	 		break;
+	 		
+		 	case 4:
+				_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+				break;
+ 			
+ 			case 5:
+        			_curveCyclesInTable = gCurveCylces5;
+				_curve = gCurve5;									
+ 			break;
+ 			
+ 			default:
+ 				Debug.Log("Illegal curve index!!!");
+ 			break;
+ 		}
+
+		curveCylcesInTable = _curveCyclesInTable;
+		heartBeat = _curve;
+		
+		curveCylcesInTable2 = _curveCyclesInTable;
+		heartBeat2 = _curve;
+		
+		curveBlendAlpha = 0f;
+		curveBlendingDirection = 1;
+		curveBlendingStarted = false;
+		curveBlendingStartTime = 0;		// Time.time counter
+		SetupCurveTables();
+		
+		// Index 4 also starts a blend into irregular-rhythm level 4.
+		if (_index == 4)
+			SetRhythmDefectLevel(4);
+	}
+	public void  setNewCurve(int _index)
+	{
+		int[] _curve = null;
+		float _curveCyclesInTable = 1.0f;
+
+
+		switch(_index)
+ 	{
+ 		case 0:
+				_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+ 		break;
+
+		case 1:
+				_curveCyclesInTable = gCurveCylces1;
+				_curve = gCurve1;
+ 		break;
+ 		
+ 		case 2:
+				_curveCyclesInTable = gCurveCylces2;
+				_curve = gCurve2;
+ 		break;
+		
+		case 3:
+        		_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+ 		break;
+ 		
+	 	case 4:
+	 	
+	 			_curveCyclesInTable = gCurveCylces0;
+				_curve = gCurve0;
+		break;
+ 		case 5:
+        		_curveCyclesInTable = gCurveCylces5;
+				_curve = gCurve5;
+									
+ 		break;
+ 		
+ 		default:
+ 			Debug.Log("Illegal curve index!!!");
+ 		break;
+ 	}
+ 	
+ 		// The incoming curve goes into the slot that currently has weight 0, and alpha is set so
+ 		// the curve now showing keeps full weight. The blend then fades toward the new curve.
+ 		if(curveBlendingDirection == 1)
+ 		{
+			curveCylcesInTable = _curveCyclesInTable;
+	    		heartBeat = _curve;
+			curveBlendAlpha = 1f;
+			curveBlendingDirection = -1;    		
+			curveBlendingStarted = true;
+			curveBlendingStartTime = 0;
+		}
+		else
+		{
+			curveCylcesInTable2 = _curveCyclesInTable;
+	    		heartBeat2 = _curve;
+			curveBlendAlpha = 0f;
+			curveBlendingDirection = 1;    		
+			curveBlendingStarted = true;
+			curveBlendingStartTime = 0;
+ 		}
+ 		SetupCurveTables();
+ 		
+ 		if (_index == 4)
+ 			SetRhythmDefectLevel(4);
+	}
+	
+    /// <summary>
+    /// Blends to the irregular-rhythm table for the level. An out-of-range level is logged, and the
+    /// blend is still started with a null table.
+    /// </summary>
+    public void SetRhythmDefectLevel(int _level) 
+    {
+		if (_level < 0 || _level > 5)
+		{
+			Debug.LogError("SetRhythmDefectLevel wrong level : " + _level);
+		}
+		
+		 	int[] _curve = null;
+			float _curveCyclesInTable = 1.0f;
+
+
+ 		switch(_level)
+ 		{
+ 			case 0:
+				_curveCyclesInTable = gCurveArrhythmiaCylces0;
+				_curve = gCurveArrhythmia0;
+ 			break;
+
+			case 1:
+				_curveCyclesInTable = gCurveArrhythmiaCylces1;
+				_curve = gCurveArrhythmia1;
+ 			break;
+ 		
+ 			case 2:
+				_curveCyclesInTable = gCurveArrhythmiaCylces2;
+				_curve = gCurveArrhythmia2;
+ 			break;
+			
+			case 3:
+	        	_curveCyclesInTable = gCurveArrhythmiaCylces3;
+				_curve = gCurveArrhythmia3;
+	 		break;
+ 		
+		 	case 4:
+				_curveCyclesInTable = gCurveArrhythmiaCylces4;
+				_curve = gCurveArrhythmia4;
+			break;
+ 			
+ 			case 5:
+        		_curveCyclesInTable = gCurveArrhythmiaCylces5;
+				_curve = gCurveArrhythmia5;									
+ 			break;
+ 			
+ 			default:
+ 				Debug.Log("Illegal curve index!!!");
+ 			break;
+ 		}
+ 		
+ 		// Same slot swap as setNewCurve: the new table goes into the slot with zero weight.
+ 		if(curveBlendingDirection == 1)
+ 		{
+			curveCylcesInTable = _curveCyclesInTable;
+	    	heartBeat = _curve;
+			curveBlendAlpha = 1f;
+			curveBlendingDirection = -1;    		
+			curveBlendingStarted = true;
+			curveBlendingStartTime = 0;
+		}
+		else
+		{
+			curveCylcesInTable2 = _curveCyclesInTable;
+	    	heartBeat2 = _curve;
+			curveBlendAlpha = 0f;
+			curveBlendingDirection = 1;    		
+			curveBlendingStarted = true;
+			curveBlendingStartTime = 0;
+ 		}
+ 		
+ 		SetupCurveTables();
+  	}
+		
+
+	/// <summary>
+	/// Static state, so one call affects every Oscilloscope. The fade begins on the next Update
+	/// while not paused.
+	/// </summary>
+	public static void FadeToColor(Color32 fadeToColor, float duration)
+	{
+		oscFadeToColor = fadeToColor;
+		oscFadeToColorDuration = duration;
+		oscFadeToColorStartTime = Time.time;
+		oscFadeToColorStarted = true;
+	}
+	
+	private void HideWarnings()
+	{
+		Debug.Log(gCurveCylces4 + string.Empty + gCurve4);
+	}
+}

@@ -1,0 +1,737 @@
+using UnityEngine;
+
+public class OscilloscopeAorta : MonoBehaviour
+{
+    public bool doStep;
+    public bool alwaysRestartCourve;
+    public bool curveBlendingStarted;
+    public float curveBlendAlpha;
+    private float curveBlendingStartTime;
+			
+    // Curve table data
+    private float curveCylcesInTable;
+    private int[] heartBeat;
+    private float curveCylcesInTable2;
+    private int[] heartBeat2;
+		
+    // Geometry mesh for line drawing
+    private Mesh mesh;
+    private Vector3[] vertices;
+    private Vector2[] uvCoords;
+    private Vector2[] uvCoords2;
+    private int[] triangles;
+		
+    // Material references
+    private Material oscPlaneMaterial;
+    private Material oscHighlighterMaterial;
+
+    // Oscilloscope parameter values
+    private float targetTextureWidth;
+    private int curveTableSize;
+    private int curveTableSize2;
+    private float[] curve;
+    private float[] curve2;
+    private float curvePos;
+    private float curvePos2;
+    private float targetPos;
+    private float lastTargetPos;
+    private float xOld;
+    private float yOld;
+    private float zValue;
+    private float time2TextureScale;
+    private float time2CurveScale;
+    private float time2CurveScale2;
+    private GameObject oscHighlightInstance;
+    /// <summary>
+    /// These fade fields are static, so a fade started on one instance drives every instance; Awake
+    /// resets them.
+    /// </summary>
+    private static Color oscColor = new Color(1, 1, 1, 1);
+    private static bool oscFadeToColorStarted = false;
+    private static Color oscFadeToColor = new Color(1, 0, 0, 1);
+    private static float oscFadeToColorStartTime = 0;
+    private static float oscFadeToColorDuration = 10;
+		
+    // Per-frame working values
+    private float x0; 
+    private float y0; 
+    private float x1; 
+    private float y1; 
+    private float x;
+    private int xInt;
+    private float ya;
+    private float yb;
+    private float curveTrailStep;
+    private float curveTrailStep2;
+    private int i;
+    private int pos;
+    private int count;
+    private int p;
+    private float rx;
+    private float ry;
+    private float r;
+		
+    // External scene data
+    public float curveSpeed;
+    public float targetSpeed;
+    public bool useGradient;
+    public float curveBlendingDuration; 
+    private int curveBlendingDirection;
+    public float lineThickness;
+    public int targetWidth;
+    public bool drawHighlighter;
+
+    public static float yScale = 120;
+	
+	
+    // Curve parameters...
+    private float gCurveCylces0;
+    private int[] gCurve0;
+	
+    // Curve parameters...
+    private float gCurveCylces1;
+    private int[] gCurve1;
+	
+    // Curve parameters...
+    private float gCurveCylces2;
+    private int[] gCurve2;
+	
+    // Curve parameters...
+    private float gCurveCylces4;
+    private int[] gCurve4;
+	
+    // Curve parameters...
+    private float gCurveCylces5;
+    private int[] gCurve5;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces0;
+    private int[] gCurveArrhythmia0;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces1;
+    private int[] gCurveArrhythmia1;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces2;
+    private int[] gCurveArrhythmia2;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces3;
+    private int[] gCurveArrhythmia3;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces4;
+    private int[] gCurveArrhythmia4;
+	
+    // Curve parameters...
+    private float gCurveArrhythmiaCylces5;
+    private int[] gCurveArrhythmia5;
+	
+	
+    #region Unity Messages
+    public void Awake()
+    {
+        curveCylcesInTable = gCurveCylces0;
+        heartBeat = gCurve0;
+        curveCylcesInTable2 = gCurveCylces0;
+        heartBeat2 = gCurve0;
+
+        // Options
+        curveBlendAlpha = 0;
+        curveBlendingStartTime = 0;
+        curveBlendingDirection = 1;
+        targetPos = 0;
+        lastTargetPos = 0;
+        xOld = 1e6f;
+        yOld = 0;
+        targetTextureWidth = targetWidth;
+        // A full sweep of the display takes 120 / targetSpeed seconds: with width 512 and
+        // targetSpeed 10, targetPos gains about 42.7 columns a second and wraps after 12 s.
+        time2TextureScale = targetTextureWidth / 120;
+
+        
+        oscFadeToColorStarted = false;
+        oscColor = new Color(1, 1, 1, 1);
+        oscPlaneMaterial = renderer.material;
+        oscPlaneMaterial.SetColor("_Color", oscColor);
+	
+
+        // Mesh setup
+        mesh = GetComponent<MeshFilter>().mesh;
+        mesh.Clear();
+        vertices = new Vector3[(targetWidth + 1) * 4];
+        uvCoords = new Vector2[(targetWidth + 1) * 4];
+        uvCoords2 = new Vector2[(targetWidth + 1) * 4];
+        triangles = new int[(targetWidth + 1) * 6];
+        for (int i = 0; i < targetWidth; i++)
+        {
+            int n = i * 4;
+
+            uvCoords[n + 0] = new Vector2(0, 1);
+            uvCoords[n + 1] = new Vector2(0, 0);
+            uvCoords[n + 2] = new Vector2(1, 1);
+            uvCoords[n + 3] = new Vector2(1, 0);
+        }
+
+        for (int i = 0; i < targetWidth; i++)
+        {
+            int n = i * 6;
+            int m = i * 4;
+
+            // Each column is one quad of two triangles, (0,2,1) and (1,2,3), so vertex order
+            // within a column must stay top-left, bottom-left, top-right, bottom-right.
+            triangles[n + 0] = m + 0;
+            triangles[n + 1] = m + 2;
+            triangles[n + 2] = m + 1;
+            triangles[n + 3] = m + 1;
+            triangles[n + 4] = m + 2;
+            triangles[n + 5] = m + 3;
+        }
+
+        if (useGradient)
+        {
+            float n = 0;
+            float step = 1.0f / targetWidth;
+		
+            for (int i = 0; i < targetWidth; i++)
+            {
+                int m = i * 4;
+			
+                // The second UV set runs 0..1 across the display width, one step per column, so
+                // the material can compare each column against _FadeOutPos.
+                uvCoords2[m+0] = new Vector2(n*step, 0);
+                uvCoords2[m+1] = new Vector2(n*step, 0);
+                uvCoords2[m+2] = new Vector2((n+1)*step, 0);
+                uvCoords2[m+3] = new Vector2((n+1)*step, 0);
+                n++;
+            }
+        }
+        else
+        {
+            // If not using a gradient, let's not render the previous generation from the oscilloscope display.
+            oscPlaneMaterial.SetFloat("_FadeOutPos", 0);
+            // With no gradient every column gets u = 1 while _FadeOutPos is 0.
+            for (int i = (targetWidth * 4 - 1); i >= 0; i--)
+            {
+                uvCoords2[i] = new Vector2(1, 0);
+            }
+        }
+
+        mesh.vertices = vertices;
+        mesh.uv = uvCoords;
+        mesh.uv2 = uvCoords2;
+        mesh.triangles = triangles;
+
+        zValue = transform.position.z;
+		
+        // Oscilloscope highlight setup
+        if (drawHighlighter)
+        {
+            GameObject oscHighlighter;
+            // Find returns null when no object of that name exists in the scene, and the next line
+            // then throws.
+            oscHighlighter = GameObject.Find("PongHighLighter");
+            // The template is moved far off screen and a copy is made there, so neither is seen
+            // until Update positions the copy.
+            oscHighlighter.transform.position = new Vector3(-1e6f, 0, 0);
+            oscHighlightInstance = Instantiate(oscHighlighter, new Vector3(-1e6f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+            oscHighlighterMaterial = oscHighlightInstance.renderer.material;
+            oscHighlighterMaterial.SetColor("_TintColor", oscColor);
+        }
+
+        // Scale position by aspect ratio to make device independent.
+        float devScale = (Screen.width * 768f) / (Screen.height * 1024f);
+        transform.position = new Vector3(transform.position.x * devScale, transform.position.y, transform.position.z);
+        transform.localScale = new Vector3(transform.localScale.x * devScale, transform.localScale.y, transform.localScale.z);
+        SetupCurveTables();
+    }
+	
+    // Use this for initialization
+    public void Start()
+    {
+        // The scene position is shifted by one to give a zero-based curve index.
+        setStartCurve(SceneManager.GetActualScenePositionX() - 1);
+    }
+	
+    /// <summary>
+    /// Sets up the curve tables.
+    /// </summary>
+    public void SetupCurveTables()
+    {
+        // Generate curve arrays, adding 1 sample at the end, the same value as the first, to avoid table lookup wrap-around.		
+        curveTableSize = heartBeat.Length;
+        // Samples advanced per second per beat-per-minute, so curveSpeed acts as a heart rate: a
+        // 600-sample table holding 2 cycles gives 600/120 = 5, and at 60 bpm curvePos moves 300
+        // samples a second, which is one cycle per second.
+        time2CurveScale = curveTableSize / (curveCylcesInTable * 60.0f);
+        curvePos = 0;
+        // One extra slot holds a copy of the first sample so the interpolation can read curve[xInt
+        // + 1] when xInt is the last index, with no wrap check.
+        curve = new float[curveTableSize + 1];
+        for (int i = 0; i < curveTableSize; i++)
+        {
+            float a = heartBeat[i];
+            // Table values are treated as signed 16-bit, so dividing by 32768 brings them to
+            // roughly -1..1 before yScale applies.
+            curve[i] = a / 32768f;
+        }
+        curve[curveTableSize] = curve[0];
+
+        curveTableSize2 = heartBeat2.Length;
+        time2CurveScale2 = curveTableSize2 / (curveCylcesInTable2 * 60.0f);
+        curvePos2 = 0;
+        curve2 = new float[curveTableSize2 + 1];
+        for (int i = 0; i < curveTableSize2; i++)
+        {
+            float a = heartBeat2[i];
+            curve2[i] = a / 32768f;
+        }
+        curve2[curveTableSize2] = curve2[0];
+    }	
+	
+    // Update is called once per frame
+    public void Update()
+    {
+        curveSpeed = HeartWidgetManager.bPMSlider.sliderValue;
+        // Calculate time offset scaling parameters
+        float scl_t2c = time2CurveScale * Time.deltaTime;
+        float scl_t2c2 = time2CurveScale2 * Time.deltaTime;
+        float scl_t2t = time2TextureScale * Time.deltaTime;
+
+        // Only update three values that control animation speed if we're not paused, otherwise the animation will still draw.
+        if (!GlobalControl.isPaused || doStep)
+        {
+            // Calculate positions in curve and texture
+            curvePos += curveSpeed * scl_t2c;
+            while (curvePos >= curveTableSize) curvePos -= curveTableSize;
+
+            // Calculate positions in curve2 and texture
+            curvePos2 += curveSpeed * scl_t2c2;
+            while (curvePos2 >= curveTableSize2) curvePos2 -= curveTableSize2;
+
+            lastTargetPos = targetPos;
+            targetPos += targetSpeed * scl_t2t;
+            while (targetPos >= targetTextureWidth)
+            {
+                targetPos -= targetTextureWidth;
+                // When we have gone around the beam once, let's set our curve drawing to start at t=0.
+                if (alwaysRestartCourve)
+                {
+                    curvePos = 0;
+                    curvePos2 = 0;
+                    targetPos = 0;
+                }
+            }
+			
+            // A start time of 0 means the blend has not been stamped yet, so the end check only
+            // runs once Update has set a real start time.
+            if (Time.time - curveBlendingStartTime >= curveBlendingDuration && curveBlendingStartTime != 0)
+            {
+                curveBlendingStartTime = 0;
+                curveBlendingStarted = false;
+            }
+			
+            // Calculate curve blend amount
+            if (curveBlendingStarted)
+            {
+                // Blend calls leave the start time at 0; the first frame that runs here stamps it,
+                // so the blend duration counts from that frame.
+                if (curveBlendingStartTime == 0)
+                    curveBlendingStartTime = Time.time;
+				
+                if (curveBlendingDirection == 1)
+                {
+                    curveBlendAlpha = Mathf.Min((Time.time - curveBlendingStartTime) / curveBlendingDuration, 1);
+                }
+                else
+                {
+                    curveBlendAlpha = 1 - Mathf.Min((Time.time - curveBlendingStartTime) / curveBlendingDuration, 1);
+                }
+            }
+			
+            // Calculate fade to color interpolation.
+            if (oscFadeToColorStarted)
+            {
+                // Color32.Lerp clamps its factor, so the colour holds at the target once the
+                // duration has passed.
+                oscPlaneMaterial.SetColor("_Color", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
+                oscHighlighterMaterial.SetColor("_TintColor", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
+                if (Time.time - oscFadeToColorStartTime >= oscFadeToColorDuration && oscFadeToColorStartTime != 0)
+                {
+                    oscFadeToColorStartTime = 0;
+                    oscFadeToColorStarted = false;
+                    // The reached colour becomes the base, so a later fade starts from it.
+                    oscColor = oscFadeToColor;
+                }
+            }
+        }
+
+        // Curve samples that pass per texture column, used to reach back in time for the older
+        // columns drawn this frame; it assumes a non-zero targetSpeed and frame time.
+        curveTrailStep = (scl_t2c / scl_t2t) * (curveSpeed / targetSpeed);
+        curveTrailStep2 = (scl_t2c2 / scl_t2t) * (curveSpeed / targetSpeed);
+		
+		
+        // Keeps the blend weight within 0..1 whichever path set it.
+        curveBlendAlpha = Mathf.Clamp01(curveBlendAlpha);
+
+        // Calculate pixel shift count
+        pos = Mathf.FloorToInt(targetPos);
+        // Columns crossed since last frame, plus one so the current column is redrawn even when
+        // the beam has not moved a whole pixel.
+        count = pos - Mathf.FloorToInt(lastTargetPos) + 1;
+		
+        // Prime start coordinates for line
+        x0 = xOld;
+        y0 = yOld;
+
+        // Create each pixel shift
+        for (i = count - 1; i >= 0; i--)
+        {
+            // Set destination pixel
+            x1 = (float)pos - i * 1.0f;
+            while (x1 < 0) x1 += targetTextureWidth;
+            while (x1 >= targetTextureWidth) x1 -= targetTextureWidth;
+
+            // Sample curve
+            x = curvePos - i * curveTrailStep;
+            while (x < 0) x += curveTableSize;
+            while (x >= curveTableSize) x -= curveTableSize;
+
+            // Approximate sampled value with linear interpolation
+            xInt = Mathf.FloorToInt(x);
+            ya = (x - xInt) * (curve[xInt + 1] - curve[xInt]) + curve[xInt];
+
+            x = curvePos2 - i * curveTrailStep2;
+            while (x < 0) x += curveTableSize2;
+            while (x >= curveTableSize2) x -= curveTableSize2;
+            xInt = Mathf.FloorToInt(x);
+            yb = (x - xInt) * (curve2[xInt + 1] - curve2[xInt]) + curve2[xInt];
+
+            // Alpha 0 shows only the first curve and 1 only the second.
+            y1 = ya * (1.0f - curveBlendAlpha) + yb * curveBlendAlpha;
+            // 0.3 is subtracted before scaling, which sets where the curve sits vertically on the
+            // display.
+            y1 = (y1 - 0.3f) * yScale;
+			
+            // When x1 wraps back to the left edge it is smaller than x0, and this skips the
+            // segment that would otherwise stretch across the whole display. xOld starts at 1e6 so
+            // the very first segment is skipped the same way.
+            if (x0 < x1)
+                SetLineSegment((int)pos - i, x0, y0, x1, y1);  // Calculate vertex points and UV maps
+			
+            // Remember last position
+            xOld = x0;
+            yOld = y0;
+
+            // Take new destination as new start point
+            x0 = x1;
+            y0 = y1;
+
+        }
+		
+        if (useGradient)
+            oscPlaneMaterial.SetFloat("_FadeOutPos", 1.0f - targetPos / targetTextureWidth);
+		
+        // Assign geometry to mesh
+        mesh.vertices = vertices;
+        mesh.uv = uvCoords;
+        mesh.uv2 = uvCoords2;
+        mesh.triangles = triangles;
+        mesh.bounds.SetMinMax(new Vector3(-100000, -100000, -100000), new Vector3(100000, 100000, 100000));
+
+        if (drawHighlighter)
+        {
+            x1 = pos;
+            while (x1 < 0)
+            {
+                x1 += targetTextureWidth;
+            }
+            while (x1 >= targetTextureWidth)
+            {
+                x1 -= targetTextureWidth;
+            }
+            x = curvePos - i * curveTrailStep;
+            while (x < 0)
+            {
+                x += curveTableSize;
+            }
+            while (x >= curveTableSize)
+            {
+                x -= curveTableSize;
+            }
+            xInt = Mathf.FloorToInt(x);
+            ya = (x - xInt) * (curve[xInt + 1] - curve[xInt]) + curve[xInt];
+			
+            x = curvePos2 - i * curveTrailStep2;
+            while (x < 0)
+            {
+                x += curveTableSize2;
+            }
+            while (x >= curveTableSize2)
+            {
+                x -= curveTableSize2;
+            }
+            xInt = Mathf.FloorToInt(x);
+            yb = (x - xInt) * (curve2[xInt + 1] - curve2[xInt]) + curve2[xInt];
+
+            y1 = ya * (1.0f - curveBlendAlpha) + yb * curveBlendAlpha;
+            y1 = (y1 - 0.3f) * yScale;
+            oscHighlightInstance.transform.position = new Vector3(
+                transform.position.x + (x1 * transform.localScale.x),
+                transform.position.y + (y1 * transform.localScale.y),
+                transform.position.z);
+        }
+
+        doStep = false;
+    }
+
+    /// <summary>
+    /// Different way to call set new curve.
+    /// </summary>
+    public void SetRhythmDefectLevel(int _level)
+    {
+        int[] _nextcurve = null;
+        float _nextCylinder = 1;
+        
+        // Out-of-range levels are logged here and reach the switch default, leaving the next table
+        // null.
+        if (_level < 0 || _level > 5)
+        {
+            Debug.LogError("SetRhythmDefectLevel wrong level : " + _level);
+        }
+        
+        switch (_level)
+        {
+            case 0:
+                _nextCylinder = gCurveArrhythmiaCylces0;
+                _nextcurve = gCurveArrhythmia0;
+                break;
+            case 1:
+                _nextCylinder = gCurveArrhythmiaCylces1;
+                _nextcurve = gCurveArrhythmia1;
+                break;
+            case 2:
+                _nextCylinder = gCurveArrhythmiaCylces2;
+                _nextcurve = gCurveArrhythmia2;
+                break;
+            case 3:
+                _nextCylinder = gCurveArrhythmiaCylces3;
+                _nextcurve = gCurveArrhythmia3;
+                break;
+            case 4:
+                _nextCylinder = gCurveArrhythmiaCylces4;
+                _nextcurve = gCurveArrhythmia4;
+                break;
+            case 5:
+                _nextCylinder = gCurveArrhythmiaCylces5;
+                _nextcurve = gCurveArrhythmia5;
+                break;
+            default:
+                Debug.Log("Illegal curve index!!!");
+                break;
+        }
+
+        // Direction 1 means alpha is heading to 1 and curve2 is the one showing, so the new table
+        // goes into the hidden first slot and alpha runs from 1 back to 0 to fade it in; the else
+        // branch mirrors this with the second slot.
+        if(curveBlendingDirection == 1)
+        {
+            curveCylcesInTable = _nextCylinder;
+            heartBeat = _nextcurve;
+            curveBlendAlpha = 1;
+            curveBlendingDirection = -1;
+            curveBlendingStarted = true;
+            curveBlendingStartTime = 0;
+        }
+        else
+        {
+            curveCylcesInTable2 = _nextCylinder;
+            heartBeat2 = _nextcurve;
+            curveBlendAlpha = 0;
+            curveBlendingDirection = 1;
+            curveBlendingStarted = true;
+            curveBlendingStartTime = 0;
+        }
+        // Rebuilding the tables also sets both read positions back to 0, so both curves restart at
+        // their first sample.
+        SetupCurveTables();
+    }
+
+    /// <summary>
+    /// Easier way to call set new curve.
+    /// </summary>
+    public void setStartCurve(int _index)
+    {
+        int[] _nextcurve = null;
+        float _nextCylinder = 1;
+        switch (_index)
+        {
+            case 0:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 1:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 2:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 3:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 4:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 5:
+                _nextCylinder = gCurveCylces5;
+                _nextcurve = gCurve5;
+                break;
+            default:
+                Debug.Log("Illegal curve index!!!");
+                break;
+        }
+
+        curveCylcesInTable = _nextCylinder;
+        heartBeat = _nextcurve;
+        curveCylcesInTable2 = _nextCylinder;
+        heartBeat2 = _nextcurve;
+        curveBlendAlpha = 0;
+        curveBlendingDirection = 1;
+        curveBlendingStarted = false;
+        curveBlendingStartTime = 0;
+        SetupCurveTables();
+
+        // Index 4 starts from the base curve and then blends in arrhythmia level 4.
+        if(_index == 4)
+        {
+            SetRhythmDefectLevel(4);
+        }
+    }
+
+    /// <summary>
+    /// Easier way to call set new curve.
+    /// </summary>
+    public void setNewCurve(int _index)
+    {
+        int[] _nextcurve = null;
+        float _nextCylinder = 1;
+        switch (_index)
+        {
+            case 0:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 1:
+                _nextCylinder = gCurveCylces1;
+                _nextcurve = gCurve1;
+                break;
+            case 2:
+                _nextCylinder = gCurveCylces2;
+                _nextcurve = gCurve2;
+                break;
+            case 3:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 4:
+                _nextCylinder = gCurveCylces0;
+                _nextcurve = gCurve0;
+                break;
+            case 5:
+                _nextCylinder = gCurveCylces5;
+                _nextcurve = gCurve5;
+                break;
+            default:
+                Debug.Log("Illegal curve index!!!");
+                break;
+        }
+
+        if(curveBlendingDirection == 1)
+        {
+            curveCylcesInTable = _nextCylinder;
+            heartBeat = _nextcurve;
+            curveBlendAlpha = 1;
+            curveBlendingDirection = -1;
+            curveBlendingStarted = true;
+            curveBlendingStartTime = 0;
+        }
+        else
+        {
+            curveCylcesInTable2 = _nextCylinder;
+            heartBeat2 = _nextcurve;
+            curveBlendAlpha = 0;
+            curveBlendingDirection = 1;
+            curveBlendingStarted = true;
+            curveBlendingStartTime = 0;
+        }
+        SetupCurveTables();
+
+        // As in setStartCurve, index 4 also starts a blend to arrhythmia level 4 after the base
+        // curve is loaded.
+        if(_index == 4)
+        {
+            SetRhythmDefectLevel(4);
+        }
+    }
+
+    public void SetLineSegment(int pos, float x0, float y0, float x1, float y1)
+    {
+        // Columns 0 and 1 and the last column are never written, so their quads keep whatever
+        // vertices they already have.
+        if (pos <= 1 || pos >= targetTextureWidth - 1f) return;
+        // From http://answers.unity3d.com/questions/287979/how-to-build-a-trail-with-a-shader-not-trail-render.html
+      
+        ry = x0 - x1;
+        rx = y1 - y0;
+        r = Mathf.Sqrt(rx * rx + ry * ry);
+        // A zero-length segment would divide by zero, so the offset stays zero and the quad
+        // collapses to a line.
+        if (r > 0)
+        {
+            r = 0.5f * lineThickness / r;
+            rx *= r;
+            ry *= r;
+        }
+
+        // Four vertices per column, matching the quad layout built in Awake.
+        p = pos * 4;
+		
+        vertices[p + 0] = new Vector3(x0 + rx, y0 + ry, zValue);
+        vertices[p + 1] = new Vector3(x0 - rx, y0 - ry, zValue);
+        vertices[p + 2] = new Vector3(x1 + rx, y1 + ry, zValue);
+        vertices[p + 3] = new Vector3(x1 - rx, y1 - ry, zValue);           
+    }
+
+    public void setValue(float _speed)
+    {
+        curveSpeed = _speed;
+    }
+    #endregion
+	
+    #region P31 Methods
+    /// <summary>
+    /// Starts a timed fade from the current trace colour to the given colour; the start time is
+    /// taken from Time.time now.
+    /// </summary>
+    public static void FadeToColor(Color32 fadeToColor, float duration)
+    {
+        oscFadeToColor = fadeToColor;
+        oscFadeToColorDuration = duration;
+        oscFadeToColorStartTime = Time.time;
+        oscFadeToColorStarted = true;
+    }
+    #endregion
+    
+    #region Debug
+    private void HideWarnings()
+    {
+        Debug.Log(gCurveCylces4 + "" + gCurve4);
+    }
+    #endregion
+}
