@@ -277,7 +277,6 @@ public class CameraMovement {
 		// callback.
 		position = duration;
 		Calculate ();
-		Stop ();
 	}
 
 	public void Play () {

@@ -1,47 +1,7 @@
 using UnityEngine;
 
-public class OscilloscopeAorta : MonoBehaviour
+public partial class OscilloscopeAorta : MonoBehaviour
 {
-    public bool doStep;
-    public bool alwaysRestartCourve;
-    public bool curveBlendingStarted;
-    public float curveBlendAlpha;
-    private float curveBlendingStartTime;
-			
-    // Curve table data
-    private float curveCylcesInTable;
-    private int[] heartBeat;
-    private float curveCylcesInTable2;
-    private int[] heartBeat2;
-		
-    // Geometry mesh for line drawing
-    private Mesh mesh;
-    private Vector3[] vertices;
-    private Vector2[] uvCoords;
-    private Vector2[] uvCoords2;
-    private int[] triangles;
-		
-    // Material references
-    private Material oscPlaneMaterial;
-    private Material oscHighlighterMaterial;
-
-    // Oscilloscope parameter values
-    private float targetTextureWidth;
-    private int curveTableSize;
-    private int curveTableSize2;
-    private float[] curve;
-    private float[] curve2;
-    private float curvePos;
-    private float curvePos2;
-    private float targetPos;
-    private float lastTargetPos;
-    private float xOld;
-    private float yOld;
-    private float zValue;
-    private float time2TextureScale;
-    private float time2CurveScale;
-    private float time2CurveScale2;
-    private GameObject oscHighlightInstance;
     /// <summary>
     /// These fade fields are static, so a fade started on one instance drives every instance; Awake
     /// resets them.
@@ -51,25 +11,6 @@ public class OscilloscopeAorta : MonoBehaviour
     private static Color oscFadeToColor = new Color(1, 0, 0, 1);
     private static float oscFadeToColorStartTime = 0;
     private static float oscFadeToColorDuration = 10;
-		
-    // Per-frame working values
-    private float x0; 
-    private float y0; 
-    private float x1; 
-    private float y1; 
-    private float x;
-    private int xInt;
-    private float ya;
-    private float yb;
-    private float curveTrailStep;
-    private float curveTrailStep2;
-    private int i;
-    private int pos;
-    private int count;
-    private int p;
-    private float rx;
-    private float ry;
-    private float r;
 		
     // External scene data
     public float curveSpeed;
@@ -85,48 +26,52 @@ public class OscilloscopeAorta : MonoBehaviour
 	
 	
     // Curve parameters...
-    private float gCurveCylces0;
-    private int[] gCurve0;
+    private float gCurveCylces0 = 1;
+    private int[] gCurve0 = segN;
 	
     // Curve parameters...
-    private float gCurveCylces1;
-    private int[] gCurve1;
+    private float gCurveCylces1 = 1;
+    private int[] gCurve1 = {13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13764,13766,13769,13775,13786,13805,13837,13892,13979,14114,14317,14610,15020,15574,16294,17194,18277,19526,20901,22342,23767,25083,26192,27004,27451,27522,27489,27418,27311,27168,26991,26781,26540,26269,25971,25647,25301,24934,24550,24151,23740,23318,22890,22458,22023,21589,21158,20731,20311,19900,19499,19110,18734,18371,18024,17692,17376,17076,16794,16527,16277,16044,15827,15625,15439,15267,15109,14964,14832,14712,14603,14505,14416,14336,14265,14202,14145,14095,14050,14011,13977,13947,13920,13897,13877,13860,13845,13833,13822,13812,13804,13797,13792,13787,13783};
 	
     // Curve parameters...
-    private float gCurveCylces2;
-    private int[] gCurve2;
+    private float gCurveCylces2 = 1;
+    private int[] gCurve2 = {11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11796,11797,11797,11797,11797,11797,11798,11799,11801,11804,11810,11819,11833,11854,11886,11933,11998,12088,12208,12363,12557,12794,13073,13391,13739,14107,14478,14834,15153,15417,15608,15711,15727,15712,15681,15633,15571,15493,15402,15298,15182,15057,14923,14782,14635,14484,14330,14175,14020,13866,13715,13568,13424,13286,13154,13029,12910,12798,12694,12597,12508,12426,12351,12283,12222,12166,12117,12073,12034,11999,11969,11943,11920,11901,11884,11869,11857,11846,11838,11830,11824,11819,11815,11811,11808,11806,11804,11802,11801,11800,11799,11799,11798,11798,11798,11797,11797,11797,11797,11797,11797,11797};
 	
     // Curve parameters...
     private float gCurveCylces4;
     private int[] gCurve4;
 	
     // Curve parameters...
-    private float gCurveCylces5;
-    private int[] gCurve5;
+    private float gCurveCylces5 = 1;
+    private int[] gCurve5 = {9830,9830,9830,9830,9830,9830,9830,9830};
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces0;
-    private int[] gCurveArrhythmia0;
+    private float gCurveArrhythmiaCylces0 = 1;
+    private int[] gCurveArrhythmia0 = segN;
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces1;
-    private int[] gCurveArrhythmia1;
+    private float gCurveArrhythmiaCylces1 = 16;
+    private int[] gCurveArrhythmia1 = [..segN, ..segN, ..segN, ..segN, ..segN, ..segN, ..segN, ..segE, ..segN, ..segN, ..segN, ..segN, ..segN, ..segN, ..segN, ..segN];
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces2;
-    private int[] gCurveArrhythmia2;
+    private float gCurveArrhythmiaCylces2 = 16;
+    private int[] gCurveArrhythmia2 = [..segN, ..segN, ..segN, ..segN, ..segE, ..segN, ..segN, ..segN, ..segN, ..segN, ..segN, ..segE, ..segN, ..segN, ..segN, ..segN];
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces3;
-    private int[] gCurveArrhythmia3;
+    private float gCurveArrhythmiaCylces3 = 16;
+    private int[] gCurveArrhythmia3 = [..segN, ..segN, ..segE, ..segN, ..segN, ..segN, ..segE, ..segN, ..segN, ..segX, ..segN, ..segN, ..segN, ..segE, ..segN, ..segN];
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces4;
-    private int[] gCurveArrhythmia4;
+    private float gCurveArrhythmiaCylces4 = 16;
+    private int[] gCurveArrhythmia4 = [..segN, ..segE, ..segN, ..segN, ..segX, ..segE, ..segN, ..segN, ..segE, ..segN, ..segX, ..segN, ..segN, ..segE, ..segN, ..segX];
 	
     // Curve parameters...
-    private float gCurveArrhythmiaCylces5;
-    private int[] gCurveArrhythmia5;
+    private float gCurveArrhythmiaCylces5 = 16;
+    private int[] gCurveArrhythmia5 = [..segN, ..segE, ..segX, ..segX, ..segE, ..segN, ..segX, ..segX, ..segN, ..segE, ..segX, ..segX, ..segX, ..segE, ..segN, ..segX];
+    // One beat each: N normal, E premature weak beat, X fibrillation (no beat); the arrhythmia tables chain 16 of them.
+    private static readonly int[] segN = {13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13764,13765,13767,13772,13779,13790,13810,13841,13889,13961,14069,14222,14436,14726,15108,15595,16198,16923,17763,18705,19721,20773,21812,22782,23625,24287,24722,24900,24896,24868,24819,24750,24661,24551,24423,24277,24113,23933,23736,23525,23298,23046,22747,22359,21861,21322,20912,20782,20914,21147,21319,21359,21254,21007,20631,20157,19637,19123,18654,18246,17898,17599,17334,17093,16868,16655,16453,16261,16078,15905,15740,15585,15439,15302,15173,15053,14941,14836,14739,14649,14566,14489,14418,14353,14294,14239,14190,14145,14104,14066,14033,14002,13975,13950,13928};
+    private static readonly int[] segE = {13763,13763,13763,13763,13763,13763,13763,13764,13765,13767,13772,13780,13796,13824,13870,13943,14055,14220,14449,14755,15143,15611,16146,16720,17296,17825,18259,18553,18675,18672,18652,18616,18566,18502,18424,18332,18229,18115,17990,17856,17714,17565,17410,17251,17088,16923,16757,16591,16426,16262,16101,15944,15791,15643,15501,15364,15233,15109,14991,14880,14777,14679,14589,14505,14428,14357,14291,14232,14178,14129,14085,14045,14009,13977,13949,13924,13902,13882,13865,13850,13837,13826,13816,13808,13801,13795,13789,13785,13781,13778,13775,13773,13771,13770,13768,13767,13766,13766,13765,13765,13764,13764,13764,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763,13763};
+    private static readonly int[] segX = {13763,13877,13981,14067,14126,14154,14148,14109,14041,13948,13839,13724,13612,13513,13436,13386,13369,13386,13436,13513,13612,13724,13839,13948,14041,14109,14148,14154,14126,14067,13981,13877,13763,13648,13544,13459,13399,13371,13377,13416,13485,13577,13686,13801,13913,14012,14090,14139,14156,14139,14090,14012,13913,13801,13686,13577,13485,13416,13377,13371,13399,13459,13544,13648,13763,13877,13981,14067,14126,14154,14148,14109,14041,13948,13839,13724,13612,13513,13436,13386,13369,13386,13436,13513,13612,13724,13839,13948,14041,14109,14148,14154,14126,14067,13981,13877,13763,13648,13544,13459,13399,13371,13377,13416,13485,13577,13686,13801,13913,14012,14090,14139,14156,14139,14090,14012,13913,13801,13686,13577,13485,13416,13377,13371,13399,13459,13544,13648};
 	
 	
     #region Unity Messages

@@ -1,5 +1,4 @@
 using UnityEngine;
-using HighlightingSystem;
 
 public partial class OscilloscopeAorta : MonoBehaviour {
 

@@ -1,0 +1,22 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// An options menu entry; it registers itself with OptionsMenu when created. callFunction is
+/// called with the entry when its button is clicked.
+/// </summary>
+public class OptionsEntry {
+
+	public string id;
+	public string group;
+	public string text;
+	public Texture2D icon;
+	public Action<object> callFunction;
+
+	public OptionsEntry (string id, string group){
+		this.id = id;
+		this.group = group;
+		text = id;
+		OptionsMenu.entries.Add (this);
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// PlayerPrefs for bools, stored as the ints 1 and 0.
+/// </summary>
+public class PlayerPrefsX {
+
+	public static bool GetBool (string key, bool defaultValue = false){
+		return PlayerPrefs.GetInt (key, defaultValue ? 1 : 0) == 1;
+	}
+
+	public static void SetBool (string key, bool value){
+		PlayerPrefs.SetInt (key, value ? 1 : 0);
+	}
+}

@@ -1,0 +1,71 @@
+using UnityEngine;
+
+/// <summary>
+/// Builds, in code, what each scene of DioramaInfo and each prefab the program loads holds; the engine
+/// stand-in calls Build for both (Player.builder). Each part of the program adds its scene objects in its
+/// own file through the partial methods below, called in this order.
+/// </summary>
+public static partial class Builder {
+
+	static partial void BuildStart(string scene);
+	static partial void BuildHeart(string scene, int column, int row);
+	static partial void BuildBlood(string scene, int column, int row);
+	static partial void BuildAnimation(string scene, int column, int row);
+	static partial void BuildCamera(string scene, int column, int row);
+	static partial void BuildLights(string scene, int column, int row);
+	static partial void BuildPrefab(string path, ref GameObject root);
+
+	public static GameObject Build(string name){
+		if (name.Contains("/")) {
+			GameObject root = BuildCorePrefab(name);
+			BuildPrefab(name, ref root);
+			return root;
+		}
+		BuildScene(name);
+		return null;
+	}
+
+	private static void BuildScene(string scene){
+		int row = -1, column = -1;
+		for (int r = 0; r < DioramaInfo.sceneStructure.GetLength(0); r++) {
+			for (int c = 0; c < DioramaInfo.sceneStructure.GetLength(1); c++) {
+				SceneTermLink link = DioramaInfo.sceneStructure[r, c];
+				if (link != null && link.sceneName == scene) {
+					row = r;
+					column = c;
+				}
+			}
+		}
+		new GameObject("GlobalControl").AddComponent<GlobalControl>();
+		if (column == 0) {
+			BuildStart(scene);
+		} else if (column > 0) {
+			BuildHeart(scene, column, row);
+			BuildBlood(scene, column, row);
+			BuildAnimation(scene, column, row);
+			BuildCamera(scene, column, row);
+			BuildLights(scene, column, row);
+		}
+	}
+
+	private static GameObject BuildCorePrefab(string path){
+		if (path == "core/global/background") {
+			GameObject root = new GameObject("background");
+			root.AddComponent<Camera>();
+			GameObject quad = new GameObject("backgroundQuad");
+			quad.transform.parent = root.transform;
+			quad.AddComponent<MeshFilter>();
+			quad.AddComponent<MeshRenderer>();
+			quad.AddComponent<Background>();
+			return root;
+		}
+		if (path == "core/global/coreCamera") {
+			GameObject root = new GameObject("coreCamera");
+			root.tag = "MainCamera";
+			root.AddComponent<Camera>();
+			root.AddComponent<CameraControl>();
+			return root;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,150 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The core start and the framework under it: GlobalControl, ExternalCoreStarter, CoreModules,
+/// EventDispatcher, CoreDebug, BlendingTextMessage.
+/// </summary>
+public class CoreTests {
+
+	public class NoVersionModule {
+		public static string moduleName = "No Version";
+	}
+
+	// Dispatches the restart in a frame, as the info box's reset button does.
+	public class RestartButton : MonoBehaviour {
+		public void Update(){
+			EventDispatcher.DispatchEvent(SceneEvent.RESTART_SCENE);
+			Destroy(this);
+		}
+	}
+
+	static void Keys(params KeyCode[] keys){
+		foreach (KeyCode key in keys) {
+			Player.KeyDown(key);
+			Player.Frame();
+		}
+	}
+
+	[Fact]
+	public void CoreStartAddsItsComponentsObjectsAndTerms(){
+		CoreDebug.showDebugWindow = false;
+		Sim.Start(DioramaInfo.startScene);
+		GameObject core = GlobalControl.instanceGameObject;
+		Assert.Equal("GlobalControl", core.name);
+		Assert.NotNull(core.GetComponent<UserInteraction>());
+		Assert.NotNull(core.GetComponent<UserInputInfo>());
+		Assert.NotNull(core.GetComponent<MainInfoBox>());
+		Assert.NotNull(core.GetComponent<Navigator>());
+		Assert.NotNull(core.GetComponent<ThumbnailCreator>());
+		Assert.NotNull(Background.instance);
+		Assert.NotNull(GameObject.Find("_modules"));
+		LanguageParagraph first = Language.actualCoreLanguage.GetTerm("core_system").contents[0].paragraphs[0];
+		Assert.True(first.needsEditing);
+		Assert.NotEqual("", first.text);
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
+	}
+
+	[Fact]
+	public void ExternalCoreStarterLoadsLanguagesInAwakeAndModulesInStart(){
+		Sim.Start(DioramaInfo.startScene);
+		Player.Reset();
+		Language.actualCoreLanguage = null;
+		GameObject starter = new GameObject("starter");
+		starter.AddComponent<ExternalCoreStarter>();
+		Assert.Equal("Heart", Language.actualCoreLanguage.GetTerm("core_system").title);
+		Assert.Null(GameObject.Find("_modules"));
+		Player.Frame();
+		Assert.Null(GameObject.Find("_modules").transform.parent);
+		Assert.True((bool)SocialLinkControl.instance);
+	}
+
+	[Fact]
+	public void ModulesAreFoundByReflectionAndAMissingFieldIsLogged(){
+		Sim.Start(DioramaInfo.startScene);
+		Assert.False(CoreModules.termEditor);
+		Assert.True(CoreModules.socialLink && CoreModules.socialLink);
+		Assert.Single(CoreModules.moduleInfos, m => m.name == SocialLinkControl.moduleName);
+
+		MethodInfo reflect = typeof(CoreModules).GetMethod("ReflectModule", BindingFlags.NonPublic | BindingFlags.Static);
+		Assert.True((bool)reflect.Invoke(null, new object[] { typeof(NoVersionModule).AssemblyQualifiedName }));
+		Assert.True(Sim.Traced("misses static Field 'moduleVersion'"));
+		Assert.DoesNotContain(CoreModules.moduleInfos, m => m.name == "No Version");
+	}
+
+	[Fact]
+	public void ListenerRemovedDuringDispatchIsRemovedAfterIt(){
+		EventDispatcher.ClearListeners();
+		EventDispatcher.ClearListeners();
+		int once = 0, every = 0;
+		Action<CoreEvent> removeSelf = null;
+		removeSelf = e => { once++; EventDispatcher.RemoveEventListener("ping", removeSelf); };
+		EventDispatcher.AddEventListener("ping", removeSelf);
+		EventDispatcher.AddEventListener("ping", e => every++);
+		EventDispatcher.AddEventListener("pong", e => every += 10);
+		EventDispatcher.DispatchEvent("ping");
+		EventDispatcher.DispatchEvent("ping");
+		Assert.Equal(1, once);
+		Assert.Equal(2, every);
+	}
+
+	[Fact]
+	public void FirstClearKeepsTheListenersMadeBeforeIt(){
+		EventDispatcher.ClearListeners();
+		typeof(EventDispatcher).GetField("firstClear", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		int calls = 0;
+		EventDispatcher.AddEventListener("ping", e => calls++);
+		EventDispatcher.ClearListeners();
+		EventDispatcher.DispatchEvent("ping");
+		EventDispatcher.ClearListeners();
+		EventDispatcher.DispatchEvent("ping");
+		Assert.Equal(1, calls);
+	}
+
+	[Fact]
+	public void TypingDebugInTheEditorOpensThePanelAndCloseEndsIt(){
+		CoreDebug.showDebugWindow = false;
+		Sim.Start(DioramaInfo.startScene, editor: true);
+		Keys(KeyCode.D, KeyCode.E, KeyCode.B, KeyCode.U, KeyCode.G);
+		Player.Frame();
+		Assert.NotNull(GlobalControl.instance.GetComponent<CoreDebug>());
+		Assert.Contains(Player.controls, c => c.text == "count: " + GUIObject.GetGUIObjectList().Length);
+
+		Assert.True(Sim.Click("show logs"));
+		Assert.NotNull(Debugger.instance);
+		Assert.True(Sim.Click("x"));
+		Assert.False(CoreDebug.showDebugWindow);
+		Assert.Null(GlobalControl.instance.GetComponent<CoreDebug>());
+	}
+
+	[Fact]
+	public void AWrongKeyBreaksTheDebugSequence(){
+		CoreDebug.showDebugWindow = false;
+		Sim.Start(DioramaInfo.startScene, editor: true);
+		Keys(KeyCode.D, KeyCode.E, KeyCode.X, KeyCode.B, KeyCode.U, KeyCode.G);
+		Assert.Null(GlobalControl.instance.GetComponent<CoreDebug>());
+	}
+
+	[Fact]
+	public void TextMessageShowsAndFadesOutInAboutASecond(){
+		Sim.Start(DioramaInfo.startScene);
+		BlendingTextMessage.SetTextMessage("Saved");
+		Player.Frame();
+		Assert.Contains(Player.controls, c => c.kind == "Label" && c.text == "Saved");
+		Player.Frames(31);
+		Assert.Null(GameObject.Find("BlendingTextMessage"));
+	}
+
+	[Fact]
+	public void RestartSceneEventReloadsTheScene(){
+		Sim.Start(DioramaInfo.startScene);
+		Sim.Trace.Clear();
+		new GameObject("button").AddComponent<RestartButton>();
+		Player.Frames(2);
+		Sim.WhileLoading();
+		Assert.Contains("scene load " + DioramaInfo.startScene, Sim.Trace);
+		Assert.NotNull(GlobalControl.instance);
+	}
+}
