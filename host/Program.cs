@@ -65,8 +65,12 @@ public static class Host {
 			Drag(Num(w[1]), Num(w[2]), Num(w[3]), Num(w[4]));
 			break;
 		case "key":
-			Player.KeyDown((KeyCode)Enum.Parse(typeof(KeyCode), rest));
-			Player.Frame();
+			if (Enum.TryParse(rest, out KeyCode key)) {
+				Player.KeyDown(key);
+				Player.Frame();
+			} else {
+				Console.WriteLine("no key: " + rest);
+			}
 			break;
 		case "screen":
 			foreach (Player.Control c in Player.controls) {

@@ -30,7 +30,10 @@ public class HeartWidgetManager : MonoBehaviour {
 		bPMSlider.sliderValue = 65f;
 		illnessSlider = null;
 		if (column == 2 || column == 3 || column == 5) {
-			illnessSlider = Make<ValueSlider> ("IllnessSlider", "widget_illness", transform);
+			// the illness slider's switcher draws nothing of its own and stays open
+			IllnessSwitcher illnessSwitcher = Make<IllnessSwitcher> ("IllnessSwitcher", "", transform);
+			illnessSwitcher.open = true;
+			illnessSlider = Make<ValueSlider> ("IllnessSlider", "widget_illness", illnessSwitcher.transform);
 			// the rhythm disorder has levels 0..5 and starts at 4, as the oscilloscopes do
 			illnessSlider.sliderValueMax = (column == 5) ? 5f : 100f;
 			illnessSlider.sliderValue = (column == 5) ? 4f : 50f;
@@ -88,7 +91,7 @@ public class HeartWidgetManager : MonoBehaviour {
 			ValueSlider slider = widget as ValueSlider;
 			WidgetMessage message = widget as WidgetMessage;
 			// a hidden widget keeps its place, unless its switcher hides it
-			float height = slider ? 40 : message ? 36 : 22;
+			float height = slider ? 40 : message ? 36 : widget is IllnessSwitcher ? 0 : 22;
 			bool hidden = slider && !slider.show || message && !message.show;
 			widget.bounds = hidden ? new Rect () : new Rect (x, y, width, height);
 			if (!hidden || parent == transform) {

@@ -11,10 +11,6 @@ public class Marker {
 		markerHidingRectangles.Clear ();
 	}
 
-	public static void AddMarkerHidingRectangle (MarkerHidingRectangle rectangle){
-		markerHidingRectangles.Add (rectangle);
-	}
-
 	public static MarkerHidingRectangle[] GetMarkerHidingRectangles (){
 		return markerHidingRectangles.ToArray ();
 	}

@@ -1,13 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A screen area in which the 3D markers are hidden; it lists itself with Marker.
+/// A screen area in which the 3D markers are hidden, as Marker lists them.
 /// </summary>
 public class MarkerHidingRectangle {
 	public Rect rect;
-
-	public MarkerHidingRectangle (Rect rect){
-		this.rect = rect;
-		Marker.AddMarkerHidingRectangle (this);
-	}
 }

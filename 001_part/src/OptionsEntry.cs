@@ -7,15 +7,11 @@ using UnityEngine;
 /// </summary>
 public class OptionsEntry {
 
-	public string id;
-	public string group;
 	public string text;
 	public Texture2D icon;
 	public Action<object> callFunction;
 
 	public OptionsEntry (string id, string group){
-		this.id = id;
-		this.group = group;
 		text = id;
 		OptionsMenu.entries.Add (this);
 	}

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// One texture of a particle atlas (see MicroNutrientAtlasPreset): its size, and the atlas cells
 /// it covers, from (column, row) counted from the top left to (lastColumn, lastRow). The long
-/// form gives a larger region and two more values (20 and 60 for the micronutrient body), kept
-/// as given: no code reads them.
+/// form gives a larger region and two more values (20 and 60 for the micronutrient body), which
+/// no code reads, so they are not kept.
 /// </summary>
 public class PBBaseParticleTexture {
 	public Vector2 size;
@@ -12,8 +12,6 @@ public class PBBaseParticleTexture {
 	public int row;
 	public int lastColumn;
 	public int lastRow;
-	public int extra1;
-	public int extra2;
 
 	public PBBaseParticleTexture (Vector2 size, int column, int row) : this (size, column, row, column, row, 0, 0){
 	}
@@ -24,7 +22,5 @@ public class PBBaseParticleTexture {
 		this.row = row;
 		this.lastColumn = lastColumn;
 		this.lastRow = lastRow;
-		this.extra1 = extra1;
-		this.extra2 = extra2;
 	}
 }

@@ -6,43 +6,35 @@ using System.Linq;
 
 namespace UnityEngine;
 
-public enum EventType { MouseDown = 0, MouseUp = 1, MouseMove = 2, MouseDrag = 3, KeyDown = 4, KeyUp = 5, ScrollWheel = 6, Repaint = 7, Layout = 8, Ignore = 11, Used = 12 }
-public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+public enum EventType { MouseDown = 0, MouseUp = 1, MouseDrag = 3, KeyDown = 4, Repaint = 7, Layout = 8, Used = 12 }
+public enum TextAnchor { UpperLeft, MiddleCenter = 4 }
 
 public class Event
 {
     public EventType type; internal Vector2 raw;
-    public Vector2 delta; public int button; public KeyCode keyCode;
     public static Event current { get; set; } = new Event { type = EventType.Layout };
-    public Vector2 mousePosition { get => raw - GUI.offset; set => raw = value + GUI.offset; }
+    public Vector2 mousePosition => raw - GUI.offset;
     public void Use() { type = EventType.Used; }
 }
 
 public class GUIContent
 {
     public string text = ""; public Texture image;
-    public GUIContent() { }
     public GUIContent(string t) { text = t; }
-    public GUIContent(Texture i) { image = i; }
     public GUIContent(string t, Texture i) { text = t; image = i; }
     internal string Label => string.IsNullOrEmpty(text) && image != null ? image.name : text;
 }
-
-public class GUIStyleState { public Color textColor = Color.black; public Texture2D background; }
 
 public class GUIStyle
 {
     public string name = "";
     public int fontSize; public TextAnchor alignment; public bool wordWrap;
-    public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
     public GUIStyle() { }
     public GUIStyle(GUIStyle o)
     {
         if (o == null) return;
         name = o.name; fontSize = o.fontSize; alignment = o.alignment; wordWrap = o.wordWrap;
-        normal = St(o.normal); hover = St(o.hover); active = St(o.active);
     }
-    static GUIStyleState St(GUIStyleState s) => new GUIStyleState { textColor = s.textColor, background = s.background };
     float Scale => fontSize > 0 ? fontSize / 14f : 1;
     public float CalcHeight(GUIContent c, float width)
     {
@@ -50,29 +42,20 @@ public class GUIStyle
         float n = wordWrap && width > 0 ? lines.Sum(l => Math.Max(1, (float)Math.Ceiling(l.Length * cw / width))) : lines.Length;
         return n * 18 * Scale;
     }
-    public Vector2 CalcSize(GUIContent c)
-    {
-        var lines = (c?.text ?? "").Split('\n');
-        return new Vector2(lines.Max(l => l.Length) * 8 * Scale + 12, lines.Length * 18 * Scale);
-    }
-    public override string ToString() => "GUIStyle '" + name + "'";
 }
 
 public class GUISkin : Object
 {
-    public Font font;
-    public GUIStyle label = S("label"), button = S("button"), box = S("box"), toggle = S("toggle"), window = S("window"), textField = S("textfield"),
-        horizontalSlider = S("horizontalslider"), horizontalSliderThumb = S("horizontalsliderthumb"), verticalScrollbar = S("verticalscrollbar");
-    public GUIStyle[] customStyles = new GUIStyle[0];
+    public GUIStyle label = S("label");
+    GUIStyle[] customStyles = new GUIStyle[0];
     static GUIStyle S(string n) => new GUIStyle { name = n };
-    IEnumerable<GUIStyle> All => new[] { label, button, box, toggle, window, textField, horizontalSlider, horizontalSliderThumb, verticalScrollbar }.Concat(customStyles);
+    IEnumerable<GUIStyle> All => new[] { label }.Concat(customStyles);
     public GUIStyle GetStyle(string n)
     {
         var s = All.FirstOrDefault(x => x != null && string.Equals(x.name, n, StringComparison.OrdinalIgnoreCase));
         if (s == null) { s = new GUIStyle { name = n }; customStyles = customStyles.Append(s).ToArray(); }
         return s;
     }
-    public GUIStyle FindStyle(string n) => GetStyle(n);
 }
 
 public static class GUI
@@ -82,12 +65,10 @@ public static class GUI
     internal static Vector2 offset;
     static readonly Stack<Vector2> groups = new();
     public static Color color { get; set; } = Color.white;
-    public static Color backgroundColor { get; set; } = Color.white;
-    public static Color contentColor { get; set; } = Color.white;
     public static bool enabled { get; set; } = true;
     public static int depth { get; set; }
     public static GUISkin skin { get => sk ?? (def ??= new GUISkin { name = "DefaultSkin" }); set => sk = value; }
-    internal static void ResetState() { color = backgroundColor = contentColor = Color.white; enabled = true; depth = 0; def = null; }
+    internal static void ResetState() { color = Color.white; enabled = true; depth = 0; def = null; }
     internal static void BeginCall() { sk = null; offset = Vector2.zero; groups.Clear(); GUILayout.Reset(); }
     internal static void Push(Vector2 p) { groups.Push(offset); offset = p; }
     internal static void Pop() { offset = groups.Count > 0 ? groups.Pop() : Vector2.zero; }
@@ -98,7 +79,7 @@ public static class GUI
     internal static bool Click(Rect abs, string kind, string text)
     {
         Rec(kind, text, abs);
-        if (!enabled || E.type != EventType.MouseUp || !abs.Contains(E.raw)) return false;
+        if (!enabled || E.type != EventType.MouseUp || !abs.Contains(E.raw) || !abs.Contains(Input.press)) return false; // pressed and released on it
         E.Use(); return true;
     }
     internal static bool Repeat(Rect abs, string text)
@@ -109,28 +90,22 @@ public static class GUI
         return Input.held[0] && abs.Contains(Input.gui);
     }
     internal static bool Tog(Rect abs, bool v, string text) { bool r = Click(abs, "Toggle", text) ? !v : v; return r; }
-    internal static float Slide(Rect abs, float v, float a, float b, bool vert)
+    internal static float Slide(Rect abs, float v, float a, float b)
     {
         if (enabled && (E.type == EventType.MouseDown || E.type == EventType.MouseDrag) && abs.Contains(E.raw))
         {
-            float f = vert ? (E.raw.y - abs.y) / abs.height : (E.raw.x - abs.x) / abs.width;
+            float f = (E.raw.x - abs.x) / abs.width;
             v = a + Mathf.Clamp01(f) * (b - a); E.Use();
         }
         Rec("Slider", v.ToString(CultureInfo.InvariantCulture), abs); return v;
     }
     public static void Label(Rect r, string t, GUIStyle s = null) => Rec("Label", t, Abs(r));
-    public static void Label(Rect r, Texture t, GUIStyle s = null) => Rec("Label", N(t), Abs(r));
     public static void Box(Rect r, string t, GUIStyle s = null) => Rec("Box", t, Abs(r));
     public static void DrawTexture(Rect r, Texture t) => Rec("Texture", N(t), Abs(r));
     public static bool Button(Rect r, string t, GUIStyle s = null) => Click(Abs(r), "Button", t);
-    public static bool Button(Rect r, Texture t, GUIStyle s = null) => Click(Abs(r), "Button", N(t));
-    public static bool RepeatButton(Rect r, string t, GUIStyle s = null) => Repeat(Abs(r), t);
     public static bool RepeatButton(Rect r, Texture t, GUIStyle s = null) => Repeat(Abs(r), N(t));
     public static bool Toggle(Rect r, bool v, string t, GUIStyle s = null) => Tog(Abs(r), v, t);
-    public static float HorizontalSlider(Rect r, float v, float a, float b) => Slide(Abs(r), v, a, b, false);
-    public static float VerticalSlider(Rect r, float v, float a, float b) => Slide(Abs(r), v, a, b, true);
-    public static void BeginGroup(Rect r) => Push(Abs(r).position);
-    public static void EndGroup() => Pop();
+    public static float HorizontalSlider(Rect r, float v, float a, float b) => Slide(Abs(r), v, a, b);
 }
 
 public sealed class GUILayoutOption { internal int k; internal float v; internal GUILayoutOption(int k, float v) { this.k = k; this.v = v; } }
@@ -146,7 +121,6 @@ public static class GUILayout
     static Rect Place(GUILayoutOption[] o, float dw, float dh)
     {
         var c = C; float h = O(o, 1) ?? dh, w = O(o, 0) ?? (c.h ? dw : c.w);
-        if (O(o, 2) is float mn) w = Math.Max(w, mn);
         Rect r;
         if (c.h) { r = new Rect(c.cx, c.y, w, h); c.cx += w + 2; } else { r = new Rect(c.x, c.cy, w, h); c.cy += h + 2; }
         c.mx = Math.Max(c.mx, r.xMax); c.my = Math.Max(c.my, r.yMax); return r;
@@ -161,16 +135,11 @@ public static class GUILayout
     static void End() { if (st.Count < 2) return; var n = st.Pop(); Place(new[] { Width(n.mx - n.x), Height(n.my - n.y) }, 0, 0); }
     public static GUILayoutOption Width(float v) => new GUILayoutOption(0, v);
     public static GUILayoutOption Height(float v) => new GUILayoutOption(1, v);
-    public static GUILayoutOption MinWidth(float v) => new GUILayoutOption(2, v);
-    public static GUILayoutOption ExpandWidth(bool e) => new GUILayoutOption(6, e ? 1 : 0);
-    public static void BeginArea(Rect r) => BeginArea(r, (GUIStyle)null);
-    public static void BeginArea(Rect r, GUIStyle s) { var a = GUI.Abs(r); GUI.Push(a.position); var l = N(false, a.x, a.y, a.width, a.yMax); l.area = true; st.Push(l); }
+    public static void BeginArea(Rect r) { var a = GUI.Abs(r); GUI.Push(a.position); var l = N(false, a.x, a.y, a.width, a.yMax); l.area = true; st.Push(l); }
     public static void EndArea() { while (st.Count > 1) if (st.Pop().area) break; GUI.Pop(); }
     public static void BeginHorizontal(params GUILayoutOption[] o) => Begin(true, o);
-    public static void BeginHorizontal(GUIStyle s, params GUILayoutOption[] o) => Begin(true, o);
     public static void EndHorizontal() => End();
     public static void BeginVertical(params GUILayoutOption[] o) => Begin(false, o);
-    public static void BeginVertical(GUIStyle s, params GUILayoutOption[] o) => Begin(false, o);
     public static void EndVertical() => End();
     public static Vector2 BeginScrollView(Vector2 p, params GUILayoutOption[] o)
     {
@@ -179,22 +148,10 @@ public static class GUILayout
     }
     public static void EndScrollView() { while (st.Count > 1) if (st.Pop().scroll) break; }
     public static void Space(float px) { var c = C; if (c.h) c.cx += px; else c.cy += px; }
-    public static void FlexibleSpace() { }
-    public static void Label(string t, params GUILayoutOption[] o) => GUI.Rec("Label", t, Place(o, TW(t), TH(t)));
     public static void Label(string t, GUIStyle s, params GUILayoutOption[] o) => GUI.Rec("Label", t, Place(o, TW(t), TH(t)));
-    public static void Label(Texture t, params GUILayoutOption[] o) => GUI.Rec("Label", t?.name, Place(o, 64, 20));
-    public static void Label(Texture t, GUIStyle s, params GUILayoutOption[] o) => GUI.Rec("Label", t?.name, Place(o, 64, 20));
-    public static void Label(GUIContent c, params GUILayoutOption[] o) => GUI.Rec("Label", c.Label, Place(o, TW(c.Label), TH(c.Label)));
-    public static void Label(GUIContent c, GUIStyle s, params GUILayoutOption[] o) => GUI.Rec("Label", c.Label, Place(o, TW(c.Label), TH(c.Label)));
-    public static void Box(string t, params GUILayoutOption[] o) => GUI.Rec("Box", t, Place(o, TW(t), 20));
-    public static void Box(string t, GUIStyle s, params GUILayoutOption[] o) => GUI.Rec("Box", t, Place(o, TW(t), 20));
     public static bool Button(string t, params GUILayoutOption[] o) => GUI.Click(Place(o, TW(t), 20), "Button", t);
     public static bool Button(string t, GUIStyle s, params GUILayoutOption[] o) => GUI.Click(Place(o, TW(t), 20), "Button", t);
-    public static bool Button(Texture t, params GUILayoutOption[] o) => GUI.Click(Place(o, 64, 20), "Button", t?.name);
-    public static bool Button(Texture t, GUIStyle s, params GUILayoutOption[] o) => GUI.Click(Place(o, 64, 20), "Button", t?.name);
     public static bool Button(GUIContent c, params GUILayoutOption[] o) => GUI.Click(Place(o, TW(c.Label), 20), "Button", c.Label);
-    public static bool Button(GUIContent c, GUIStyle s, params GUILayoutOption[] o) => GUI.Click(Place(o, TW(c.Label), 20), "Button", c.Label);
     public static bool Toggle(bool v, string t, params GUILayoutOption[] o) => GUI.Tog(Place(o, TW(t), 20), v, t);
     public static bool Toggle(bool v, string t, GUIStyle s, params GUILayoutOption[] o) => GUI.Tog(Place(o, TW(t), 20), v, t);
-    public static float HorizontalSlider(float v, float a, float b, params GUILayoutOption[] o) => GUI.Slide(Place(o, 100, 20), v, a, b, false);
 }

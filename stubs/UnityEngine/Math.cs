@@ -10,27 +10,12 @@ public struct Vector2
     public float x, y;
     public Vector2(float x, float y) { this.x = x; this.y = y; }
     public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
-    public static Vector2 up => new Vector2(0, 1);
-    public static Vector2 right => new Vector2(1, 0);
     public float magnitude => (float)Math.Sqrt(x * x + y * y);
-    public float sqrMagnitude => x * x + y * y;
-    public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public void Normalize() { this = normalized; }
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
     public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
     public static Vector2 Lerp(Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-    public static Vector2 MoveTowards(Vector2 a, Vector2 b, float d) { var v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
-    public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
     public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
     public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
     public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
     public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
     public override string ToString() => "(" + Mathf.F1(x) + ", " + Mathf.F1(y) + ")";
 }
@@ -47,20 +32,14 @@ public struct Vector3
     public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
     public float sqrMagnitude => x * x + y * y + z * z;
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public void Normalize() { this = normalized; }
-    public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
     public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
     public static Vector3 MoveTowards(Vector3 a, Vector3 b, float d) { var v = b - a; float m = v.magnitude; return m <= d || m == 0 ? b : a + v / m * d; }
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-    internal static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
-    internal static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-    public static Vector3 operator *(float d, Vector3 a) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
     public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
     public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -71,9 +50,6 @@ public struct Vector4
 {
     public float x, y, z, w;
     public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
-    public static Vector4 zero => new Vector4();
-    public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0);
-    public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
 }
 
 public struct Quaternion
@@ -102,7 +78,6 @@ public struct Quaternion
             else { ey = (float)Math.Atan2(-2 * (x * z - w * y), 1 - 2 * (y * y + z * z)); ez = 0; }
             return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360), Mathf.Repeat(ey * Mathf.Rad2Deg, 360), Mathf.Repeat(ez * Mathf.Rad2Deg, 360));
         }
-        set { this = Euler(value); }
     }
     public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
     public static Quaternion Inverse(Quaternion q) { float n = Dot(q, q); return n == 0 ? q : new Quaternion(-q.x / n, -q.y / n, -q.z / n, q.w / n); }
@@ -119,12 +94,6 @@ public struct Quaternion
         if (d > 0.9995f) return Lerp(a, b, t);
         double th = Math.Acos(d), s = Math.Sin(th); float wa = (float)(Math.Sin((1 - t) * th) / s), wb = (float)(Math.Sin(t * th) / s);
         return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-    }
-    public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
-    public static Quaternion LookRotation(Vector3 forward, Vector3 up) // rolls with the world's up
-    {
-        var f = forward.normalized;
-        return f == Vector3.zero ? identity : Euler(-Mathf.Asin(Mathf.Clamp(f.y, -1, 1)) * Mathf.Rad2Deg, Mathf.Atan2(f.x, f.z) * Mathf.Rad2Deg, 0);
     }
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -167,11 +136,6 @@ public struct Matrix4x4
             return r;
         }
     }
-    public Vector3 MultiplyPoint(Vector3 v)
-    {
-        var p = MultiplyPoint3x4(v); float w = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-        return w == 0 || w == 1 ? p : p / w;
-    }
     public Vector3 MultiplyPoint3x4(Vector3 v) => new Vector3(m00 * v.x + m01 * v.y + m02 * v.z + m03, m10 * v.x + m11 * v.y + m12 * v.z + m13, m20 * v.x + m21 * v.y + m22 * v.z + m23);
     public Vector3 MultiplyVector(Vector3 v) => new Vector3(m00 * v.x + m01 * v.y + m02 * v.z, m10 * v.x + m11 * v.y + m12 * v.z, m20 * v.x + m21 * v.y + m22 * v.z);
     public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b)
@@ -184,46 +148,28 @@ public struct Matrix4x4
 
 public static class Mathf
 {
-    public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
+    public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
     internal static string F1(float f) => f.ToString("F1", CultureInfo.InvariantCulture);
     public static float Abs(float f) => Math.Abs(f);
     public static int Abs(int i) => Math.Abs(i);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
     public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
     public static int Clamp(int v, int a, int b) => v < a ? a : v > b ? b : v;
     public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
     public static float Sin(float f) => (float)Math.Sin(f);
     public static float Cos(float f) => (float)Math.Cos(f);
-    public static float Tan(float f) => (float)Math.Tan(f);
     public static float Asin(float f) => (float)Math.Asin(f);
-    public static float Acos(float f) => (float)Math.Acos(f);
-    public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
     public static float Sqrt(float f) => (float)Math.Sqrt(f);
     public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-    public static float Exp(float f) => (float)Math.Exp(f);
-    public static float Log(float f) => (float)Math.Log(f);
-    public static float Log(float f, float b) => (float)Math.Log(f, b);
     public static float Min(float a, float b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
     public static int Min(int a, int b) => a < b ? a : b;
     public static int Max(int a, int b) => a > b ? a : b;
-    public static float Min(params float[] v) { float r = v.Length > 0 ? v[0] : 0; foreach (var f in v) r = Math.Min(r, f); return r; }
-    public static float Max(params float[] v) { float r = v.Length > 0 ? v[0] : 0; foreach (var f in v) r = Math.Max(r, f); return r; }
     public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
     public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
     public static float Floor(float f) => (float)Math.Floor(f);
-    public static float Ceil(float f) => (float)Math.Ceiling(f);
     public static int FloorToInt(float f) => (int)Math.Floor(f);
-    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
     public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
-    public static float InverseLerp(float a, float b, float v) => a == b ? 0 : Clamp01((v - a) / (b - a));
-    public static float SmoothStep(float a, float b, float t) { t = Clamp01(t); t = -2 * t * t * t + 3 * t * t; return b * t + a * (1 - t); }
-    public static float MoveTowards(float a, float b, float d) => Math.Abs(b - a) <= d ? b : a + Sign(b - a) * d;
-    public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1e-44f * 8);
     public static float Repeat(float t, float l) => Clamp(t - Floor(t / l) * l, 0, l);
-    public static float PingPong(float t, float l) { t = Repeat(t, l * 2); return l - Math.Abs(t - l); }
-    public static float DeltaAngle(float a, float b) { float d = Repeat(b - a, 360); return d > 180 ? d - 360 : d; }
-    public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
 }
 
 public struct Color
@@ -231,19 +177,12 @@ public struct Color
     public float r, g, b, a;
     public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
     public Color(float r, float g, float b) : this(r, g, b, 1) { }
-    public static Color red => new Color(1, 0, 0); public static Color green => new Color(0, 1, 0); public static Color blue => new Color(0, 0, 1);
-    public static Color white => new Color(1, 1, 1); public static Color black => new Color(0, 0, 0); public static Color yellow => new Color(1, 0.92156863f, 0.015686275f);
-    public static Color cyan => new Color(0, 1, 1); public static Color magenta => new Color(1, 0, 1); public static Color gray => new Color(0.5f, 0.5f, 0.5f);
-    public static Color grey => gray; public static Color clear => new Color(0, 0, 0, 0);
+    public static Color red => new Color(1, 0, 0);
+    public static Color white => new Color(1, 1, 1); public static Color black => new Color(0, 0, 0);
     public static Color Lerp(Color x, Color y, float t) { t = Mathf.Clamp01(t); return x + (y - x) * t; }
     public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
     public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-    public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
     public static Color operator *(Color x, float f) => new Color(x.r * f, x.g * f, x.b * f, x.a * f);
-    public static Color operator *(float f, Color x) => x * f;
-    public static Color operator /(Color x, float f) => new Color(x.r / f, x.g / f, x.b / f, x.a / f);
-    public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-    public static bool operator !=(Color x, Color y) => !(x == y);
     public override string ToString() => string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 }
 
@@ -261,47 +200,27 @@ public struct Rect
 {
     public float x, y, width, height;
     public Rect(float x, float y, float w, float h) { this.x = x; this.y = y; width = w; height = h; }
-    public Rect(Vector2 p, Vector2 s) : this(p.x, p.y, s.x, s.y) { }
-    public float xMin { get => x; set { width += x - value; x = value; } }
-    public float yMin { get => y; set { height += y - value; y = value; } }
-    public float xMax { get => x + width; set => width = value - x; }
-    public float yMax { get => y + height; set => height = value - y; }
-    public Vector2 position { get => new Vector2(x, y); set { x = value.x; y = value.y; } }
-    public Vector2 size { get => new Vector2(width, height); set { width = value.x; height = value.y; } }
-    public Vector2 center { get => new Vector2(x + width / 2, y + height / 2); set { x = value.x - width / 2; y = value.y - height / 2; } }
+    public float xMin => x;
+    public float yMin => y;
+    public float xMax => x + width;
+    public float yMax => y + height;
+    public Vector2 position => new Vector2(x, y);
+    public Vector2 center => new Vector2(x + width / 2, y + height / 2);
     public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
-    public bool Contains(Vector3 p) => Contains((Vector2)p);
-    public static bool operator ==(Rect a, Rect b) => a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
-    public static bool operator !=(Rect a, Rect b) => !(a == b);
     public override string ToString() => "(x:" + Mathf.F1(x) + ", y:" + Mathf.F1(y) + ", width:" + Mathf.F1(width) + ", height:" + Mathf.F1(height) + ")";
 }
 
 public struct Bounds
 {
     Vector3 c, e;
-    public Bounds(Vector3 center, Vector3 size) { c = center; e = size * 0.5f; }
-    public Vector3 center { get => c; set => c = value; }
-    public Vector3 extents { get => e; set => e = value; }
-    public Vector3 size { get => e * 2; set => e = value * 0.5f; }
     public Vector3 min { get => c - e; set => SetMinMax(value, max); }
     public Vector3 max { get => c + e; set => SetMinMax(min, value); }
     public void SetMinMax(Vector3 mn, Vector3 mx) { e = (mx - mn) * 0.5f; c = mn + e; }
-    public override string ToString() => "Center: " + c + ", Extents: " + e;
-}
-
-public struct Ray
-{
-    public Vector3 origin, direction;
-    public Ray(Vector3 o, Vector3 d) { origin = o; direction = d.normalized; }
-    public Vector3 GetPoint(float d) => origin + direction * d;
 }
 
 public static class Random
 {
-    static System.Random rng = new System.Random(1);
-    static int s = 1;
-    public static int seed { get => s; set { s = value; rng = new System.Random(value); } }
-    public static float value => (float)rng.NextDouble();
+    internal static System.Random rng = new System.Random(1);
     public static float Range(float a, float b) => a + (float)rng.NextDouble() * (b - a);
     public static int Range(int a, int b) => b <= a ? a : rng.Next(a, b);
 }

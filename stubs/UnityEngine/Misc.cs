@@ -9,38 +9,29 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine;
 
-public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, WebGLPlayer = 17 }
+public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 public static class Application
 {
     public static string loadedLevelName { get; internal set; } = "";
-    public static int loadedLevel { get; internal set; }
-    public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+    public static RuntimePlatform platform { get; } = RuntimePlatform.LinuxPlayer;
     public static bool isEditor { get; set; }
     public static bool isWebPlayer => false;
-    public static string dataPath => Directory.GetCurrentDirectory();
-    public static string persistentDataPath => Directory.GetCurrentDirectory();
     public static void LoadLevel(string name) => Player.LoadLevel(name);
     public static void Quit() { Player.quitRequested = true; Player.trace("quit"); }
-    public static void OpenURL(string url) => Player.trace("open url " + url);
 }
 
 public static class Debug
 {
     static string S(object o) => o == null ? "Null" : Convert.ToString(o, CultureInfo.InvariantCulture);
     public static void Log(object o) => Player.trace("log: " + S(o));
-    public static void Log(object o, Object ctx) => Log(o);
-    public static void LogWarning(object o) => Player.trace("warning: " + S(o));
-    public static void LogWarning(object o, Object ctx) => LogWarning(o);
     public static void LogError(object o) => Player.trace("error: " + S(o));
-    public static void LogError(object o, Object ctx) => LogError(o);
 }
 
 public struct LayerMask
 {
     static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "background" };
     public static int NameToLayer(string n) => Array.IndexOf(names, n) is int i && i >= 0 && n != "" ? i : -1;
-    public static string LayerToName(int l) => l >= 0 && l < names.Length ? names[l] : "";
 }
 
 public static class PlayerPrefs
@@ -62,13 +53,7 @@ public static class PlayerPrefs
     static string Get(string k, string type) => D.TryGetValue(k, out var v) && v.StartsWith(type) ? v.Substring(2) : null;
     static void Set(string k, string v) { D[k] = v; Save(); }
     public static int GetInt(string k, int def = 0) => Get(k, "i:") is string s ? int.Parse(s, CultureInfo.InvariantCulture) : def;
-    public static float GetFloat(string k, float def = 0) => Get(k, "f:") is string s ? float.Parse(s, CultureInfo.InvariantCulture) : def;
-    public static string GetString(string k, string def = "") => Get(k, "s:") ?? def;
     public static void SetInt(string k, int v) => Set(k, "i:" + v.ToString(CultureInfo.InvariantCulture));
-    public static void SetFloat(string k, float v) => Set(k, "f:" + v.ToString("R", CultureInfo.InvariantCulture));
-    public static void SetString(string k, string v) => Set(k, "s:" + v);
-    public static bool HasKey(string k) => D.ContainsKey(k);
-    public static void DeleteKey(string k) { D.Remove(k); Save(); }
     public static void DeleteAll() { D.Clear(); Save(); }
     public static void Save() => File.WriteAllLines(path, D.Select(kv => Esc(kv.Key) + "\t" + Esc(kv.Value)));
 }
@@ -76,14 +61,11 @@ public static class PlayerPrefs
 public class WWW
 {
     public static string redirectHost;
-    public string url { get; }
     public string error { get; }
     public byte[] bytes { get; } = new byte[0];
     public string text => System.Text.Encoding.UTF8.GetString(bytes);
-    public bool isDone => true;
     public WWW(string url)
     {
-        this.url = url;
         try
         {
             var uri = new Uri(url);
@@ -98,13 +80,6 @@ public class WWW
 }
 
 [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public Type m_Type0, m_Type1; public RequireComponent(Type t) { m_Type0 = t; } public RequireComponent(Type t, Type t1) { m_Type0 = t; m_Type1 = t1; } }
-[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menu) { } }
+[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public readonly float min, max; public RangeAttribute(float min, float max) { this.min = min; this.max = max; } }
-[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public readonly string tooltip; public TooltipAttribute(string t) { tooltip = t; } }
-[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string h) { header = h; } }
-[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
-[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)] public sealed class ContextMenu : Attribute { public ContextMenu(string name) { } }

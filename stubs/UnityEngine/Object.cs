@@ -14,7 +14,6 @@ public class Object
     internal bool destroyed;
     string _name;
     public virtual string name { get => _name ?? ""; set => _name = value; }
-    public int GetInstanceID() => id;
     internal virtual bool Alive => !destroyed;
     public override string ToString() => name + " (" + GetType().FullName + ")";
     public override bool Equals(object o) => o is Object ob ? this == ob : o == null && !Alive;
@@ -24,17 +23,12 @@ public class Object
     public static bool operator !=(Object a, Object b) => !(a == b);
     public static implicit operator bool(Object o) => !IsNull(o);
 
-    public static Object Instantiate(Object o) => Player.Instantiate(o, null, null);
-    public static Object Instantiate(Object o, Vector3 pos, Quaternion rot) => Player.Instantiate(o, pos, rot);
     public static T Instantiate<T>(T o) where T : Object => (T)Player.Instantiate(o, null, null);
     public static T Instantiate<T>(T o, Vector3 pos, Quaternion rot) where T : Object => (T)Player.Instantiate(o, pos, rot);
-    public static void Destroy(Object o) => Destroy(o, 0);
-    public static void Destroy(Object o, float t) { if (o is not null) Player.destroys.Add((o, Time.time + t)); }
+    public static void Destroy(Object o) { if (o is not null) Player.destroys.Add((o, Time.time)); }
     public static void DestroyImmediate(Object o) { if (o is not null) Player.DestroyNow(o, true); }
-    public static void DontDestroyOnLoad(Object o) { var g = o as GameObject ?? (o as Component)?.gameObject; if (g != null) g.transform.root.gameObject.keep = true; }
-    public static Object FindObjectOfType(Type t) => FindObjectsOfType(t).FirstOrDefault();
-    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-    public static Object[] FindObjectsOfType(Type t)
+    public static T FindObjectOfType<T>() where T : Object => (T)FindObjectsOfType(typeof(T)).FirstOrDefault();
+    internal static Object[] FindObjectsOfType(Type t)
     {
         var r = new List<Object>();
         foreach (var g in Player.objects.ToArray()) if (g.Alive && g.activeInHierarchy) { if (t.IsInstanceOfType(g)) r.Add(g); r.AddRange(g.comps.Where(c => c.Alive && t.IsInstanceOfType(c))); }
@@ -46,7 +40,7 @@ public class Object
 public sealed class GameObject : Object
 {
     internal readonly List<Component> comps = new();
-    internal bool asset, keep, active = true;
+    internal bool asset, active = true;
     public int layer;
     public string tag = "Untagged";
     public GameObject() : this("New Game Object") { }
@@ -59,7 +53,6 @@ public sealed class GameObject : Object
     }
     public Transform transform => (Transform)comps[0];
     public GameObject gameObject => this;
-    public bool activeSelf => active;
     public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
     public void SetActive(bool v) { active = v; if (v && !asset) Player.AwakeAll(this); }
     internal Component Add(Component c) { c.go = this; comps.Add(c); return c; }
@@ -74,15 +67,6 @@ public sealed class GameObject : Object
     public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
     public Component GetComponent(string type) => comps.FirstOrDefault(c => c.Alive && (c.GetType().Name == type || c.GetType().FullName == type));
     public T[] GetComponents<T>() => comps.Where(c => c.Alive).OfType<T>().ToArray();
-    public Component[] GetComponents(Type t) => comps.Where(c => c.Alive && t.IsInstanceOfType(c)).ToArray();
-    public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-    {
-        var r = new List<T>(); if (!includeInactive && !activeInHierarchy) return r.ToArray();
-        r.AddRange(GetComponents<T>());
-        foreach (Transform c in transform) r.AddRange(c.gameObject.GetComponentsInChildren<T>(includeInactive));
-        return r.ToArray();
-    }
     public void SendMessage(string m) => Player.Send(this, m, null, false);
     public void SendMessage(string m, object arg) => Player.Send(this, m, arg, true);
     public static GameObject Find(string name)
@@ -93,9 +77,7 @@ public sealed class GameObject : Object
             else if (g.Alive && g.activeInHierarchy && parts.Length == 1 && g.name == name) return g;
         return null;
     }
-    public Renderer renderer => GetComponent<Renderer>(); public Camera camera => GetComponent<Camera>(); public Light light => GetComponent<Light>();
-    public Animation animation => GetComponent<Animation>(); public AudioSource audio => GetComponent<AudioSource>();
-    public GUIText guiText => GetComponent<GUIText>(); public GUITexture guiTexture => GetComponent<GUITexture>();
+    public Renderer renderer => GetComponent<Renderer>();
 }
 
 public class Component : Object
@@ -105,18 +87,14 @@ public class Component : Object
     public override string name { get => go?.name ?? ""; set { if (go is not null) go.name = value; } }
     public GameObject gameObject => go;
     public Transform transform => go?.transform;
-    public string tag { get => go.tag; set => go.tag = value; }
+    public string tag => go.tag;
     public Component GetComponent(Type t) => go.GetComponent(t);
     public T GetComponent<T>() => go.GetComponent<T>();
-    public Component GetComponent(string t) => go.GetComponent(t);
     public T[] GetComponents<T>() => go.GetComponents<T>();
-    public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-    public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
     public void SendMessage(string m) => go.SendMessage(m);
     public void SendMessage(string m, object arg) => go.SendMessage(m, arg);
     public Renderer renderer => GetComponent<Renderer>(); public Camera camera => GetComponent<Camera>(); public Light light => GetComponent<Light>();
-    public Animation animation => GetComponent<Animation>(); public AudioSource audio => GetComponent<AudioSource>();
-    public GUIText guiText => GetComponent<GUIText>(); public GUITexture guiTexture => GetComponent<GUITexture>();
+    public Animation animation => GetComponent<Animation>();
 }
 
 public class Behaviour : Component { public bool enabled = true; }
@@ -125,24 +103,14 @@ public class MonoBehaviour : Behaviour
 {
     internal bool awoken, started;
     internal int guiDepth; // GUI.depth this behaviour last set; input goes to the lowest first
-    public bool useGUILayout = true;
     public static void print(object o) => Debug.Log(o);
     public Coroutine StartCoroutine(IEnumerator e) => Player.StartCoroutine(this, e);
-    public void StopCoroutine(IEnumerator e) { foreach (var c in Player.coroutines) if (c.owner == this && c.stack.Count > 0 && c.stack.Last() == e) c.done = true; }
-    public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-    public void StopAllCoroutines() { foreach (var c in Player.coroutines) if (c.owner == this) c.done = true; }
-    public void Invoke(string m, float t) => Player.invokes.Add(new Player.Inv { mb = this, m = m, at = Time.time + t, rep = -1 });
-    public void InvokeRepeating(string m, float t, float rep) => Player.invokes.Add(new Player.Inv { mb = this, m = m, at = Time.time + t, rep = rep });
-    public void CancelInvoke() => Player.invokes.RemoveAll(i => i.mb == this);
-    public void CancelInvoke(string m) => Player.invokes.RemoveAll(i => i.mb == this && i.m == m);
 }
 
-public class YieldInstruction { }
-public sealed class WaitForSeconds : YieldInstruction { internal float t; public WaitForSeconds(float s) { t = s; } }
-public sealed class Coroutine : YieldInstruction
+public sealed class Coroutine
 {
     internal MonoBehaviour owner; internal Stack<IEnumerator> stack = new();
-    internal bool done; internal float wait; internal int frame; internal Coroutine waitFor;
+    internal bool done; internal int frame; internal Coroutine waitFor;
 }
 
 public class Transform : Component, IEnumerable
@@ -152,24 +120,16 @@ public class Transform : Component, IEnumerable
     public Vector3 localPosition { get => lp; set => lp = value; }
     public Quaternion localRotation { get => lr; set => lr = value; }
     public Vector3 localScale { get => ls; set => ls = value; }
-    public Vector3 localEulerAngles { get => lr.eulerAngles; set => lr = Quaternion.Euler(value); }
     public Vector3 position { get => par is null ? lp : par.TransformPoint(lp); set => lp = par is null ? value : par.InverseTransformPoint(value); }
     public Quaternion rotation { get => par is null ? lr : par.rotation * lr; set => lr = par is null ? value : Quaternion.Inverse(par.rotation) * value; }
     public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-    public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-    public Vector3 right => rotation * Vector3.right;
-    public Vector3 up => rotation * Vector3.up;
     public Transform parent { get => par; set => SetParent(value, true); }
-    public void SetParent(Transform p) => SetParent(p, true);
     public void SetParent(Transform p, bool keepWorld)
     {
         var wp = position; var wr = rotation;
         par?.children.Remove(this); par = p; p?.children.Add(this);
         if (keepWorld) { position = wp; rotation = wr; }
     }
-    public Transform root => par is null ? this : par.root;
-    public int childCount => children.Count;
-    public Transform GetChild(int i) => children[i];
     public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
     public Transform Find(string path)
     {
@@ -181,17 +141,4 @@ public class Transform : Component, IEnumerable
     public Matrix4x4 worldToLocalMatrix => localToWorldMatrix.inverse;
     public Vector3 TransformPoint(Vector3 p) => localToWorldMatrix.MultiplyPoint3x4(p);
     public Vector3 InverseTransformPoint(Vector3 p) => worldToLocalMatrix.MultiplyPoint3x4(p);
-    public Vector3 TransformDirection(Vector3 d) => rotation * d;
-    public void Translate(Vector3 d) => Translate(d, Space.Self);
-    public void Translate(Vector3 d, Space s) => position += s == Space.Self ? TransformDirection(d) : d;
-    public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
-    public void Rotate(Vector3 e) => Rotate(e, Space.Self);
-    public void Rotate(Vector3 e, Space s) { var q = Quaternion.Euler(e); if (s == Space.Self) lr = lr * q; else rotation = q * rotation; }
-    public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-    public void Rotate(Vector3 axis, float angle) => lr = lr * Quaternion.AngleAxis(angle, axis);
-    public void LookAt(Transform t) => LookAt(t.position);
-    public void LookAt(Vector3 p) => LookAt(p, Vector3.up);
-    public void LookAt(Vector3 p, Vector3 up) { if (p != position) rotation = Quaternion.LookRotation(p - position, up); }
 }
-
-public enum Space { World, Self }

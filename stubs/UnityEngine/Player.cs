@@ -20,15 +20,12 @@ public static class Player
     public static Action<string> trace = Console.WriteLine;
     public static List<Control> controls = new();
     public static bool quitRequested;
-    public static string resourcesPath;
 
-    internal class Inv { public MonoBehaviour mb; public string m; public float at, rep; }
     internal static int building;
     internal static List<GameObject> objects = new();
     internal static List<MonoBehaviour> behaviours = new();
     internal static List<(Object o, float t)> destroys = new List<(Object, float)>();
     internal static List<Coroutine> coroutines = new();
-    internal static List<Inv> invokes = new();
     internal static bool inFrame;
     static string pendingLevel;
     static float fixedAcc;
@@ -41,20 +38,20 @@ public static class Player
     public static void Reset()
     {
         foreach (var g in objects) { g.destroyed = true; foreach (var c in g.comps) c.destroyed = true; }
-        objects.Clear(); behaviours.Clear(); destroys.Clear(); coroutines.Clear(); invokes.Clear();
+        objects.Clear(); behaviours.Clear(); destroys.Clear(); coroutines.Clear();
         pending.Clear(); events.Clear(); controls.Clear(); Input.Clear();
-        Time.time = 0; Time.timeScale = 1; Time.frameCount = 0; Time.realtimeSinceStartup = 0; Time.deltaTime = 1 / 30f; fixedAcc = 0;
-        Screen.width = 1024; Screen.height = 768; Random.seed = 1;
-        Application.loadedLevelName = ""; Application.loadedLevel = 0; Application.isEditor = false;
+        Time.time = 0; Time.timeScale = 1; Time.frameCount = 0; Time.deltaTime = 1 / 30f; fixedAcc = 0;
+        Screen.width = 1024; Screen.height = 768; Random.rng = new System.Random(1);
+        Application.loadedLevelName = ""; Application.isEditor = false;
         GUI.ResetState(); GUI.skin = null; Event.current = new Event { type = EventType.Layout };
         Resources.cache.Clear(); pendingLevel = null; quitRequested = false; building = 0; inFrame = false;
     }
     public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
-    public static void MouseMove(float x, float y) => pending.Add(() => { var d = Input.Move(x, y); if (Input.held[0]) Queue(EventType.MouseDrag, d); });
-    public static void MouseDown(float x, float y) => pending.Add(() => { var d = Input.Move(x, y); Input.down[0] = Input.held[0] = true; Queue(EventType.MouseDown, d); });
-    public static void MouseUp(float x, float y) => pending.Add(() => { var d = Input.Move(x, y); Input.up[0] = true; Input.held[0] = false; Queue(EventType.MouseUp, d); });
-    public static void KeyDown(KeyCode k) => pending.Add(() => { Input.keysDown.Add(k); Input.keys.Add(k); events.Add(new Event { type = EventType.KeyDown, keyCode = k, raw = Input.gui }); });
-    static void Queue(EventType t, Vector2 d) => events.Add(new Event { type = t, raw = Input.gui, delta = d });
+    public static void MouseMove(float x, float y) => pending.Add(() => { Input.Move(x, y); if (Input.held[0]) Queue(EventType.MouseDrag); });
+    public static void MouseDown(float x, float y) => pending.Add(() => { Input.Move(x, y); Input.down[0] = Input.held[0] = true; Input.press = Input.gui; Queue(EventType.MouseDown); });
+    public static void MouseUp(float x, float y) => pending.Add(() => { Input.Move(x, y); Input.held[0] = false; Queue(EventType.MouseUp); });
+    public static void KeyDown(KeyCode k) => pending.Add(() => { Input.keysDown.Add(k); Input.keys.Add(k); Queue(EventType.KeyDown); });
+    static void Queue(EventType t) => events.Add(new Event { type = t, raw = Input.gui });
 
     public static void Frame()
     {
@@ -62,7 +59,7 @@ public static class Player
         try
         {
             Input.BeginFrame(); foreach (var a in pending.ToList()) a(); pending.Clear();
-            Time.realtimeSinceStartup += 1 / 30f; Time.deltaTime = 1 / 30f * Time.timeScale; Time.time += Time.deltaTime; Time.frameCount++;
+            Time.deltaTime = 1 / 30f * Time.timeScale; Time.time += Time.deltaTime; Time.frameCount++;
             foreach (var mb in Live()) if (!mb.started) { mb.started = true; if (Call(mb, "Start", null) is IEnumerator e) StartCoroutine(mb, e); }
             fixedAcc += Time.deltaTime; float dt = Time.deltaTime;
             while (fixedAcc >= Time.fixedDeltaTime - 1e-6f) { fixedAcc -= Time.fixedDeltaTime; Time.deltaTime = Time.fixedDeltaTime; Each("FixedUpdate"); }
@@ -70,13 +67,6 @@ public static class Player
             Each("Update");
             foreach (var c in coroutines.ToList()) Resume(c);
             coroutines.RemoveAll(c => c.done);
-            foreach (var i in invokes.ToList())
-            {
-                if (!i.mb) { invokes.Remove(i); continue; }
-                if (Time.time < i.at - 1e-5f || !i.mb.gameObject.activeInHierarchy) continue;
-                if (i.rep < 0) invokes.Remove(i); else i.at += Math.Max(i.rep, Time.deltaTime);
-                Call(i.mb, i.m, null);
-            }
             Each("LateUpdate");
             var guis = Live(true).Where(mb => Find(mb.GetType(), "OnGUI") != null).ToList();
             foreach (var ev in events.ToList()) foreach (var mb in guis.OrderBy(g => g.guiDepth)) { Event.current = ev; OnGUI(mb); }
@@ -173,7 +163,7 @@ public static class Player
     internal static void LoadLevel(string name) { if (inFrame) pendingLevel = name; else Load(name); }
     static void Load(string name)
     {
-        foreach (var g in objects.Where(g => g.transform.parent is null && !g.keep).ToList()) DestroyNow(g, true);
+        foreach (var g in objects.Where(g => g.transform.parent is null).ToList()) DestroyNow(g, true);
         Application.loadedLevelName = name; trace("scene load " + name);
         builder?.Invoke(name);
     }
@@ -194,8 +184,8 @@ public static class Player
     {
         if (c.done) return;
         if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
-        if (c.frame >= Time.frameCount || Time.time < c.wait - 1e-5f || (c.waitFor != null && !c.waitFor.done)) return;
-        c.waitFor = null; c.wait = 0; Step(c);
+        if (c.frame >= Time.frameCount || (c.waitFor != null && !c.waitFor.done)) return;
+        c.waitFor = null; Step(c);
     }
     static void Step(Coroutine c)
     {
@@ -208,8 +198,7 @@ public static class Player
             if (!more) { c.stack.Pop(); continue; }
             var y = e.Current;
             if (y is IEnumerator n) { c.stack.Push(n); continue; }
-            if (y is WaitForSeconds w) c.wait = Time.time + w.t;
-            else if (y is Coroutine o && !o.done) c.waitFor = o;
+            if (y is Coroutine o && !o.done) c.waitFor = o;
             c.frame = Time.frameCount; return;
         }
     }

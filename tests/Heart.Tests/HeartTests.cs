@@ -15,20 +15,13 @@ public class HeartTests {
 
 	static int Count(string line) => Sim.Trace.Count(l => l == line);
 
-	public static void Drag(ValueSlider slider, float value){
-		float y = slider.bounds.y + 30, w = slider.bounds.width;
-		float from = (slider.sliderValue - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
-		float to = (value - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
-		Host.Drag(slider.bounds.x + from * w, y, slider.bounds.x + to * w, y);
-	}
-
 	[Fact]
 	public void HealthyHeartShowsItsValuesAndFollowsThePulseSlider(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
 		Player.Frames(2);
 		Assert.Equal(new[] { "65", "5.2", "120/80" }, Boxes());
 		Assert.Contains(Player.controls, c => c.kind == "Slider" && c.text == "65");
-		Drag(HeartWidgetManager.bPMSlider, 130);
+		Sim.Drag(HeartWidgetManager.bPMSlider, 130);
 		float systolic = Chn().systolic;
 		Assert.InRange(int.Parse(Boxes()[0]), 125, 135);
 		Assert.True(float.Parse(Boxes()[1], System.Globalization.CultureInfo.InvariantCulture) > 10f);
@@ -82,7 +75,7 @@ public class HeartTests {
 		Player.Frames(2);
 		HeartWidgetManager.illnessSlider.sliderValue = 85;
 		Player.Frames(30);
-		Drag(HeartWidgetManager.illnessSlider, 60);
+		Sim.Drag(HeartWidgetManager.illnessSlider, 60);
 		Player.Frames(2);
 		Assert.Equal(ControlHeartNormal.HeartCase.Arteriosclerosis, Chn().heartCase);
 		Assert.False(Provider.isHeartAttack);

@@ -41,6 +41,16 @@ public static class Sim {
 		Player.Frame();
 	}
 
+	/// <summary>
+	/// Drags the slider's handle from its value to VALUE.
+	/// </summary>
+	public static void Drag(ValueSlider slider, float value){
+		float y = slider.bounds.y + 30, w = slider.bounds.width;
+		float from = (slider.sliderValue - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
+		float to = (value - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
+		Host.Drag(slider.bounds.x + from * w, y, slider.bounds.x + to * w, y);
+	}
+
 	public static bool Click(string text){
 		return Host.Click(text);
 	}
