@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Cell scenes: "_BloodFlowController" (BloodController) with three blood lanes, three cholesterol
-/// lanes and one removal lane as its children, the particle billboards, the cholesterol particles,
+/// lanes and one removal lane as its children, and the aorta's flow (BloodController_Aorta) with
+/// its own such lanes on the same object, the particle billboards, the cholesterol particles,
 /// the "ParticleContainer" whose children each hold a mitochondrion with its "_Start" emitter, and
 /// in the high pressure cell the PBSpline that ControlHeartNormal.pBSystem drives.
 /// </summary>
@@ -19,6 +20,12 @@ public static partial class Builder {
 		bc.blutbahnen = Lanes<BlutEmitter>(flow, blood, 3, 0);
 		bc.cholesterinbahnen = Lanes<ParticleCholesterinEmitter>(flow, blood, 3, 0.2f);
 		bc.cholesterinbahnenOff = Lanes<ParticleCholesterinEmitterOff>(flow, blood, 1, -0.6f);
+		// The aorta's flow sits on the same object, so AnimateHeart's messages (pulse, narrowing, stop on
+		// exitus) reach it too; its lanes run above the vessel's.
+		BloodController_Aorta aorta = flow.AddComponent<BloodController_Aorta>();
+		aorta.blutbahnen = Lanes<BlutEmitter>(flow, blood, 3, 2);
+		aorta.cholesterinbahnen = Lanes<ParticleCholesterinEmitter_Aorta>(flow, blood, 3, 2.2f);
+		aorta.cholesterinbahnenOff = Lanes<ParticleCholesterinEmitterOff>(flow, blood, 1, 1.4f);
 
 		CholesterinParticleEmitter cp = new GameObject("CholesterinParticles").AddComponent<CholesterinParticleEmitter>();
 		cp.transform.position = new Vector3(0, -3, 0);

@@ -104,6 +104,24 @@ public class BloodTests {
 	}
 
 	[Fact]
+	public void AortaFlowPulsesWithTheHeartAndCountsThroughItsAortaLanes(){
+		Sim.Start(DioramaInfo.SCENE_CELL_HEALTHY);
+		BloodController_Aorta a = GameObject.Find("_BloodFlowController").GetComponent<BloodController_Aorta>();
+		a.SetWanne(100);
+		a.SetCholesterinCount(5);
+		Player.Frames(200);
+		Assert.Equal(Provider.pulse, a.frequency);
+		Assert.Equal(GameObject.Find("BlutEmitter0").GetComponent<BlutEmitter>().globalSpeedScale, a.blutbahnen[0].GetComponent<BlutEmitter>().globalSpeedScale);
+		int inCount = 0;
+		foreach (GameObject lane in a.cholesterinbahnen)
+			inCount += lane.GetComponent<ParticleCholesterinEmitter_Aorta>().inCount;
+		Assert.True(inCount > 0);
+		Assert.Equal(inCount, a.cholesterinIstwert);
+		Assert.Equal(0, a.cholesterinbahnen[0].GetComponent<ParticleCholesterinEmitter_Aorta>().numSimultanousSpawnsCholesterin);
+		Assert.Equal(0, Controller().cholesterinIstwert);
+	}
+
+	[Fact]
 	public void BillboardAngleWrapsAtFullTurn(){
 		Player.Reset();
 		new GameObject("cam").AddComponent<Camera>();
@@ -119,6 +137,28 @@ public class BloodTests {
 		Assert.True(Vector3.Distance(v[0], new Vector3(-0.5f, 0.5f, 0)) > 0.1f);
 		for (int i = 0; i < 4; i++)
 			Assert.True(Vector3.Distance(v[i], v[i + 4]) < 1e-5f && Vector3.Distance(v[i], v[i + 8]) < 1e-5f);
+	}
+
+	[Fact]
+	public void Billboards2BatchOneCameraFacingQuadPerAddUntilLateUpdate(){
+		Player.Reset();
+		Camera cam = new GameObject("cam").AddComponent<Camera>();
+		cam.transform.rotation = Quaternion.Euler(30, 90, 0);
+		ParticleBillboards2 pb = new GameObject("pb").AddComponent<ParticleBillboards2>();
+		pb.myCamera = cam;
+		pb.billboardMaterial = new Material((Shader)null);
+		Player.Frame();
+		Vector2[] uv = { Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero };
+		pb.StartBillboards();
+		for (int i = 0; i < 3; i++)
+			pb.AddBillboard(new Billboard2 { pos = new Vector3(i, 0, 0), angle = 300 * i, width = 1, height = 1, rotCenterX = 0.5f, rotCenterY = 0.5f }, uv);
+		Player.Frame();
+		Mesh m = MeshOf("Billboard Mesh");
+		Assert.Equal(3 * 6, m.triangles.Length);
+		for (int i = 0; i < 12; i++)
+			Assert.True(Mathf.Abs((Quaternion.Inverse(cam.transform.rotation) * (m.vertices[i] - new Vector3(i / 4, 0, 0))).z) < 1e-5f);
+		Player.Frame();
+		Assert.Empty(MeshOf("Billboard Mesh").triangles);
 	}
 
 	[Fact]
