@@ -12,6 +12,8 @@ public static class Host {
 
 	public static void Main(string[] args){
 		TextReader input = Console.In;
+		// The program's web requests stay on this machine: a closed port unless --www-host names a server.
+		WWW.redirectHost = "http://127.0.0.1:9";
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--editor") {
 				Application.isEditor = true;

@@ -92,7 +92,7 @@ public static class GUI
     internal static bool Tog(Rect abs, bool v, string text) { bool r = Click(abs, "Toggle", text) ? !v : v; return r; }
     internal static float Slide(Rect abs, float v, float a, float b)
     {
-        if (enabled && (E.type == EventType.MouseDown || E.type == EventType.MouseDrag) && abs.Contains(E.raw))
+        if (enabled && (E.type == EventType.MouseDown ? abs.Contains(E.raw) : E.type == EventType.MouseDrag && abs.Contains(Input.press)))
         {
             float f = (E.raw.x - abs.x) / abs.width;
             v = a + Mathf.Clamp01(f) * (b - a); E.Use();

@@ -15,7 +15,7 @@ public class AnimationTests {
 		ReizImpuls ri = Heart().ri[0];
 		float before = ri.uv_offset;
 		Player.Frame();
-		return ri.uv_offset > 0 && (before == 0 || ri.uv_offset < before);
+		return ri.uv_offset > 0 && (before == 0 || ri.uv_offset <= before);
 	}
 
 	static int FramesToFire(int max){

@@ -23,7 +23,7 @@ public class BloodTests {
 		Vector3[] v0 = MeshOf("Billboard Mesh").vertices;
 		Player.Frame();
 		Assert.True(lane.globalSpeedScale >= 0 && lane.globalSpeedScale <= 1 && lane.globalSpeedScale != s0);
-		Assert.NotEqual(v0, MeshOf("Billboard Mesh").vertices);
+		Assert.Equal(lane.lane[1].x * lane.speed * lane.globalSpeedScale * Time.deltaTime, MeshOf("Billboard Mesh").vertices[0].x - v0[0].x, 4);
 		Provider.setExitus();
 		Player.Frames(2);
 		Vector3[] v1 = MeshOf("Billboard Mesh").vertices;

@@ -82,12 +82,13 @@ public class CameraTests {
 		CameraSetter preset = Preset();
 		preset.position = new Vector3(3, 4, 5);
 		preset.Set();
-		Player.Frame();
 		Assert.Equal(preset.zoom, (Cam.transform.position - Cam.center).magnitude, 3);
 		CameraMovement move = new CameraMovement(1f);
 		move.SetGoalPosition(0, 0, -30);
+		Vector3 moved = Vector3.zero;
+		move.eachFrameCallBackAction = p => moved = Cam.transform.position; // before the camera places itself
 		move.FinishImmediately();
-		Assert.Equal(preset.zoom, (Cam.transform.position - Cam.center).magnitude, 3);
+		Assert.Equal(preset.zoom, (moved - Cam.center).magnitude, 3);
 		preset.cameraType = CoreCameraType.NO_CENTER_FREE;
 		preset.Set();
 		Player.Frame();
@@ -118,7 +119,9 @@ public class CameraTests {
 		CameraMovement move = new CameraMovement(2f);
 		move.SetSpline(spline, 0.5f);
 		move.Play();
-		Player.Frames(15);
+		Player.Frames(7);
+		Assert.True((Cam.transform.position - new Vector3(0, 0, -10)).magnitude > 0.5f);
+		Player.Frames(8);
 		Near(new Vector3(0, 0, -10), Cam.transform.position, 0.05f);
 		Player.Frames(31);
 		Near(spline.GetPositionOnSplineWithOverflow(move.percent), Cam.transform.position);

@@ -48,6 +48,15 @@ public class CoreTests {
 	}
 
 	[Fact]
+	public void AScreenSizeChangeRefitsTheBoxesAndTheBackground(){
+		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
+		Screen.SetResolution(2048, 768, false);
+		Player.Frame();
+		Assert.Equal(0.01f * 2048, MainInfoBox.instance.bounds.x, 3);
+		Assert.Equal(2050f / 2048 * 2 * 2048 / 768, Background.instance.transform.localScale.x, 3);
+	}
+
+	[Fact]
 	public void ExternalCoreStarterLoadsLanguagesInAwakeAndModulesInStart(){
 		Sim.Start(DioramaInfo.startScene);
 		Player.Reset();

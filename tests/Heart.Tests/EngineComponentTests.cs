@@ -90,7 +90,7 @@ public class EngineComponentTests {
 	public void MouseDragGivesDeltaDropsFirstPressedJumpAndZoomsWithZ(){
 		Fresh();
 		new GameObject("input").AddComponent<InputMouse>();
-		Player.MouseMove(100, 100);
+		Player.MouseMove(90, 100);
 		Player.Frame();
 		Player.MouseDown(100, 100);
 		Player.Frame();
@@ -98,6 +98,7 @@ public class EngineComponentTests {
 		Player.MouseMove(110, 95);
 		Player.Frame();
 		Assert.Equal(new Vector3(10, 5, 0), InputMouse.delta);
+		Assert.Equal(new Vector3(110, 95, 0), InputMouse.reverseMouse);
 		Player.MouseMove(400, 95);
 		Player.Frame();
 		Assert.Equal(Vector3.zero, InputMouse.delta);

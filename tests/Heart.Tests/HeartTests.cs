@@ -174,12 +174,16 @@ public class HeartTests {
 	public void EachRhythmLevelReachesTheOscilloscopes(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_RYTHMIC_FAILURE);
 		ControlRythmicFailure rhythm = Object.FindObjectOfType<ControlRythmicFailure>();
+		Oscilloscope ecg = GameObject.Find("Oscilloscope").GetComponent<Oscilloscope>();
+		OscilloscopeAorta aorta = GameObject.Find("OscilloscopeAorta").GetComponent<OscilloscopeAorta>();
 		Player.Frame();
 		foreach (int level in new[] { 0, 1, 2, 3, 4, 5 }) {
 			HeartWidgetManager.illnessSlider.sliderValue = level;
 			Player.Frame();
 			Assert.Equal(level, rhythm.temp);
-			Assert.True(GameObject.Find("Oscilloscope").GetComponent<Oscilloscope>().curveBlendingStarted);
+			// each level starts a new blend, from the other curve slot than the one before
+			Assert.Equal(level % 2 == 0 ? 1f : 0f, ecg.curveBlendAlpha, 1);
+			Assert.Equal(level % 2 == 0 ? 1f : 0f, aorta.curveBlendAlpha, 1);
 		}
 		bool defected = false;
 		for (int i = 0; i < 300; i++) {

@@ -18,7 +18,7 @@ public class SceneTests {
 		Sim.Start(DioramaInfo.startScene);
 		Player.Frame();
 		float[] ys = conditions.Select(key => Drawn("Button", Term(key).title).rect.y).ToArray();
-		Assert.Equal(ys.OrderBy(y => y), ys);
+		Assert.Equal(ys.OrderBy(y => y).Distinct(), ys);
 		Assert.NotNull(Drawn("Label", Term("heart_start_title").title));
 		Assert.NotNull(Drawn("Label", Term("heart_start_title").GetParagraphText(0)));
 	}
@@ -95,5 +95,7 @@ public class SceneTests {
 		Player.Frame();
 		Assert.True(Sim.Click("Test entry"));
 		Assert.Same(entry, called);
+		Application.LoadLevel(DioramaInfo.SCENE_COMPLETE_HEALTHY);
+		Assert.DoesNotContain(entry, OptionsMenu.entries);
 	}
 }

@@ -24,6 +24,19 @@ public class StartTests {
 	}
 
 	[Fact]
+	public void RequestedUpdateNoticeOpensAndTheNewsWaitForIt(){
+		Sim.Start(DioramaInfo.startScene);
+		UpdateNotification.notificationRequest = NewsNotification.notificationRequest = true;
+		Player.Frames(2);
+		string news = Language.actualCoreLanguage.GetTerm("core_news").title;
+		Assert.True(Drawn("Label", Language.actualCoreLanguage.GetTerm("core_update").title));
+		Assert.False(Drawn("Label", news));
+		Assert.True(Sim.Click("OK"));
+		Player.Frames(2);
+		Assert.True(Drawn("Label", news));
+	}
+
+	[Fact]
 	public void EscapeOpensTheQuitBoxAndEscapeAgainClosesIt(){
 		Sim.Start(DioramaInfo.startScene);
 		Player.KeyDown(KeyCode.Escape);
