@@ -26,16 +26,8 @@ public static partial class Builder {
 	}
 
 	private static void BuildScene(string scene){
-		int row = -1, column = -1;
-		for (int r = 0; r < DioramaInfo.sceneStructure.GetLength(0); r++) {
-			for (int c = 0; c < DioramaInfo.sceneStructure.GetLength(1); c++) {
-				SceneTermLink link = DioramaInfo.sceneStructure[r, c];
-				if (link != null && link.sceneName == scene) {
-					row = r;
-					column = c;
-				}
-			}
-		}
+		// the engine names the scene loaded before it builds it
+		int row = SceneManager.GetActualScenePositionY(), column = SceneManager.GetActualScenePositionX();
 		new GameObject("GlobalControl").AddComponent<GlobalControl>();
 		if (column == 0) {
 			BuildStart(scene);

@@ -12,8 +12,6 @@ public static class Host {
 
 	public static void Main(string[] args){
 		TextReader input = Console.In;
-		// The program's web requests stay on this machine: a closed port unless --www-host names a server.
-		WWW.redirectHost = "http://127.0.0.1:9";
 		for (int i = 0; i < args.Length; i++) {
 			if (args[i] == "--editor") {
 				Application.isEditor = true;
@@ -23,7 +21,7 @@ public static class Host {
 				input = new StreamReader(args[i]);
 			}
 		}
-		Start(Application.isEditor);
+		Start(Application.isEditor, DioramaInfo.startScene);
 		string line;
 		while ((line = input.ReadLine()) != null && !Player.quitRequested) {
 			if (!Command(line.Trim())) {
@@ -33,13 +31,15 @@ public static class Host {
 	}
 
 	/// <summary>
-	/// Starts the program at the start scene.
+	/// Starts the program at SCENE.
 	/// </summary>
-	public static void Start(bool editor){
+	public static void Start(bool editor, string scene){
 		Player.Reset();
 		Application.isEditor = editor;
+		// The program's web requests stay on this machine: a closed port unless --www-host or a test names a server.
+		WWW.redirectHost ??= "http://127.0.0.1:9";
 		Player.builder = Builder.Build;
-		Application.LoadLevel(DioramaInfo.startScene);
+		Application.LoadLevel(scene);
 		Player.Frame();
 	}
 

@@ -43,7 +43,6 @@ public class Navigator : MonoBehaviour, IGUIObject {
 	}
 
 	public void OnGUI (){
-		UpdateBounds ();
 		GUI.skin = Layout.GetGlobalSkin ();
 		for (int i = 0; i < labels.Count; i++) {
 			Rect rect = new Rect (bounds.x, bounds.y + i * buttonHeight, buttonWidth, buttonHeight);
@@ -53,7 +52,7 @@ public class Navigator : MonoBehaviour, IGUIObject {
 		}
 	}
 
-	// A column of buttons at the top right of the screen.
+	// A column of buttons at the top right of the screen; Settings calls it again when the screen size changes.
 	public void UpdateBounds (){
 		bounds = new Rect (Screen.width - buttonWidth - margin, margin, buttonWidth, labels.Count * buttonHeight);
 	}

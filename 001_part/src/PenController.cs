@@ -22,7 +22,7 @@ public class PenController : MonoBehaviour {
 			return;
 		}
 		// GUI coordinates, y down, as the strokes are drawn in OnGUI.
-		Vector2 point = new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+		Vector2 point = GUIObject.GetMousePosition ();
 		if (Input.GetMouseButtonDown (0) && offGUI) {
 			stroke = new DrawingControl.Stroke (GUIControl.pickedColor, DrawingOptions.size, DrawingOptions.isBrush);
 			stroke.points.Add (point);

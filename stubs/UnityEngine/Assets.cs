@@ -122,7 +122,7 @@ public class Camera : Behaviour
     {
         get
         {
-            var cams = Player.objects.Where(g => g.Alive && g.activeInHierarchy).SelectMany(g => g.comps.OfType<Camera>()).Where(c => c.Alive && c.enabled).ToList();
+            var cams = FindObjectsOfType<Camera>().Where(c => c.enabled).ToList();
             return cams.FirstOrDefault(c => c.tag == "MainCamera") ?? cams.FirstOrDefault();
         }
     }

@@ -89,7 +89,7 @@ public static class GUI
         if (E.type == EventType.MouseDown && abs.Contains(E.raw)) { E.Use(); return true; }
         return Input.held[0] && abs.Contains(Input.gui);
     }
-    internal static bool Tog(Rect abs, bool v, string text) { bool r = Click(abs, "Toggle", text) ? !v : v; return r; }
+    internal static bool Tog(Rect abs, bool v, string text) => Click(abs, "Toggle", text) ? !v : v;
     internal static float Slide(Rect abs, float v, float a, float b)
     {
         if (enabled && (E.type == EventType.MouseDown ? abs.Contains(E.raw) : E.type == EventType.MouseDrag && abs.Contains(Input.press)))

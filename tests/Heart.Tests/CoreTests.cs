@@ -74,7 +74,7 @@ public class CoreTests {
 	public void ModulesAreFoundByReflectionAndAMissingFieldIsLogged(){
 		Sim.Start(DioramaInfo.startScene);
 		Assert.False(CoreModules.termEditor);
-		Assert.True(CoreModules.socialLink && CoreModules.socialLink);
+		Assert.True(CoreModules.sketch && CoreModules.socialLink);
 		Assert.Single(CoreModules.moduleInfos, m => m.name == SocialLinkControl.moduleName);
 
 		MethodInfo reflect = typeof(CoreModules).GetMethod("ReflectModule", BindingFlags.NonPublic | BindingFlags.Static);
@@ -121,9 +121,9 @@ public class CoreTests {
 		Assert.NotNull(GlobalControl.instance.GetComponent<CoreDebug>());
 		Assert.Contains(Player.controls, c => c.text == "count: " + GUIObject.GetGUIObjectList().Length);
 
-		Assert.True(Sim.Click("show logs"));
+		Assert.True(Host.Click("show logs"));
 		Assert.NotNull(Debugger.instance);
-		Assert.True(Sim.Click("x"));
+		Assert.True(Host.Click("x"));
 		Assert.False(CoreDebug.showDebugWindow);
 		Assert.Null(GlobalControl.instance.GetComponent<CoreDebug>());
 	}

@@ -5,7 +5,6 @@ public class HostTests {
 	[Fact]
 	public void StartSceneIsBuiltAndFramesRunThroughIt(){
 		Sim.Start(DioramaInfo.startScene);
-		Host.Start(false);
 		int frame = Time.frameCount;
 		Assert.True(Host.Command("frames 10"));
 		Assert.Equal(frame + 10, Time.frameCount);

@@ -9,7 +9,7 @@ public class SceneTests {
 	static Player.Control Drawn(string kind, string text) => Player.controls.Find(c => c.kind == kind && c.text == text);
 
 	static void ClickAndLoad(string text){
-		Assert.True(Sim.Click(text), text);
+		Assert.True(Host.Click(text), text);
 		Sim.WhileLoading();
 	}
 
@@ -93,7 +93,7 @@ public class SceneTests {
 		OptionsEntry entry = new OptionsEntry("test_entry", "test") { text = "Test entry", callFunction = o => called = o };
 		Assert.Contains(entry, OptionsMenu.entries);
 		Player.Frame();
-		Assert.True(Sim.Click("Test entry"));
+		Assert.True(Host.Click("Test entry"));
 		Assert.Same(entry, called);
 		Application.LoadLevel(DioramaInfo.SCENE_COMPLETE_HEALTHY);
 		Assert.DoesNotContain(entry, OptionsMenu.entries);

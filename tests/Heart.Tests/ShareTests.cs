@@ -42,7 +42,7 @@ public class ShareTests {
 			MainInfoBox.instance.languageTerm = term;
 			Player.Frame();
 		}
-		Assert.True(Sim.Click("Facebook"));
+		Assert.True(Host.Click("Facebook"));
 	}
 
 	static void Dialog(string name, string description){

@@ -13,7 +13,6 @@ public static class Sim {
 	/// screen is turned off as a user who chose "don't show again".
 	/// </summary>
 	public static void Start(string scene, bool editor = false, bool welcome = false){
-		Player.Reset();
 		Trace.Clear();
 		Player.trace = Trace.Add;
 		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "heart-tests-prefs.txt");
@@ -21,14 +20,7 @@ public static class Sim {
 		if (!welcome) {
 			PlayerPrefs.SetInt("dontShowWelcomeScreenV2", 1);
 		}
-		Application.isEditor = editor;
-		// The program's web requests stay on this machine: a closed port unless a test serves them.
-		if (WWW.redirectHost == null) {
-			WWW.redirectHost = "http://127.0.0.1:9";
-		}
-		Player.builder = Builder.Build;
-		Application.LoadLevel(scene);
-		Player.Frame();
+		Host.Start(editor, scene);
 	}
 
 	/// <summary>
@@ -49,10 +41,6 @@ public static class Sim {
 		float from = (slider.sliderValue - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
 		float to = (value - slider.sliderValueMin) / (slider.sliderValueMax - slider.sliderValueMin);
 		Host.Drag(slider.bounds.x + from * w, y, slider.bounds.x + to * w, y);
-	}
-
-	public static bool Click(string text){
-		return Host.Click(text);
 	}
 
 	public static bool Traced(string text){

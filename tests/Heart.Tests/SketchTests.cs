@@ -8,7 +8,7 @@ public class SketchTests {
 	// From the start of a heart scene, the sketch entry of the main info box opens the palette.
 	static void OpenSketch(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
-		Assert.True(Sim.Click("Sketch"));
+		Assert.True(Host.Click("Sketch"));
 		Player.Frame();
 		Assert.NotNull(SketchPaletteInfoBox.instance);
 	}
@@ -42,7 +42,7 @@ public class SketchTests {
 		Host.Drag(500, 400, 600, 450);
 		Assert.Equal(0, Dots());
 		Assert.NotEqual(view, CameraControl.instance.rotation);
-		Assert.True(Sim.Click("x"));
+		Assert.True(Host.Click("x"));
 		Assert.Null(SketchPaletteInfoBox.instance);
 		Assert.Null(GameObject.Find("sketch"));
 		Assert.Null(GameObject.Find("pen"));

@@ -12,13 +12,13 @@ public class StartTests {
 		Player.Frame();
 		string title = Language.actualCoreLanguage.GetTerm("core_welcome").title;
 		Assert.True(Drawn("Label", title));
-		Assert.True(Sim.Click("Don't show again"));
+		Assert.True(Host.Click("Don't show again"));
 		Player.Frame();
 		Assert.False(Drawn("Label", title));
 		Assert.Contains("dontShowWelcomeScreenV2", File.ReadAllText(PlayerPrefs.path));
 
 		WelcomeScreen.wasShown = false; // a new run of the program
-		Host.Start(false);
+		Host.Start(false, DioramaInfo.startScene);
 		Player.Frame();
 		Assert.False(Drawn("Label", title));
 	}
@@ -31,7 +31,7 @@ public class StartTests {
 		string news = Language.actualCoreLanguage.GetTerm("core_news").title;
 		Assert.True(Drawn("Label", Language.actualCoreLanguage.GetTerm("core_update").title));
 		Assert.False(Drawn("Label", news));
-		Assert.True(Sim.Click("OK"));
+		Assert.True(Host.Click("OK"));
 		Player.Frames(2);
 		Assert.True(Drawn("Label", news));
 	}
@@ -52,13 +52,13 @@ public class StartTests {
 		Sim.Start(DioramaInfo.startScene);
 		Player.KeyDown(KeyCode.Escape);
 		Player.Frames(2);
-		Assert.True(Sim.Click("Cancel"));
+		Assert.True(Host.Click("Cancel"));
 		Player.Frame();
 		Assert.False(Drawn("Button", "Quit"));
 		Assert.False(Player.quitRequested);
 		Player.KeyDown(KeyCode.Escape);
 		Player.Frames(2);
-		Assert.True(Sim.Click("Quit"));
+		Assert.True(Host.Click("Quit"));
 		Assert.True(Player.quitRequested);
 	}
 }
