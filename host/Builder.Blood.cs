@@ -4,7 +4,7 @@ using UnityEngine;
 /// Cell scenes: "_BloodFlowController" (BloodController) with three blood lanes, three cholesterol
 /// lanes and one removal lane as its children, and the aorta's flow (BloodController_Aorta) with
 /// its own such lanes on the same object, the particle billboards, the cholesterol particles,
-/// the "ParticleContainer" whose children each hold a mitochondrion with its "_Start" emitter, and
+/// the "ParticleContainer" whose child holds a mitochondrion with its "_Start" emitter, and
 /// in the high pressure cell the PBSpline that ControlHeartNormal.pBSystem drives.
 /// </summary>
 public static partial class Builder {
@@ -32,18 +32,17 @@ public static partial class Builder {
 		cp.billboards = BloodBillboards("Billboard Mesh Cholesterin", "Cholesterin");
 		cp.osc = Object.FindObjectOfType<OscilloscopeFlow>();
 
+		// one mitochondrion: AnimateHeart drives the first "_Start" it finds
 		GameObject pc = new GameObject("ParticleContainer");
-		for (int i = 0; i < 2; i++) {
-			GameObject m = new GameObject("Mitochondrium" + i);
-			m.transform.parent = pc.transform;
-			m.transform.position = new Vector3(3 * i, 3, 2);
-			GameObject start = new GameObject("_Start");
-			start.transform.parent = m.transform;
-			start.transform.position = new Vector3(3 * i - 2, 3, 0);
-			ParticleMitochondrienEmitter e = start.AddComponent<ParticleMitochondrienEmitter>();
-			e.attractors = new Transform[] { m.transform };
-			e.billboards = micro;
-		}
+		GameObject m = new GameObject("Mitochondrium");
+		m.transform.parent = pc.transform;
+		m.transform.position = new Vector3(0, 3, 2);
+		GameObject start = new GameObject("_Start");
+		start.transform.parent = m.transform;
+		start.transform.position = new Vector3(-2, 3, 0);
+		ParticleMitochondrienEmitter e = start.AddComponent<ParticleMitochondrienEmitter>();
+		e.attractors = new Transform[] { m.transform };
+		e.billboards = micro;
 
 		ControlHeartNormal chn = Object.FindObjectOfType<ControlHeartNormal>();
 		if (column == 3 && chn != null) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Lights to the shaders: complete scenes hold the main light with its proxy, cut and net scenes the
-/// three preset lights with their followers. The sketch and share modules' prefabs.
+/// three preset lights with their followers.
 /// </summary>
 public static partial class Builder {
 
@@ -21,16 +21,6 @@ public static partial class Builder {
 			follower.AddComponent<Light>();
 			if (row == 1) follower.AddComponent<CutLightFollower>().lightNr = i;
 			else follower.AddComponent<NetLightFollower>().lightNr = i;
-		}
-	}
-
-	static partial void BuildPrefab(string path, ref GameObject root){
-		if (path == "core/modules/sketch/sketchControl") {
-			root = new GameObject("sketchControl");
-			root.AddComponent<SketchControl>();
-		} else if (path == "core/modules/socialLink/socialLinkControl") {
-			root = new GameObject("socialLinkControl");
-			root.AddComponent<SocialLinkControl>();
 		}
 	}
 }

@@ -13,13 +13,10 @@ public static partial class Builder {
 	static partial void BuildAnimation(string scene, int column, int row);
 	static partial void BuildCamera(string scene, int column, int row);
 	static partial void BuildLights(string scene, int column, int row);
-	static partial void BuildPrefab(string path, ref GameObject root);
 
 	public static GameObject Build(string name){
 		if (name.Contains("/")) {
-			GameObject root = BuildCorePrefab(name);
-			BuildPrefab(name, ref root);
-			return root;
+			return BuildCorePrefab(name);
 		}
 		BuildScene(name);
 		return null;
@@ -56,6 +53,16 @@ public static partial class Builder {
 			root.tag = "MainCamera";
 			root.AddComponent<Camera>();
 			root.AddComponent<CameraControl>();
+			return root;
+		}
+		if (path == "core/modules/sketch/sketchControl") {
+			GameObject root = new GameObject("sketchControl");
+			root.AddComponent<SketchControl>();
+			return root;
+		}
+		if (path == "core/modules/socialLink/socialLinkControl") {
+			GameObject root = new GameObject("socialLinkControl");
+			root.AddComponent<SocialLinkControl>();
 			return root;
 		}
 		return null;

@@ -64,7 +64,11 @@ public static class Host {
 			}
 			break;
 		case "drag":
-			Drag(Num(w[1]), Num(w[2]), Num(w[3]), Num(w[4]));
+			Drag(Num(w[1]), Num(w[2]), Num(w[3]), Num(w[4]), w.Length > 5 ? int.Parse(w[5]) : 0);
+			break;
+		case "scroll":
+			Player.Scroll(Num(rest));
+			Player.Frame();
 			break;
 		case "key":
 			if (Enum.TryParse(rest, out KeyCode key)) {
@@ -116,16 +120,19 @@ public static class Host {
 		Player.Frame();
 	}
 
-	public static void Drag(float x1, float y1, float x2, float y2){
+	/// <summary>
+	/// Drags with BUTTON: 0 the left, 1 the right.
+	/// </summary>
+	public static void Drag(float x1, float y1, float x2, float y2, int button = 0){
 		const int steps = 5;
 		Player.MouseMove(x1, y1);
-		Player.MouseDown(x1, y1);
+		Player.MouseDown(x1, y1, button);
 		Player.Frame();
 		for (int i = 1; i <= steps; i++) {
 			Player.MouseMove(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps);
 			Player.Frame();
 		}
-		Player.MouseUp(x2, y2);
+		Player.MouseUp(x2, y2, button);
 		Player.Frame();
 	}
 }

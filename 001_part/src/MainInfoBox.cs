@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The info box of a grid scene: the scene's title and its scene-related paragraphs, a reset
 /// button that restarts the scene (highlighted when highlightResetButton is set) and the options
-/// menu entries. With dontShowContent (start menu) the box is not drawn.
+/// menu entries. With dontShowContent (start menu) the box is not drawn. Outside the grid (the
+/// tutorial scene) there is no term: the box has no title or paragraphs.
 /// </summary>
 public class MainInfoBox : InfoBox {
 
@@ -15,7 +16,8 @@ public class MainInfoBox : InfoBox {
 
 	public override void Awake (){
 		instance = this;
-		languageTerm = SceneManager.GetActualSceneTermLink ().term;
+		SceneTermLink link = SceneManager.GetActualSceneTermLink ();
+		languageTerm = link == null ? null : link.term;
 
 		SetOptions (0, true, false);
 		SetRelativeBounds (0.01f, 0.02f, 0.3f, 0.6f);
@@ -30,11 +32,13 @@ public class MainInfoBox : InfoBox {
 	}
 
 	protected override string GetTitle (){
-		return languageTerm.title;
+		return languageTerm == null ? "" : languageTerm.title;
 	}
 
 	protected override void DrawMainContent (){
-		DrawParagraphs (languageTerm.sceneRelatedContent);
+		if (languageTerm != null) {
+			DrawParagraphs (languageTerm.sceneRelatedContent);
+		}
 
 		InfoBoxLayout.DrawSpace ();
 		Color color = GUI.color;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Tutorial scene marker. isTutorialScene is read before the component exists, so it is computed
-/// from the loaded level; no tutorial scene is part of this diorama, so it is false here.
+/// from the loaded level; the tutorial scene lies outside the scene grid.
 /// </summary>
 public class Tutorial : MonoBehaviour {
 

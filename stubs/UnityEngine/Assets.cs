@@ -94,11 +94,13 @@ public class AudioClip : Object { public float length { get; } = 0.5f; }
 public class AudioSource : Behaviour
 {
     public AudioClip clip; public float volume = 1; public bool loop, playOnAwake = true;
-    bool playing; float start, oneShotEnd; string last;
-    public bool isPlaying => (playing && clip != null && (loop || Time.time - start < clip.length)) || Time.time < oneShotEnd;
-    public void Play() { if (clip is null) return; playing = true; start = Time.time; last = clip.name; Player.trace("sound play " + clip.name); }
-    public void PlayOneShot(AudioClip c) { if (c is null) return; oneShotEnd = Math.Max(oneShotEnd, Time.time + c.length); last = c.name; Player.trace("sound play " + c.name); }
-    public void Stop() { if (isPlaying) Player.trace("sound stop " + (clip?.name ?? last)); playing = false; oneShotEnd = 0; }
+    bool playing; float start, oneShotEnd;
+    bool clipPlaying => playing && clip != null && (loop || Time.time - start < clip.length);
+    public bool isPlaying => clipPlaying || Time.time < oneShotEnd;
+    public void Play() { if (clip is null) return; playing = true; start = Time.time; Player.trace("sound play " + clip.name); }
+    public void PlayOneShot(AudioClip c) { if (c is null) return; oneShotEnd = Math.Max(oneShotEnd, Time.time + c.length); Player.trace("sound play " + c.name); }
+    // A stop is written only for the source's clip when it was playing; one-shots are cut silently.
+    public void Stop() { if (clipPlaying) Player.trace("sound stop " + clip.name); playing = false; oneShotEnd = 0; }
 }
 
 public class AnimationState

@@ -9,6 +9,7 @@ public static class Input
     internal static bool[] down = new bool[3], held = new bool[3];
     internal static HashSet<KeyCode> keys = new(), keysDown = new();
     internal static Vector2 gui, press;
+    internal static float wheel;
     public static Vector3 mousePosition => new Vector3(gui.x, Screen.height - gui.y, 0);
     public static bool GetMouseButton(int b) => held[b];
     public static bool GetMouseButtonDown(int b) => down[b];
@@ -17,11 +18,11 @@ public static class Input
     public static bool anyKeyDown => keysDown.Count > 0 || down.Any(b => b);
     public static int touchCount => 0;
     public static Touch GetTouch(int i) => new Touch();
-    public static float GetAxis(string name) => 0;
+    public static float GetAxis(string name) => name == "Mouse ScrollWheel" ? wheel : 0;
     internal static void BeginFrame()
     {
         for (int i = 0; i < 3; i++) down[i] = false;
-        keys.Clear(); keysDown.Clear();
+        keys.Clear(); keysDown.Clear(); wheel = 0;
     }
     internal static void Move(float x, float y) { gui = new Vector2(x, y); }
     internal static void Clear() { BeginFrame(); held = new bool[3]; gui = Vector2.zero; }

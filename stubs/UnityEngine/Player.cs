@@ -48,8 +48,10 @@ public static class Player
     }
     public static void Frames(int n) { for (int i = 0; i < n; i++) Frame(); }
     public static void MouseMove(float x, float y) => pending.Add(() => { Input.Move(x, y); if (Input.held[0]) Queue(EventType.MouseDrag); });
-    public static void MouseDown(float x, float y) => pending.Add(() => { Input.Move(x, y); Input.down[0] = Input.held[0] = true; Input.press = Input.gui; Queue(EventType.MouseDown); });
-    public static void MouseUp(float x, float y) => pending.Add(() => { Input.Move(x, y); Input.held[0] = false; Queue(EventType.MouseUp); });
+    // The GUI takes the left button only; the right one is state for Input.GetMouseButton (1).
+    public static void MouseDown(float x, float y, int button = 0) => pending.Add(() => { Input.Move(x, y); Input.down[button] = Input.held[button] = true; if (button == 0) { Input.press = Input.gui; Queue(EventType.MouseDown); } });
+    public static void MouseUp(float x, float y, int button = 0) => pending.Add(() => { Input.Move(x, y); Input.held[button] = false; if (button == 0) Queue(EventType.MouseUp); });
+    public static void Scroll(float delta) => pending.Add(() => Input.wheel = delta);
     public static void KeyDown(KeyCode k) => pending.Add(() => { Input.keysDown.Add(k); Input.keys.Add(k); Queue(EventType.KeyDown); });
     static void Queue(EventType t) => events.Add(new Event { type = t, raw = Input.gui });
 

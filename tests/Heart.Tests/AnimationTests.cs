@@ -141,7 +141,11 @@ public class AnimationTests {
 	}
 
 	[Fact]
-	public void EveryEasingRunsFromZeroToOne(){
+	public void EveryEasingRunsFromZeroToOneThroughItsOwnCurve(){
+		// ease in at a quarter: linear, sine, quad, cubic, quart, quint, expo, circ, elastic, back, bounce
+		float[] quarter = { 0.25f, 0.07612f, 0.0625f, 0.015625f, 0.003906f, 0.000977f, 0.005524f, 0.031754f, -0.005524f, -0.064137f, 0.027344f };
+		for (int type = 0; type <= 10; type++)
+			Assert.Equal(quarter[type], TransitionCS.Calc(type, 0, 0.25f), 4);
 		for (int type = 0; type <= 10; type++)
 			for (int ease = 0; ease <= 2; ease++)
 				foreach (int multi in new[] { 0, 2 }) {

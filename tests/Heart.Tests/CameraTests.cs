@@ -148,6 +148,20 @@ public class CameraTests {
 	}
 
 	[Fact]
+	public void WheelZoomsWithinItsLimitsAndRightDragOnlyTilts(){
+		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
+		float zoom = Cam.zoom;
+		Host.Command("scroll 1");
+		Assert.InRange(Cam.zoom, Cam.zoomLimitMin, zoom - 0.001f);
+		Host.Command("scroll -1000");
+		Assert.Equal(Cam.zoomLimitMax, Cam.zoom);
+		Vector3 rotation = Cam.rotation;
+		Host.Command("drag 600 600 700 560 1");
+		Assert.NotEqual(rotation.x, Cam.rotation.x);
+		Assert.Equal(rotation.y, Cam.rotation.y);
+	}
+
+	[Fact]
 	public void BackgroundFillsTheScreenAndFadesThroughFade(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
 		Background background = Background.instance;

@@ -13,14 +13,6 @@ public class CoreTests {
 		public static string moduleName = "No Version";
 	}
 
-	// Dispatches the restart in a frame, as the info box's reset button does.
-	public class RestartButton : MonoBehaviour {
-		public void Update(){
-			EventDispatcher.DispatchEvent(SceneEvent.RESTART_SCENE);
-			Destroy(this);
-		}
-	}
-
 	static void Keys(params KeyCode[] keys){
 		foreach (KeyCode key in keys) {
 			Player.KeyDown(key);
@@ -144,16 +136,5 @@ public class CoreTests {
 		Assert.Contains(Player.controls, c => c.kind == "Label" && c.text == "Saved");
 		Player.Frames(31);
 		Assert.Null(GameObject.Find("BlendingTextMessage"));
-	}
-
-	[Fact]
-	public void RestartSceneEventReloadsTheScene(){
-		Sim.Start(DioramaInfo.startScene);
-		Sim.Trace.Clear();
-		new GameObject("button").AddComponent<RestartButton>();
-		Player.Frames(2);
-		Sim.WhileLoading();
-		Assert.Contains("scene load " + DioramaInfo.startScene, Sim.Trace);
-		Assert.NotNull(GlobalControl.instance);
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,6 +15,18 @@ public class HeartTests {
 	static string[] Boxes() => Player.controls.Where(c => c.kind == "Box" && c.rect.x > Screen.width / 2).Select(c => c.text).ToArray();
 
 	static int Count(string line) => Sim.Trace.Count(l => l == line);
+
+	static object Private(object o, string name) => o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+
+	static MonoBehaviour[] Oscilloscopes() => new MonoBehaviour[] { Object.FindObjectOfType<Oscilloscope>(), Object.FindObjectOfType<OscilloscopeAorta>(), OscilloscopeFlow.instance };
+
+	// Each oscilloscope blends toward TABLE: the slot its last curve change filled holds that table.
+	static void BlendsTo(string table, params MonoBehaviour[] oscilloscopes){
+		foreach (MonoBehaviour osc in oscilloscopes) {
+			string slot = (int)Private(osc, "curveBlendingDirection") == -1 ? "heartBeat" : "heartBeat2";
+			Assert.True(Private(osc, table) == Private(osc, slot), osc.GetType().Name + " does not blend to " + table);
+		}
+	}
 
 	[Fact]
 	public void HealthyHeartShowsItsValuesAndFollowsThePulseSlider(){
@@ -48,11 +61,13 @@ public class HeartTests {
 	[Fact]
 	public void HeartAttackAboveEightyEndsInDeathAfterTheCountdown(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_ARTEROSCLEROSIS);
-		Player.Frames(2);
+		Player.Frames(30); // a beat sounds on the warning's source
 		HeartWidgetManager.illnessSlider.sliderValue = 85;
 		Player.Frames(3); // the illness reaches the attack check the frame after it is read
 		Assert.Equal(ControlHeartNormal.HeartCase.HeartAttack, Chn().heartCase);
 		Assert.True(Provider.isHeartAttack && Sim.Traced("sound play alert"));
+		Assert.False(Sim.Traced("sound stop warning")); // the warning never played
+		BlendsTo("gCurve2", Oscilloscopes());
 		Assert.Contains(Player.controls, c => c.kind == "RepeatButton");
 		Player.Frames(150);
 		Assert.InRange(HeartWidgetManager.bPMSlider.sliderValue, 180f, 220f);
@@ -64,6 +79,7 @@ public class HeartTests {
 		Assert.Equal(ControlHeartNormal.HeartCase.Exitus, Chn().heartCase);
 		Assert.True(Provider.isExitus && !Provider.isHeartAttack);
 		Assert.True(Sim.Traced("sound stop alert") && Sim.Traced("sound play death"));
+		BlendsTo("gCurve5", Oscilloscopes());
 		Player.Frames(200);
 		Assert.Equal("0", Boxes()[0]);
 		Assert.Equal(0f, Chn().GetComponents<AudioSource>()[2].volume);
@@ -80,6 +96,7 @@ public class HeartTests {
 		Assert.Equal(ControlHeartNormal.HeartCase.Arteriosclerosis, Chn().heartCase);
 		Assert.False(Provider.isHeartAttack);
 		Assert.True(Sim.Traced("sound stop alert"));
+		BlendsTo("gCurve0", Oscilloscopes());
 		Assert.True(HeartWidgetManager.bPMSlider.show);
 		Assert.Equal(65f, HeartWidgetManager.bPMSlider.sliderValue);
 	}
@@ -184,6 +201,9 @@ public class HeartTests {
 			// each level starts a new blend, from the other curve slot than the one before
 			Assert.Equal(level % 2 == 0 ? 1f : 0f, ecg.curveBlendAlpha, 1);
 			Assert.Equal(level % 2 == 0 ? 1f : 0f, aorta.curveBlendAlpha, 1);
+			if (level > 0) {
+				BlendsTo("gCurveArrhythmia" + level, Oscilloscopes());
+			}
 		}
 		bool defected = false;
 		for (int i = 0; i < 300; i++) {
@@ -193,6 +213,8 @@ public class HeartTests {
 		Assert.True(defected);
 		HeartWidgetManager.illnessSlider.sliderValue = 0;
 		Player.Frame(); // the flow oscilloscope updates before the control switches its curve
+		BlendsTo("gCurveArrhythmia0", ecg, aorta);
+		BlendsTo("gCurve0", OscilloscopeFlow.instance);
 		for (int i = 0; i < 300; i++) {
 			Player.Frame();
 			Assert.False(OscilloscopeFlow.isSegmentDefected);

@@ -26,9 +26,11 @@ public class SceneTests {
 	[Fact]
 	public void ClickingAnEntryLoadsItsSceneThroughTheLoadingScene(){
 		Sim.Start(DioramaInfo.startScene);
-		ClickAndLoad(Term(DioramaInfo.TERM_ARTEROSCLEROSIS).title);
+		Assert.True(Host.Click(Term(DioramaInfo.TERM_ARTEROSCLEROSIS).title));
+		Player.Frames(10); // the background fades out over SceneManager.fadeTime before the target loads
+		Assert.Equal(SceneManager.loadingScene, Application.loadedLevelName);
+		Sim.WhileLoading();
 		Assert.Equal(DioramaInfo.SCENE_COMPLETE_ARTEROSCLEROSIS, Application.loadedLevelName);
-		Assert.True(Sim.Traced("scene load scene_loading"));
 		Assert.True(Background.instance.fadeInEnabled);
 		Assert.NotNull(Drawn("Label", Term(DioramaInfo.TERM_ARTEROSCLEROSIS).title));
 	}
@@ -84,6 +86,16 @@ public class SceneTests {
 		Sim.Trace.Clear();
 		ClickAndLoad("Reset scene");
 		Assert.Equal(new[] { "scene load scene_loading", "scene load " + DioramaInfo.SCENE_COMPLETE_HEALTHY }, Sim.Trace.Where(l => l.StartsWith("scene load")));
+	}
+
+	[Fact]
+	public void MainInfoBoxDrawsWithoutATermInTheTutorialSceneAndStillResets(){
+		Sim.Start(Tutorial.tutorialScene);
+		Player.Frame();
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
+		ClickAndLoad("Reset scene");
+		Assert.Equal(Tutorial.tutorialScene, Application.loadedLevelName);
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
 	}
 
 	[Fact]
