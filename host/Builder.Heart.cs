@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Heart scenes: the widgets, the three oscilloscopes (ECG, aorta, flow) with their highlighter
-/// template "PongHighLighter", "Controller" with ControlHeartNormal (the case of the column) and the
+/// Heart scenes: the widgets, the three oscilloscopes (ECG, aorta, flow; the ECG with the highlighter
+/// template "PongHighLighter"), "Controller" with ControlHeartNormal (the case of the column) and the
 /// HeartbeatPlayer on the flow curve, the three conventional medicine sliders under their switcher,
 /// the running figure, and in the rhythm column ControlRythmicFailure.
 /// </summary>
@@ -14,7 +14,7 @@ public static partial class Builder {
 		new GameObject("PongHighLighter").AddComponent<MeshRenderer>();
 		Oscilloscope ecg = Oscilloscope<Oscilloscope>("Oscilloscope", 2, o => { o.targetWidth = 512; o.targetSpeed = 10; o.drawHighlighter = true; });
 		OscilloscopeAorta aorta = Oscilloscope<OscilloscopeAorta>("OscilloscopeAorta", 0, o => {
-			o.targetWidth = 512; o.targetSpeed = 10; o.curveSpeed = 1; o.curveBlendingDuration = 3; o.lineThickness = 1; o.drawHighlighter = true;
+			o.targetWidth = 512; o.targetSpeed = 10; o.curveSpeed = 1; o.curveBlendingDuration = 3; o.lineThickness = 1;
 		});
 		OscilloscopeFlow flow = Oscilloscope<OscilloscopeFlow>("OscilloscopeFlow", -2, o => { o.targetWidth = 512; o.targetSpeed = 10; });
 

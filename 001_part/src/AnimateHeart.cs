@@ -174,6 +174,12 @@ public class AnimateHeart : MonoBehaviour
                 oscAorta.setNewCurve(0);
                 oscEkg.setNewCurve(0);
 
+                // Flatlining stopped the blood and the emitters: the blood restarts and the particle
+                // counts are sent again below.
+                if (lastCurve == 5 && bc != null)
+                    bc.SendMessage("StopAll", false);
+                tempMicronutrients = -1;
+
                 lastCurve = 0;
             }
         }
@@ -203,8 +209,8 @@ public class AnimateHeart : MonoBehaviour
             pump = mn.GetPercent(0);
         }
 
-        // Particle counts are resent only when the slider changed since last frame.
-        // tempMicronutrients is updated at the end of Update.
+        // Particle counts are resent only when the slider changed since last frame, or when the
+        // beat restarts. tempMicronutrients is updated at the end of Update.
         if (isMicro && (Provider.micronutrients != tempMicronutrients))
         {
             if (mp != null)
@@ -355,6 +361,7 @@ public class AnimateHeart : MonoBehaviour
         {
             // The overlay reaches full opacity at cholesterin 25.
             alpha = Mathf.Clamp(((Provider.cholesterin /100 ) * 4f), 0f, 1f);
+            float newAlpha = alpha;
 
             // Keeps the overlay visible for one frame when alpha drops straight from 1 to 0, so a
             // single zero reading does not hide it.
@@ -378,7 +385,7 @@ public class AnimateHeart : MonoBehaviour
                 pump = (sch[0].GetPercent(1) + sch[0].GetPercent(2)) * .7f;
             }
 
-            tempAlpha = alpha;
+            tempAlpha = newAlpha;
         }
         else
         {
@@ -388,8 +395,8 @@ public class AnimateHeart : MonoBehaviour
             }
         }
 
-        // artery assumes at least 4 entries once non-empty. The second block also reads index 5
-        // but only checks Length > 3.
+        // artery assumes at least 4 entries once non-empty; indices 4 and 5 are driven only when
+        // it holds six.
         if (artery != null)
         {
             damp = 20;
@@ -414,7 +421,7 @@ public class AnimateHeart : MonoBehaviour
                     artery[3].SetPercent(1, i * 100f);
                 artery[3].SetAnimNew(0, period, puls);
 
-                if (artery.Length > 3)
+                if (artery.Length > 5)
                 {
                     if (isArtero)
                         artery[4].SetPercent(1, i * 100f);

@@ -273,8 +273,8 @@ public class CameraMovement {
 		if (!initialized) {
 			Init ();
 		}
-		// Jumps to the end so the final frame is applied, then Stop restores locks and fires the
-		// callback.
+		// Jumps to the end so the final frame is applied; Calculate then calls Stop, which restores
+		// locks and fires the callback.
 		position = duration;
 		Calculate ();
 	}

@@ -15,7 +15,7 @@ public class CholesterinParticleOut : CholesterinParticle {
 		float actualDistance = particle.position.x - centerPos.x;
 		// Over the last unit the size shrinks linearly. Half a unit before the end it is half
 		// size.
-		particle.size = actualDistance>endPosition+1 ? size : size * (endPosition - actualDistance);
+		particle.size = actualDistance>endPosition+1 ? size : size * (actualDistance - endPosition);
 		
 		return actualDistance > endPosition;
 		

@@ -349,7 +349,7 @@ public class ControlHeartNormal : GUITextObject
                 HeartWidgetManager.lowSupplyMessage.disabled = true;
             }
           
-            // heartCaseLast is never set to HeartAttack. It keeps the illness that caused the
+            // heartCaseLast is not set to HeartAttack here. It keeps the illness that caused the
             // attack, which the attack logic reads to pick its pump values, and the attack branch
             // sets it itself when the patient recovers.
             if (heartCase != HeartCase.HeartAttack)
@@ -476,8 +476,7 @@ public class ControlHeartNormal : GUITextObject
                 morphObject.GetComponent<AnimationBridge>().SendMessage("SetArterosclerosisPercent", arteroMorph);
             }
 
-            // morphObject is dereferenced here without the null test used above.
-            if (treatmentCase != treatmentCaseLast)
+            if (morphObject && treatmentCase != treatmentCaseLast)
             {
                 morphObject.GetComponent<AnimationBridge>().SendMessage("ResetCholesterin");
             }
@@ -898,7 +897,8 @@ public class ControlHeartNormal : GUITextObject
 
             // An illness slider maximum above 8 marks the arteriosclerosis scale (0..90), and 8 or
             // less marks the rhythm scale. Lowering the illness enough here revives the patient.
-            // heartCaseLast is set to Normal so the next frame re-runs init for the restored case.
+            // heartCaseLast is set to another case (HeartAttack for arteriosclerosis, so the nutrient
+            // slider keeps its value) so the next frame re-runs init for the restored case.
             if (HeartWidgetManager.illnessSlider)
             {
                 if (HeartWidgetManager.illnessSlider.sliderValueMax > 8)
@@ -925,7 +925,7 @@ public class ControlHeartNormal : GUITextObject
                         {
                             infarktGreyBoden.GetComponent<TextureChanger>().SendMessage("goColored", 10);
                         }
-                        heartCaseLast = HeartCase.Normal;
+                        heartCaseLast = HeartCase.HeartAttack;
                     }
                 }
                 else

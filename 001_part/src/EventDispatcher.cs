@@ -25,16 +25,18 @@ public class EventDispatcher : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Removals requested by listeners during dispatch are queued and carried out afterwards,
-	/// because removing from the list would break the foreach.
+	/// Removals requested by listeners during dispatch are queued and carried out after the
+	/// outermost dispatch by name; a dispatch started by a listener leaves them queued.
 	/// </summary>
 	public static void DispatchEvent (string eventName) {
+		bool outerDispatch = dispatchingActive;
 		dispatchingActive = true;
-		eventListenersToRemove.Clear ();
+		if (!outerDispatch) eventListenersToRemove.Clear ();
 
 		DispatchEvent (new CoreEvent (eventName));
 
-		dispatchingActive = false;
+		dispatchingActive = outerDispatch;
+		if (outerDispatch) return;
 
 		foreach (EventListener listener in eventListenersToRemove) {
 			RemoveEventListener (listener.eventType, listener.callFunction);
@@ -43,14 +45,14 @@ public class EventDispatcher : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Dispatching this overload directly does not set dispatchingActive, so a listener removing
-	/// itself here changes the list while it is being iterated.
+	/// Goes through a copy of the listeners, so a listener may add or remove listeners (directly,
+	/// when this overload is called without the name overload) while the event is dispatched.
 	/// </summary>
 	public static void DispatchEvent (CoreEvent coreEvent) {
 
 		Debugger.LogMedium ("Dispatching " + coreEvent + ": " + coreEvent.eventType);
 		
-		foreach (EventListener listener in eventListeners) {
+		foreach (EventListener listener in eventListeners.ToArray ()) {
 			listener.Dispatch (coreEvent);
 		}
 	}

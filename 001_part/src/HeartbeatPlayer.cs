@@ -100,13 +100,14 @@ public class HeartbeatPlayer : GUITextObject {
 	/// playing only shows the mute button again.
 	/// </summary>
 	public void SetHeartAttack(){
-		instance.showMuteButton = true;
 		if (!instance.audioPlayer[1].isPlaying) {
 			instance.audioPlayer [1].Play ();
 			
 			playWarning = false;
 			instance.playHeatBeat = false;
 		}
+		// Shown after the warning is stopped, since stopping it hides the button.
+		instance.showMuteButton = true;
 	}
 
 	public static void StopHeartAttack(){
@@ -126,6 +127,7 @@ public class HeartbeatPlayer : GUITextObject {
 			instance.audioPlayer [1].Stop();
 			instance.audioPlayer [2].Play();
 			playWarning = false;
+			instance.showMuteButton = true;
 			this.waitForFadeOut = 5.0f;
 			this.fadeOutVolume = this.volume;
 			instance.playHeatBeat = false;

@@ -267,6 +267,7 @@ public partial class Oscilloscope : MonoBehaviour {
 	    		{
 	    			curveBlendingStartTime = 0f;
 	    			curveBlendingStarted = false;
+	    			curveBlendAlpha = (curveBlendingDirection == 1) ? 1f : 0f;
 	    		}
 				if (curveBlendingStarted)
 				{
@@ -373,7 +374,9 @@ public partial class Oscilloscope : MonoBehaviour {
     	mesh.triangles = triangles;
     	// Very large bounds keep the trace from being culled as vertices move anywhere along the
     	// width.
-    	mesh.bounds.SetMinMax( new Vector3(-100000.0f, -100000.0f, -100000.0f), new Vector3(100000.0f, 100000.0f, 100000.0f) ); 
+    	Bounds meshBounds = mesh.bounds;
+    	meshBounds.SetMinMax( new Vector3(-100000.0f, -100000.0f, -100000.0f), new Vector3(100000.0f, 100000.0f, 100000.0f) ); 
+    	mesh.bounds = meshBounds;
     	
     	// Draw highlighter
     	 
@@ -386,7 +389,7 @@ public partial class Oscilloscope : MonoBehaviour {
 				x1 -= targetTextureWidth;
 			
 			// Heart beat 1
-			x = curvePos - i * curveTrailStep;
+			x = curvePos;
 			while (x < 0)
 				x += curveTableSize;
 			while (x >= curveTableSize)
@@ -395,7 +398,7 @@ public partial class Oscilloscope : MonoBehaviour {
 			ya = ( x-xInt ) *  (curve[xInt+1] - curve[xInt]) + curve[xInt];	
 			
 			// -----
-			x = curvePos2 - i * curveTrailStep2;
+			x = curvePos2;
 			while (x < 0)
 				x += curveTableSize2;
 			while (x >= curveTableSize2)

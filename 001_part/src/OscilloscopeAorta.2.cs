@@ -275,6 +275,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
             {
                 curveBlendingStartTime = 0;
                 curveBlendingStarted = false;
+                curveBlendAlpha = (curveBlendingDirection == 1) ? 1 : 0;
             }
 			
             // Calculate curve blend amount
@@ -301,7 +302,8 @@ public partial class OscilloscopeAorta : MonoBehaviour
                 // Color32.Lerp clamps its factor, so the colour holds at the target once the
                 // duration has passed.
                 oscPlaneMaterial.SetColor("_Color", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
-                oscHighlighterMaterial.SetColor("_TintColor", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
+                if (oscHighlighterMaterial != null)
+                    oscHighlighterMaterial.SetColor("_TintColor", Color32.Lerp(oscColor, oscFadeToColor, (Time.time - oscFadeToColorStartTime) / oscFadeToColorDuration));
                 if (Time.time - oscFadeToColorStartTime >= oscFadeToColorDuration && oscFadeToColorStartTime != 0)
                 {
                     oscFadeToColorStartTime = 0;
@@ -384,7 +386,9 @@ public partial class OscilloscopeAorta : MonoBehaviour
         mesh.uv = uvCoords;
         mesh.uv2 = uvCoords2;
         mesh.triangles = triangles;
-        mesh.bounds.SetMinMax(new Vector3(-100000, -100000, -100000), new Vector3(100000, 100000, 100000));
+        Bounds meshBounds = mesh.bounds;
+        meshBounds.SetMinMax(new Vector3(-100000, -100000, -100000), new Vector3(100000, 100000, 100000));
+        mesh.bounds = meshBounds;
 
         if (drawHighlighter)
         {
@@ -397,7 +401,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
             {
                 x1 -= targetTextureWidth;
             }
-            x = curvePos - i * curveTrailStep;
+            x = curvePos;
             while (x < 0)
             {
                 x += curveTableSize;
@@ -409,7 +413,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
             xInt = Mathf.FloorToInt(x);
             ya = (x - xInt) * (curve[xInt + 1] - curve[xInt]) + curve[xInt];
 			
-            x = curvePos2 - i * curveTrailStep2;
+            x = curvePos2;
             while (x < 0)
             {
                 x += curveTableSize2;

@@ -147,6 +147,7 @@ public partial class OscilloscopeFlow : MonoBehaviour
             {
                 curveBlendingStartTime = 0;
                 curveBlendingStarted = false;
+                curveBlendAlpha = (curveBlendingDirection == 1) ? 1 : 0;
             }
             
             if (curveBlendingStarted)

@@ -53,6 +53,8 @@ public class Run : MonoBehaviour {
 					state = States.stand_loop;
 					animation.CrossFade("stand_Loop");
 					zone = 0;
+					// No transition follows the stand loop, so a pending one is dropped.
+					time = 0;
 				}
 			}
 			else if(value < treshold[1]) {
@@ -142,12 +144,13 @@ public class Run : MonoBehaviour {
 					time = Time.time;
 					state = States.run_fast;
 					zone = 6;
+					setAnimSpeed();
 				}
 			}
 			
 			// With no transition pending, a slider move inside the same zone only rescales the
-			// loop speed. Zone 0 is skipped because setAnimSpeed reads treshold[zone-1].
-			if(time == 0 && zone != 0) setAnimSpeed();
+			// loop speed.
+			if(time == 0) setAnimSpeed();
 		}
 	}
 	
@@ -162,8 +165,8 @@ public class Run : MonoBehaviour {
 		foreach (AnimationState state in animation) {
 			// Speed runs from 1 at the zone's lower bound to 1 + factor at its upper bound. For
 			// example, zone 3 at 70 bpm gives 1 + 2*(70-60)/(80-60) = 2. Values above 180 are not
-			// clamped.
-			val = 1 + factor * (value - treshold[zone-1]) /(treshold[zone] - treshold[zone-1]);
+			// clamped. Standing (zone 0) has no lower bound and plays at 1.
+			val = (zone == 0) ? 1 : 1 + factor * (value - treshold[zone-1]) /(treshold[zone] - treshold[zone-1]);
             state.speed = val; 
         }
 	}

@@ -107,8 +107,9 @@ public class SocialLinkControl : MonoBehaviour
 		string name = GetInfoBoxTitle();
 		string description = GetInfoBoxFirstParagraph();
 
-		// This runs when the user chooses share, and it relies on the download started in Awake.
-		if (facebookXmlData.error == null)
+		// This runs when the user chooses share; a download started in Awake that has not finished
+		// yet leaves the defaults.
+		if (facebookXmlData.isDone && facebookXmlData.error == null)
 		{
 			data = facebookXmlData.text;
 		}
@@ -123,12 +124,12 @@ public class SocialLinkControl : MonoBehaviour
 
 			// create it with xml data
 
-			if (!facebookData.name.Equals(String.Empty))
+			if (facebookData != null && !String.IsNullOrEmpty(facebookData.name))
 			{
 				name = facebookData.name;
 			}
 
-			if (!facebookData.description.Equals(String.Empty))
+			if (facebookData != null && !String.IsNullOrEmpty(facebookData.description))
 			{
 				description = facebookData.description;
 			}

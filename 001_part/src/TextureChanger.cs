@@ -63,6 +63,7 @@ public class TextureChanger : MonoBehaviour {
 		///////////////////////////
 		// colored/grey-variable //
 		///////////////////////////
+		bool colouring = step != 0.0f;
 		alpha += step;
 		
 		if (alpha <= 0.0f)
@@ -78,9 +79,8 @@ public class TextureChanger : MonoBehaviour {
 			step = 0.0f;
 		}
 		
-		// The colour is written only while moving; the frame that hits a limit zeroes step first,
-		// so the final clamped alpha is not written.
-		if (step != 0.0f)
+		// The colour is written only while moving, including the frame that hits a limit.
+		if (colouring)
 		{
 			Color colorTemp = renderer.materials[1].color;
 			renderer.materials[1].color = new Color(colorTemp.r,colorTemp.g,colorTemp.b,alpha);
@@ -89,6 +89,7 @@ public class TextureChanger : MonoBehaviour {
 		/////////////////////////
 		// disappearing effect //
 		/////////////////////////
+		bool disolving = dstep != 0.0f;
 		dalpha += dstep;
 
 		if (dalpha <= 0.0f)
@@ -104,7 +105,7 @@ public class TextureChanger : MonoBehaviour {
 		}
 		
 		// The fade shader value is the inverse of dalpha: dalpha 1 gives _fade 0.
-		if (isDisolvingCell && dstep != 0.0f)
+		if (isDisolvingCell && disolving)
 		{
 			renderer.material.SetFloat("_fade", 1.0f - dalpha);
 		}
@@ -112,6 +113,7 @@ public class TextureChanger : MonoBehaviour {
 		/////////////////////
 		// melting effekte //
 		/////////////////////
+		bool melting = mstep != 0.0f;
 		malpha += mstep;
 
 		if (malpha <= 0.0f)
@@ -127,7 +129,7 @@ public class TextureChanger : MonoBehaviour {
 			mstep = 0.0f;
 		}
 		
-		if (isDisolvingCell && mstep != 0.0f)
+		if (isDisolvingCell && melting)
 		{
 			// The melt amount reaches mm by message, so mm needs a SetAmount receiver.
 			mm.SendMessage("SetAmount", malpha);

@@ -6,9 +6,16 @@ using System.Xml.Serialization;
 /// </summary>
 public class XMLSupplier {
 
+	/// <summary>
+	/// Null when the text is no XML of that type.
+	/// </summary>
 	public static object DeserializeObject (string xml, System.Type type){
 		using (StringReader reader = new StringReader (xml)) {
-			return new XmlSerializer (type).Deserialize (reader);
+			try {
+				return new XmlSerializer (type).Deserialize (reader);
+			} catch (System.InvalidOperationException) {
+				return null;
+			}
 		}
 	}
 

@@ -84,11 +84,11 @@ public class CutLightFollower : MonoBehaviour
       vDist = transform.position - centerOfInterest;
       distance = Mathf.Sqrt(vDist.x * vDist.x + vDist.y * vDist.y + vDist.z * vDist.z);
 
-      // Apply minimum distance
-      if (distance < minimumDistance)
+      // Apply minimum distance; at the centre itself there is no direction to push along
+      if (distance < minimumDistance && distance > 0)
       {
         // Example: offset (3,0,4) has length 5, and a minimum of 10 gives scale 2 and offset
-        // (6,0,8). This needs a nonzero distance when minimumDistance is above zero.
+        // (6,0,8).
         scale = minimumDistance / distance;
         vDist.x *= scale;
         vDist.y *= scale;

@@ -79,8 +79,8 @@ public class NetLightFollower : MonoBehaviour
 
       vDist = transform.position - centerOfInterest;
       distance = Mathf.Sqrt(vDist.x * vDist.x + vDist.y * vDist.y + vDist.z * vDist.z);
-      // Apply minimum distance
-      if (distance < minimumDistance)
+      // Apply minimum distance; at the centre itself there is no direction to push along
+      if (distance < minimumDistance && distance > 0)
       {
         scale = minimumDistance / distance;
         vDist.x *= scale;

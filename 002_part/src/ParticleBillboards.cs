@@ -116,6 +116,9 @@ public class ParticleBillboards : MonoBehaviour {
     #endregion
     #region Methods
 	public virtual void AddBillboard(Billboard billboard, Vector2[] uVTemplates) {	
+        // As with the fast adds, frames whose LateUpdate does not upload add nothing.
+        if (everySecondFrame && jk % 2 != 0)
+            return;
         intAngle = (int)billboard.angle;
         // The angle is in table steps, not degrees; masking wraps it into 0..2047, so 2050 becomes
         // 2 and -1 becomes 2047.

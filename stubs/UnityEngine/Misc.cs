@@ -61,21 +61,26 @@ public static class PlayerPrefs
 public class WWW
 {
     public static string redirectHost;
-    public string error { get; }
-    public byte[] bytes { get; } = new byte[0];
+    // The GET runs in the background, as in the engine: until it is done, error is null and the data can't be read.
+    readonly System.Threading.Tasks.Task load;
+    string err; byte[] data = new byte[0];
+    public bool isDone => load.IsCompleted;
+    public string error => isDone ? err : null;
+    public byte[] bytes => isDone ? data : throw new InvalidOperationException("WWW is not ready downloading yet");
     public string text => System.Text.Encoding.UTF8.GetString(bytes);
-    public WWW(string url)
+    public WWW(string url) { load = Get(url); }
+    async System.Threading.Tasks.Task Get(string url)
     {
         try
         {
             var uri = new Uri(url);
-            if (uri.IsFile) { bytes = File.ReadAllBytes(uri.LocalPath); return; }
+            if (uri.IsFile) { data = await File.ReadAllBytesAsync(uri.LocalPath); return; }
             var u = redirectHost != null && (uri.Scheme == "http" || uri.Scheme == "https") ? redirectHost.TrimEnd('/') + uri.PathAndQuery : url;
             using var c = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
-            var r = c.GetAsync(u).Result; bytes = r.Content.ReadAsByteArrayAsync().Result;
-            if (!r.IsSuccessStatusCode) error = (int)r.StatusCode + " " + r.ReasonPhrase;
+            var r = await c.GetAsync(u); data = await r.Content.ReadAsByteArrayAsync();
+            if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
         }
-        catch (Exception e) { error = e.GetBaseException().Message; }
+        catch (Exception e) { err = e.GetBaseException().Message; }
     }
 }
 

@@ -110,7 +110,7 @@ public class MonoBehaviour : Behaviour
 public sealed class Coroutine
 {
     internal MonoBehaviour owner; internal Stack<IEnumerator> stack = new();
-    internal bool done; internal int frame; internal Coroutine waitFor;
+    internal bool done; internal int frame; internal Coroutine waitFor; internal WWW waitWWW;
 }
 
 public class Transform : Component, IEnumerable

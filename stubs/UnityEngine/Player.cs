@@ -186,8 +186,8 @@ public static class Player
     {
         if (c.done) return;
         if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
-        if (c.frame >= Time.frameCount || (c.waitFor != null && !c.waitFor.done)) return;
-        c.waitFor = null; Step(c);
+        if (c.frame >= Time.frameCount || (c.waitFor != null && !c.waitFor.done) || (c.waitWWW != null && !c.waitWWW.isDone)) return;
+        c.waitFor = null; c.waitWWW = null; Step(c);
     }
     static void Step(Coroutine c)
     {
@@ -201,6 +201,7 @@ public static class Player
             var y = e.Current;
             if (y is IEnumerator n) { c.stack.Push(n); continue; }
             if (y is Coroutine o && !o.done) c.waitFor = o;
+            if (y is WWW w && !w.isDone) c.waitWWW = w;
             c.frame = Time.frameCount; return;
         }
     }

@@ -75,6 +75,26 @@ public class AnimationTests {
 	}
 
 	[Fact]
+	public void FourArteriesAreDrivenWithoutTheLastTwo(){
+		Sim.Start(DioramaInfo.SCENE_NET_HEALTHY);
+		Heart().artery = Heart().artery.Take(4).ToArray();
+		Player.Frames(10);
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
+	}
+
+	[Fact]
+	public void PlaqueOverlayHidesOneFrameAfterTheCholesterolDropsToZero(){
+		Sim.Start(DioramaInfo.SCENE_CELL_ARTEROSCLEROSIS);
+		TextureChanger overlay = Heart().sch[3].GetComponent<TextureChanger>();
+		HeartWidgetManager.illnessSlider.sliderValue = 40;
+		Player.Frames(3);
+		Assert.Equal(1f, overlay.alpha);
+		HeartWidgetManager.illnessSlider.sliderValue = 0;
+		Player.Frames(4);
+		Assert.Equal(0f, overlay.alpha);
+	}
+
+	[Fact]
 	public void CracksAndPlaqueFollowTheIllnessSlider(){
 		Sim.Start(DioramaInfo.SCENE_NET_ARTEROSCLEROSIS);
 		ControlArteroRisse risse = GameObject.Find("ArteroRisse").GetComponent<ControlArteroRisse>();

@@ -66,6 +66,24 @@ public class BloodTests {
 	}
 
 	[Fact]
+	public void FlowAndParticlesStartAgainWhenTheBeatReturnsAfterFlatlining(){
+		Sim.Start(DioramaInfo.SCENE_CELL_HEALTHY);
+		Player.Frames(5);
+		ParticleMitochondrienEmitter mito = Object.FindObjectOfType<ParticleMitochondrienEmitter>();
+		int num = mito.num;
+		Assert.True(num > 0);
+		Provider.setExitus();
+		Player.Frames(2);
+		Assert.Equal(0, mito.num);
+		Provider.reset();
+		Player.Frames(2);
+		Assert.Equal(num, mito.num);
+		Vector3[] v = MeshOf("Billboard Mesh").vertices;
+		Player.Frames(5);
+		Assert.NotEqual(v, MeshOf("Billboard Mesh").vertices);
+	}
+
+	[Fact]
 	public void BillboardMeshHasOneQuadPerLiveParticle(){
 		Sim.Start(DioramaInfo.SCENE_CELL_HEALTHY);
 		Player.Frames(5);
@@ -121,13 +139,20 @@ public class BloodTests {
 		Assert.Equal(0, Controller().cholesterinIstwert);
 	}
 
-	[Fact]
-	public void BillboardAngleWrapsAtFullTurn(){
+	// A billboard batch facing a camera, started by one frame.
+	static ParticleBillboards Batch(bool everySecondFrame){
 		Player.Reset();
 		new GameObject("cam").AddComponent<Camera>();
 		ParticleBillboards pb = new GameObject("pb").AddComponent<ParticleBillboards>();
 		pb.billboardMaterial = new Material((Shader)null);
+		pb.everySecondFrame = everySecondFrame;
 		Player.Frame();
+		return pb;
+	}
+
+	[Fact]
+	public void BillboardAngleWrapsAtFullTurn(){
+		ParticleBillboards pb = Batch(false);
 		Vector2[] uv = { Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero };
 		pb.StartBillboards();
 		foreach (float angle in new float[] { 300, 300 + 2048, 300 - 2048 })
@@ -137,6 +162,18 @@ public class BloodTests {
 		Assert.True(Vector3.Distance(v[0], new Vector3(-0.5f, 0.5f, 0)) > 0.1f);
 		for (int i = 0; i < 4; i++)
 			Assert.True(Vector3.Distance(v[i], v[i + 4]) < 1e-5f && Vector3.Distance(v[i], v[i + 8]) < 1e-5f);
+	}
+
+	[Fact]
+	public void BillboardsDrawnEverySecondFrameHoldOnlyThatFramesQuads(){
+		ParticleBillboards pb = Batch(true);
+		Vector2[] uv = { Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero };
+		for (int i = 0; i < 6; i++) {
+			pb.StartBillboards();
+			pb.AddBillboard(new Billboard { pos = new Vector3(i, 0, 0), width = 1, height = 1 }, uv);
+			Player.Frame();
+			Assert.Equal(6, MeshOf("Billboard Mesh").triangles.Length);
+		}
 	}
 
 	[Fact]
@@ -172,5 +209,13 @@ public class BloodTests {
 			frames++;
 		Assert.InRange(frames * Time.deltaTime, 3f - 0.1f, 3f + 0.1f);
 		Assert.True(Vector3.Distance(p.particle.position, new Vector3(-2, -1, 0)) < 0.05f);
+		// a particle leaving the plaque shrinks to nothing over its last unit
+		CholesterinParticleOut o = new CholesterinParticleOut(Vector3.zero, Vector3.zero, Vector3.zero, Vector3.zero, true);
+		float size = o.size, last = size;
+		while (o.Update()) {
+			Assert.InRange(o.particle.size, 0f, last);
+			last = o.particle.size;
+		}
+		Assert.True(last < size / 2);
 	}
 }

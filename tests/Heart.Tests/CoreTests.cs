@@ -92,6 +92,27 @@ public class CoreTests {
 	}
 
 	[Fact]
+	public void ListenersMayDispatchAddAndRemoveDuringADispatch(){
+		EventDispatcher.ClearListeners();
+		EventDispatcher.ClearListeners();
+		int first = 0, last = 0, pang = 0;
+		Action<CoreEvent> removeFirst = null, removeLast = null, removePang = null;
+		removeFirst = e => { first++; EventDispatcher.RemoveEventListener("ping", removeFirst); };
+		removeLast = e => { last++; EventDispatcher.RemoveEventListener("ping", removeLast); };
+		removePang = e => { pang++; EventDispatcher.RemoveEventListener("pang", removePang); };
+		EventDispatcher.AddEventListener("ping", removeFirst);
+		EventDispatcher.AddEventListener("ping", e => EventDispatcher.DispatchEvent("pong"));
+		EventDispatcher.AddEventListener("ping", removeLast);
+		EventDispatcher.AddEventListener("pong", e => EventDispatcher.AddEventListener("pang", removePang));
+		EventDispatcher.DispatchEvent("ping");
+		EventDispatcher.DispatchEvent("ping");
+		Assert.Equal(new[] { 1, 1 }, new[] { first, last });
+		EventDispatcher.DispatchEvent(new CoreEvent("pang"));
+		EventDispatcher.DispatchEvent(new CoreEvent("pang"));
+		Assert.Equal(2, pang);
+	}
+
+	[Fact]
 	public void FirstClearKeepsTheListenersMadeBeforeIt(){
 		EventDispatcher.ClearListeners();
 		typeof(EventDispatcher).GetField("firstClear", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);

@@ -63,7 +63,9 @@ public class HeartTests {
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_ARTEROSCLEROSIS);
 		Player.Frames(30); // a beat sounds on the warning's source
 		HeartWidgetManager.illnessSlider.sliderValue = 85;
-		Player.Frames(3); // the illness reaches the attack check the frame after it is read
+		for (int i = 0; i < 5 && !Provider.isHeartAttack; i++) Player.Frame(); // the illness reaches the attack check the frame after it is read
+		Assert.Contains(Player.controls, c => c.kind == "RepeatButton"); // the mute button from the first attack frame on
+		Player.Frames(2);
 		Assert.Equal(ControlHeartNormal.HeartCase.HeartAttack, Chn().heartCase);
 		Assert.True(Provider.isHeartAttack && Sim.Traced("sound play alert"));
 		Assert.False(Sim.Traced("sound stop warning")); // the warning never played
@@ -102,6 +104,17 @@ public class HeartTests {
 	}
 
 	[Fact]
+	public void TreatmentSwitchWorksWithoutAPlaqueVessel(){
+		Sim.Start(DioramaInfo.SCENE_COMPLETE_ARTEROSCLEROSIS);
+		Chn().morphObject = null;
+		Player.Frame();
+		Assert.True(Host.Click(HeartWidgetManager.microNutrientSwitcher.languageTerm.title));
+		Player.Frame();
+		Assert.Equal(ControlHeartNormal.TreatmentCase.Cellular_1, Chn().treatmentCase);
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
+	}
+
+	[Fact]
 	public void OscilloscopesDrawTheTraceAndFadeTheirColour(){
 		Sim.Start(DioramaInfo.SCENE_COMPLETE_HEALTHY);
 		Oscilloscope ecg = GameObject.Find("Oscilloscope").GetComponent<Oscilloscope>();
@@ -111,6 +124,10 @@ public class HeartTests {
 		Oscilloscope.FadeToColor(new Color(1, 0, 0, 1), 1f);
 		Player.Frames(40);
 		Assert.Equal(new Color(1, 0, 0, 1), ecg.renderer.material.GetColor("_Color"));
+		OscilloscopeAorta.FadeToColor(new Color(0, 0, 1, 1), 1f); // the aorta trace has no highlighter
+		Player.Frames(40);
+		Assert.Equal(new Color(0, 0, 1, 1), Object.FindObjectOfType<OscilloscopeAorta>().renderer.material.GetColor("_Color"));
+		Assert.DoesNotContain(Sim.Trace, l => l.StartsWith("error:"));
 	}
 
 	[Fact]
@@ -249,5 +266,18 @@ public class HeartTests {
 		}
 		Player.Frame();
 		Assert.Equal(2f, figure["run_loop"].speed, 3);
+		// standing plays at speed 1, also after a pause
+		HeartWidgetManager.bPMSlider.sliderValue = 30;
+		Player.Frame();
+		try {
+			GlobalControl.isPaused = true;
+			Player.Frame();
+		} finally {
+			GlobalControl.isPaused = false;
+		}
+		Player.Frame();
+		foreach (AnimationState state in figure) {
+			Assert.Equal(1f, state.speed);
+		}
 	}
 }
