@@ -35,8 +35,8 @@ public class EventDispatcher : MonoBehaviour {
 
 		DispatchEvent (new CoreEvent (eventName));
 
-		dispatchingActive = outerDispatch;
 		if (outerDispatch) return;
+		dispatchingActive = false;
 
 		foreach (EventListener listener in eventListenersToRemove) {
 			RemoveEventListener (listener.eventType, listener.callFunction);

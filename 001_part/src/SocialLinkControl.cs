@@ -120,16 +120,16 @@ public class SocialLinkControl : MonoBehaviour
 
 		if (data != null)
 		{
-			FacebookData facebookData = XMLSupplier.DeserializeObject(data, typeof(FacebookData)) as FacebookData;
+			FacebookData facebookData = XMLSupplier.DeserializeObject(data, typeof(FacebookData)) as FacebookData ?? new FacebookData();
 
 			// create it with xml data
 
-			if (facebookData != null && !String.IsNullOrEmpty(facebookData.name))
+			if (!String.IsNullOrEmpty(facebookData.name))
 			{
 				name = facebookData.name;
 			}
 
-			if (facebookData != null && !String.IsNullOrEmpty(facebookData.description))
+			if (!String.IsNullOrEmpty(facebookData.description))
 			{
 				description = facebookData.description;
 			}

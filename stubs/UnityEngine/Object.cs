@@ -110,7 +110,7 @@ public class MonoBehaviour : Behaviour
 public sealed class Coroutine
 {
     internal MonoBehaviour owner; internal Stack<IEnumerator> stack = new();
-    internal bool done; internal int frame; internal Coroutine waitFor; internal WWW waitWWW;
+    internal bool done; internal int frame; internal Func<bool> waitUntil; // a yielded coroutine or WWW that is not done yet
 }
 
 public class Transform : Component, IEnumerable

@@ -186,8 +186,8 @@ public static class Player
     {
         if (c.done) return;
         if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return; }
-        if (c.frame >= Time.frameCount || (c.waitFor != null && !c.waitFor.done) || (c.waitWWW != null && !c.waitWWW.isDone)) return;
-        c.waitFor = null; c.waitWWW = null; Step(c);
+        if (c.frame >= Time.frameCount || (c.waitUntil != null && !c.waitUntil())) return;
+        c.waitUntil = null; Step(c);
     }
     static void Step(Coroutine c)
     {
@@ -200,8 +200,8 @@ public static class Player
             if (!more) { c.stack.Pop(); continue; }
             var y = e.Current;
             if (y is IEnumerator n) { c.stack.Push(n); continue; }
-            if (y is Coroutine o && !o.done) c.waitFor = o;
-            if (y is WWW w && !w.isDone) c.waitWWW = w;
+            if (y is Coroutine o) c.waitUntil = () => o.done;
+            if (y is WWW w) c.waitUntil = () => w.isDone;
             c.frame = Time.frameCount; return;
         }
     }
