@@ -57,11 +57,11 @@ public class BloodController_Aorta : MonoBehaviour
 	public BloodController_Aorta()
 	{
 		frequency = 10.1f;
-		scale = (float)1;
-		globalOffsetScale = new Vector3((float)1, (float)1, (float)1);
-		lastGlobalOffsetScale = new Vector3((float)1, (float)1, (float)1);
-		stauMauerLeft = (float)0.5;
-		stauMauerRight = (float)0.51;
+		scale = 1f;
+		globalOffsetScale = Vector3.one;
+		lastGlobalOffsetScale = Vector3.one;
+		stauMauerLeft = 0.5f;
+		stauMauerRight = 0.51f;
 		maxCholesterinSpawnCount = 32;
 	}
 
@@ -73,16 +73,16 @@ public class BloodController_Aorta : MonoBehaviour
 	{
 		// Each element of blutbahnen, cholesterinbahnen and cholesterinbahnenOff must carry the
 		// matching component; a missing one leaves a null that later loops dereference.
-		blutEmitterClass = new BlutEmitter[((System.Array)blutbahnen).Length];
-		for (i = ((System.Array)blutbahnen).Length - 1; i >= 0; i--) blutEmitterClass[i] = blutbahnen[i].GetComponent(typeof(BlutEmitter)) as BlutEmitter;
-		particleCholesterinEmitterClass = new ParticleCholesterinEmitter_Aorta[((System.Array)cholesterinbahnen).Length];
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i] = cholesterinbahnen[i].GetComponent(typeof(ParticleCholesterinEmitter_Aorta)) as ParticleCholesterinEmitter_Aorta;
-		particleCholesterinEmitterOffClass = new ParticleCholesterinEmitterOff[((System.Array)cholesterinbahnenOff).Length];
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i] = cholesterinbahnenOff[i].GetComponent(typeof(ParticleCholesterinEmitterOff)) as ParticleCholesterinEmitterOff;
+		blutEmitterClass = new BlutEmitter[blutbahnen.Length];
+		for (i = blutbahnen.Length - 1; i >= 0; i--) blutEmitterClass[i] = blutbahnen[i].GetComponent(typeof(BlutEmitter)) as BlutEmitter;
+		particleCholesterinEmitterClass = new ParticleCholesterinEmitter_Aorta[cholesterinbahnen.Length];
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i] = cholesterinbahnen[i].GetComponent(typeof(ParticleCholesterinEmitter_Aorta)) as ParticleCholesterinEmitter_Aorta;
+		particleCholesterinEmitterOffClass = new ParticleCholesterinEmitterOff[cholesterinbahnenOff.Length];
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i] = cholesterinbahnenOff[i].GetComponent(typeof(ParticleCholesterinEmitterOff)) as ParticleCholesterinEmitterOff;
 		// Removal emitters start at zero spawns.
 		SetCholesterinOffCount(0);
-		pausableTime = (float)0;
-		timeDeltaTime = (float)0;
+		pausableTime = 0f;
+		timeDeltaTime = 0f;
 	}
 
 	public virtual void Update()
@@ -99,9 +99,9 @@ public class BloodController_Aorta : MonoBehaviour
 		if (doPause != lastdoPause)
 		{
 			lastdoPause = doPause;
-			for (i = ((System.Array)blutbahnen).Length - 1; i >= 0; i--) blutEmitterClass[i].SetPause(doPause);
-			for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].SetPause(doPause);
-			for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetPause(doPause);
+			for (i = blutbahnen.Length - 1; i >= 0; i--) blutEmitterClass[i].SetPause(doPause);
+			for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].SetPause(doPause);
+			for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetPause(doPause);
 		}
 		// Forwarding only on change avoids rewriting every emitter each frame.
 		if (globalOffsetScale != lastGlobalOffsetScale)
@@ -118,13 +118,13 @@ public class BloodController_Aorta : MonoBehaviour
 		timeDeltaTime = pausableTime - pausableTimeOld;
 		// Sine mapped into 0..1, using pausable time so the pulse phase freezes while paused. With
 		// frequency 10.1 one cycle takes about 0.198 s.
-		t = Mathf.Sin(pausableTime * Mathf.PI * frequency) * (float)0.5 + (float)0.5;
+		t = Mathf.Sin(pausableTime * Mathf.PI * frequency) * 0.5f + 0.5f;
 		// Blends the pulse toward 1: scale 1 gives 0..1, scale 0 gives a constant 1, and scale 0.5
 		// gives 0.5..1.
-		val = t * scale + ((float)1 - scale);
-		for (i = ((System.Array)blutbahnen).Length - 1; i >= 0; i--) blutEmitterClass[i].globalSpeedScale = val;
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].globalSpeedScale = val;
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].globalSpeedScale = val;
+		val = t * scale + (1f - scale);
+		for (i = blutbahnen.Length - 1; i >= 0; i--) blutEmitterClass[i].globalSpeedScale = val;
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].globalSpeedScale = val;
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].globalSpeedScale = val;
 	}
 
 	/// <summary>
@@ -134,8 +134,8 @@ public class BloodController_Aorta : MonoBehaviour
 	public virtual void UpdateCholesterinValues()
 	{
 		cholesterinIstwert = 0;
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) cholesterinIstwert = cholesterinIstwert + particleCholesterinEmitterClass[i].inCount;
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) cholesterinIstwert = cholesterinIstwert - particleCholesterinEmitterOffClass[i].offCount;
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) cholesterinIstwert = cholesterinIstwert + particleCholesterinEmitterClass[i].inCount;
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) cholesterinIstwert = cholesterinIstwert - particleCholesterinEmitterOffClass[i].offCount;
 		// 33 is the tolerance band around the target; a target of 100 with an actual of 70 stops
 		// spawning.
 		if (Mathf.Abs(cholesterinSollwert - cholesterinIstwert) <= 33)
@@ -156,24 +156,24 @@ public class BloodController_Aorta : MonoBehaviour
 
 	public virtual void SetMicronutrientsCount(int count)
 	{
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].numSimultanousSpawnsMicronutrients = count;
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].numSimultanousSpawnsMicronutrients = count;
 	}
 
 	public virtual void SetCholesterinCount(int count)
 	{
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].numSimultanousSpawnsCholesterin = count;
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].numSimultanousSpawnsCholesterin = count;
 	}
 
 	public virtual void SetCholesterinOffCount(int count)
 	{
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].numSimultanousSpawns = count;
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].numSimultanousSpawns = count;
 	}
 
 	public virtual void SetOffsetScale(Vector3 scale)
 	{
-		for (i = ((System.Array)blutbahnen).Length - 1; i >= 0; i--) blutEmitterClass[i].globalOffsetScale = scale;
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].globalOffsetScale = scale;
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].globalOffsetScale = scale;
+		for (i = blutbahnen.Length - 1; i >= 0; i--) blutEmitterClass[i].globalOffsetScale = scale;
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].globalOffsetScale = scale;
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].globalOffsetScale = scale;
 	}
 
 	public virtual void SetFlowFrequency(float val)
@@ -193,7 +193,7 @@ public class BloodController_Aorta : MonoBehaviour
 		particleCholesterinEmitterClass[0].stauMauer = stauMauerLeft;
 		blutEmitterClass[2].SetStop(isStau);
 		particleCholesterinEmitterClass[2].SetStop(isStau);
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(isStau);
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(isStau);
 	}
 
 	/// <summary>
@@ -213,14 +213,14 @@ public class BloodController_Aorta : MonoBehaviour
 
 	public virtual void StopAll(bool flag)
 	{
-		for (i = ((System.Array)blutbahnen).Length - 1; i >= 0; i--) blutEmitterClass[i].SetStop(flag);
-		for (i = ((System.Array)cholesterinbahnen).Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].SetStop(flag);
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(flag);
+		for (i = blutbahnen.Length - 1; i >= 0; i--) blutEmitterClass[i].SetStop(flag);
+		for (i = cholesterinbahnen.Length - 1; i >= 0; i--) particleCholesterinEmitterClass[i].SetStop(flag);
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(flag);
 	}
 
 	public virtual void StopCholesterinOff(bool flag)
 	{
-		for (i = ((System.Array)cholesterinbahnenOff).Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(flag);
+		for (i = cholesterinbahnenOff.Length - 1; i >= 0; i--) particleCholesterinEmitterOffClass[i].SetStop(flag);
 	}
 
 	/// <summary>
@@ -231,21 +231,20 @@ public class BloodController_Aorta : MonoBehaviour
 	public virtual void SetWanne(int sollWert)
 	{
 		cholesterinSollwert = sollWert;
-		int val;
-		val = 0;
+		int offCount = 0;
 		if (cholesterinSollwert > cholesterinIstwert)
 		{
-			val = 0;
+			offCount = 0;
 		}
 		else if (cholesterinSollwert < cholesterinIstwert)
 		{
-			val = maxCholesterinSpawnCount;
+			offCount = maxCholesterinSpawnCount;
 		}
 		if (cholesterinIstwert <= 0)
 		{
-			val = 0;
+			offCount = 0;
 		}
-		SetCholesterinOffCount(val);
+		SetCholesterinOffCount(offCount);
 	}
 
 	public virtual void SetMaxCholesterinSpawnCount(int count)

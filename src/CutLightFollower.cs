@@ -51,7 +51,7 @@ public class CutLightFollower : MonoBehaviour
     LightClone = Instantiate(transform, transform.position, transform.rotation) as Transform;
     // We don't really want to instantiate light or other garbage, destroy it
     Destroy(LightClone.GetComponent(typeof(CutLightFollower)));
-    Destroy(GetComponent(typeof(Light)) as Light);
+    Destroy(GetComponent(typeof(Light)));
     // Switch to proper reference
     mlight = LightClone.GetComponent(typeof(Light)) as Light;
 

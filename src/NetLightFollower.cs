@@ -54,7 +54,7 @@ public class NetLightFollower : MonoBehaviour
     Destroy(LightClone.GetComponent(typeof(NetLightFollower)));
     // Removing this object's light leaves the copy as the only light of the pair. This object's
     // transform then steers the copy's position.
-    Destroy(GetComponent(typeof(Light)) as Light);
+    Destroy(GetComponent(typeof(Light)));
     // Switch to proper reference
     mlight = LightClone.GetComponent(typeof(Light)) as Light;
 

@@ -337,7 +337,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
         for (i = count - 1; i >= 0; i--)
         {
             // Set destination pixel
-            x1 = (float)pos - i * 1.0f;
+            x1 = pos - i * 1.0f;
             while (x1 < 0) x1 += targetTextureWidth;
             while (x1 >= targetTextureWidth) x1 -= targetTextureWidth;
 
@@ -366,7 +366,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
             // segment that would otherwise stretch across the whole display. xOld starts at 1e6 so
             // the very first segment is skipped the same way.
             if (x0 < x1)
-                SetLineSegment((int)pos - i, x0, y0, x1, y1);  // Calculate vertex points and UV maps
+                SetLineSegment(pos - i, x0, y0, x1, y1);  // Calculate vertex points and UV maps
 			
             // Remember last position
             xOld = x0;

@@ -78,10 +78,10 @@ public class ParticleBillboards : MonoBehaviour {
     		ParticleBillboards.sinusTab2048 = new float[2048];
     		ParticleBillboards.cosinTab2048 = new float[2048];
     		// One table step is 360/2048 degrees, about 0.176; index 512 is 90 degrees.
-    		float delta = (float) 360/(float) 2048 * Mathf.Deg2Rad;
+    		float delta = 360f/2048 * Mathf.Deg2Rad;
     		for (i = 2047; i >= 0; i--) {
-    			ParticleBillboards.sinusTab2048[i] = Mathf.Sin (((float)i) * delta);
-    			ParticleBillboards.cosinTab2048[i] = Mathf.Cos (((float)i) * delta);
+    			ParticleBillboards.sinusTab2048[i] = Mathf.Sin (i * delta);
+    			ParticleBillboards.cosinTab2048[i] = Mathf.Cos (i * delta);
     		}
     	}
     	// Triangle indices are the same every frame, so they are built once for the full capacity.

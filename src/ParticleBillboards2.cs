@@ -88,10 +88,10 @@ public class ParticleBillboards2 : MonoBehaviour {
     	if (ParticleBillboards2.sinusTab2048 == null && ParticleBillboards2.cosinTab2048 == null) {
     		ParticleBillboards2.sinusTab2048 = new float[2048];
     		ParticleBillboards2.cosinTab2048 = new float[2048];
-    		float delta = (float) 360/(float) 2048 * Mathf.Deg2Rad;
+    		float delta = 360f/2048 * Mathf.Deg2Rad;
     		for (i = 2047; i >= 0; i--) {
-    			ParticleBillboards2.sinusTab2048[i] = Mathf.Sin (((float)i) * delta);
-    			ParticleBillboards2.cosinTab2048[i] = Mathf.Cos (((float)i) * delta);
+    			ParticleBillboards2.sinusTab2048[i] = Mathf.Sin (i * delta);
+    			ParticleBillboards2.cosinTab2048[i] = Mathf.Cos (i * delta);
     		}
     	}
     	if (vertices == null && uvCoords == null && triangles == null) {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Application, Debug, LayerMask, PlayerPrefs, WWW, attributes; UnityScript.Lang.Array.
+// Stand-in for the Unity engine (UnityEngine): Application, Debug, LayerMask, PlayerPrefs, WWW, attributes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
