@@ -28,7 +28,7 @@ public class Background : EventDispatcher {
 			transform.parent.camera.cullingMask = 1 << i;
 		}
 
-		EventDispatcher.AddEventListener ("resolutionChange", ResolutionChange);
+		EventDispatcher.AddEventListener (ScreenEvent.RESOLUTION_CHANGE, ResolutionChange);
 		// The material is saved so ResetMaterial can undo SetMaterial.
 		originalMaterial = instance.renderer.material;
 	}

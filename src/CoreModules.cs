@@ -97,7 +97,7 @@ public class CoreModules {
 	public static void LoadModules(Transform parent = null){
 		
 		// The loading scene gets no modules.
-		if (Application.loadedLevelName != "scene_loading") {
+		if (Application.loadedLevelName != SceneManager.loadingScene) {
 			
 			Transform _parent = null;
 			

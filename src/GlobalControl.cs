@@ -65,7 +65,7 @@ public class GlobalControl : EventDispatcher {
 		Marker.ResetLists ();
 
 		EventDispatcher.ClearListeners ();
-		EventDispatcher.AddEventListener("restartScene",RestartScene);
+		EventDispatcher.AddEventListener(SceneEvent.RESTART_SCENE,RestartScene);
 
 		Language.LoadLanguages (); //core
 		
@@ -94,7 +94,7 @@ public class GlobalControl : EventDispatcher {
 
 		// The loading scene only gets the loader; other scenes get interaction, input info and,
 		// inside the scene structure or tutorial, the info box and navigator.
-		if (Application.loadedLevelName == "scene_loading") {
+		if (Application.loadedLevelName == SceneManager.loadingScene) {
 			gameObject.AddComponent<LoadingScene>();
 		} else {
 			if (CoreDebug.showDebugWindow) {
@@ -142,7 +142,7 @@ public class GlobalControl : EventDispatcher {
 
 		Settings.Update();
 		
-		if (Application.loadedLevelName != "scene_loading") {
+		if (Application.loadedLevelName != SceneManager.loadingScene) {
 			// The welcome screen comes before the update and news notices; news also waits for the
 			// update notice.
 			if (WelcomeScreen.requestToShow) {
