@@ -170,7 +170,7 @@ public class AnimateHeart : MonoBehaviour
             // restart normal curve
             if ((lastCurve == 5 || lastCurve == 2))
             {
-                osc.setNewCurve(0);
+                osc.setNewCurve(BiologyFlow.NORMAL);
                 oscAorta.setNewCurve(0);
                 oscEkg.setNewCurve(0);
 
@@ -403,33 +403,33 @@ public class AnimateHeart : MonoBehaviour
             puls = 50;
 
             // artery anim
-            float i = Mathf.Clamp(Provider.cholesterin - 25f, 0f, 100f) / 75f;
+            float plaque = Mathf.Clamp(Provider.cholesterin - 25f, 0f, 100f) / 75f;
 
             if (artery.Length > 0)
             {
                 if (isArtero)
-                    artery[0].SetPercent(1, i * 100f);
+                    artery[0].SetPercent(1, plaque * 100f);
                 artery[0].SetAnimNew(0, period, puls);
 
                 artery[1].SetAnimNew(0, period, puls);
 
                 if (isArtero)
-                    artery[2].SetPercent(2, i * 100f);
+                    artery[2].SetPercent(2, plaque * 100f);
                 artery[2].SetAnimNew(0, period, puls);
 
                 if (isArtero)
-                    artery[3].SetPercent(1, i * 100f);
+                    artery[3].SetPercent(1, plaque * 100f);
                 artery[3].SetAnimNew(0, period, puls);
 
                 if (artery.Length > 5)
                 {
                     if (isArtero)
-                        artery[4].SetPercent(1, i * 100f);
+                        artery[4].SetPercent(1, plaque * 100f);
                     artery[4].SetAnimNew(0, period, puls);
                     artery[4].SetAnimNew(2, period, damp);
                     
                     if (isArtero)
-                        artery[5].SetPercent(2, i * 100f);
+                        artery[5].SetPercent(2, plaque * 100f);
                     artery[5].SetAnimNew(0, period, puls);
                 }
             }

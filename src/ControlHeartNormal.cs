@@ -101,7 +101,7 @@ public class ControlHeartNormal : GUITextObject
 
     public float dyingSpeed = 0;
     public float deadlyCounter = 0;
-    private float tempCholesterol;
+    private float illnessSliderLast;
     private float rand = 0f;
     public int temp = 0;
     public float baseRythmDisorder = 0;
@@ -260,10 +260,10 @@ public class ControlHeartNormal : GUITextObject
 
         if (heartCase == HeartCase.HeartRhythmDisorder)
         {
-            // tempCholesterol holds last frame's illness slider value here, so the 20 s countdown
+            // illnessSliderLast holds last frame's illness slider value here, so the 20 s countdown
             // is re-armed only while the slider rises from below 5 to 5 or more. dyingSpeed is
             // slider − 4, so a value of 5 drains the counter in 20 s and 8 drains it in 5 s.
-            if (HeartWidgetManager.illnessSlider.sliderValue >= 5f && heartCase != HeartCase.Exitus && tempCholesterol < 5f)
+            if (HeartWidgetManager.illnessSlider.sliderValue >= 5f && heartCase != HeartCase.Exitus && illnessSliderLast < 5f)
             {
                 dyingSpeed = HeartWidgetManager.illnessSlider.sliderValue - 4;
                 deadlyCounter = 20f;
@@ -282,7 +282,7 @@ public class ControlHeartNormal : GUITextObject
                     heartCase = HeartCase.HeartAttack;
                 }
             }
-            tempCholesterol = HeartWidgetManager.illnessSlider.sliderValue;
+            illnessSliderLast = HeartWidgetManager.illnessSlider.sliderValue;
         }
 
 

@@ -29,13 +29,13 @@ public class EventDispatcher : MonoBehaviour {
 	/// outermost dispatch by name; a dispatch started by a listener leaves them queued.
 	/// </summary>
 	public static void DispatchEvent (string eventName) {
-		bool outerDispatch = dispatchingActive;
+		bool nestedDispatch = dispatchingActive;
 		dispatchingActive = true;
-		if (!outerDispatch) eventListenersToRemove.Clear ();
+		if (!nestedDispatch) eventListenersToRemove.Clear ();
 
 		DispatchEvent (new CoreEvent (eventName));
 
-		if (outerDispatch) return;
+		if (nestedDispatch) return;
 		dispatchingActive = false;
 
 		foreach (EventListener listener in eventListenersToRemove) {

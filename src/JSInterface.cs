@@ -12,7 +12,6 @@ public class JSInterface
 	/// </summary>
 	public static InterfaceVariable ConnectToVariable (string varName)
 	{
-		GameObject gameObject 	= GameObject.Find(prefix + varName);
-		return (new InterfaceVariable(gameObject, varName));
+		return new InterfaceVariable(GameObject.Find(prefix + varName), varName);
 	}
 }

@@ -23,7 +23,7 @@ public partial class Oscilloscope : MonoBehaviour {
 	public int  targetWidth = 1024;
 	public bool  drawHighlighter = false;
 
-	// ============ Курсы ================
+	// ============ Curves ================
 	private float	gCurveCylces0 = 1; 
 	private int[]	gCurve0 = segN;
 	private	float	gCurveCylces1 = 1; 
@@ -51,7 +51,7 @@ public partial class Oscilloscope : MonoBehaviour {
 	private static readonly int[] segN = {9830,9830,9830,9830,9831,9831,9833,9838,9852,9884,9953,10083,10304,10634,11068,11559,12020,12346,12451,12307,11953,11480,10993,10574,10262,10057,9939,9877,9849,9837,9821,9666,8937,8051,9336,14505,23623,30000,25418,14710,6500,3486,5134,7992,9443,9791,9838,9849,9863,9887,9925,9984,10072,10200,10378,10618,10929,11318,11785,12323,12914,13532,14142,14703,15174,15516,15701,15711,15547,15222,14765,14213,13606,12987,12392,11846,11370,10972,10651,10403,10218,10085,9993,9931,9891,9865,9850,9841,9836,9833,9832,9831,9831,9831,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830};
 	private static readonly int[] segE = {9830,9830,9830,9830,9830,9831,9831,9833,9839,9853,9887,9963,10119,10421,10958,11843,13186,15058,17438,20173,22963,25397,27043,27558,26789,24811,21900,18446,14850,11438,8431,5949,4042,2721,1974,1767,2036,2684,3588,4611,5628,6535,7268,7796,8121,8265,8259,8140,7939,7684,7399,7103,6812,6542,6307,6117,5983,5910,5904,5963,6086,6265,6493,6759,7052,7359,7668,7971,8258,8524,8762,8972,9152,9304,9428,9528,9607,9669,9715,9749,9775,9792,9805,9814,9820,9824,9826,9828,9829,9829,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830,9830};
 	private static readonly int[] segX = {9830,10570,11232,11733,12015,12058,11882,11539,11093,10611,10144,9722,9357,9051,8808,8641,8578,8652,8885,9276,9786,10338,10823,11125,11152,10859,10270,9480,8641,7923,7483,7419,7754,8422,9292,10196,10976,11519,11779,11785,11619,11387,11178,11037,10950,10852,10656,10283,9707,8969,8181,7502,7099,7096,7539,8371,9439,10527,11408,11899,11904,11445,10648,9714,8865,8292,8104,8310,8824,9494,10152,10661,10946,11013,10934,10813,10750,10801,10952,11129,11215,11089,10675,9966,9043,8058,7203,6661,6559,6936,7730,8793,9925,10924,11630,11957,11907,11557,11035,10478,10002,9673,9504,9464,9500,9557,9605,9643,9697,9802,9987,10250,10560,10851,11042,11058,10853,10423,9814,9112,8424,7857,7497,7389,7541,7921,8473,9131};
-	// ============ Курсы ================
+	// ============ Curves ================
 
 
 	public void Awake()
@@ -195,10 +195,9 @@ public partial class Oscilloscope : MonoBehaviour {
 		curve = new float[curveTableSize+1];
 		for (int i = 0; i < curveTableSize; i++) 
 		{
-			var value = heartBeat[i];
 			// Raw samples are divided by 32768, so values in the 16-bit signed range map to about
 			// -1..1.
-			curve[i] = value/(32768f);
+			curve[i] = heartBeat[i]/(32768f);
 		}
 		// Guard entry equal to the first sample, so linear interpolation between the last and
 		// first samples needs no index wrap.
@@ -212,8 +211,7 @@ public partial class Oscilloscope : MonoBehaviour {
 		curve2 = new float[curveTableSize2+1];
 		for (int i = 0; i < curveTableSize2; i++) 
 		{
-			var value = heartBeat2[i];
-			curve2[i] = value/(32768f);
+			curve2[i] = heartBeat2[i]/(32768f);
 		}
 		curve2[curveTableSize2] = curve2[0];
 	}
@@ -224,9 +222,9 @@ public partial class Oscilloscope : MonoBehaviour {
 		// only until the next Update.
 		curveSpeed = HeartWidgetManager.bPMSlider.sliderValue;
 		
-		float	cupT = time2CurveScale * Time.deltaTime;
-		float	cupT2 = time2CurveScale2 * Time.deltaTime;
-		float	ttT = time2TextureScale * Time.deltaTime;
+		float	curvePosStep = time2CurveScale * Time.deltaTime;
+		float	curvePos2Step = time2CurveScale2 * Time.deltaTime;
+		float	targetPosStep = time2TextureScale * Time.deltaTime;
 
 	    // doStep advances the trace for a single frame while paused. It is cleared at the end of
 	    // Update.
@@ -237,16 +235,16 @@ public partial class Oscilloscope : MonoBehaviour {
 	    {
 
 			// No matter what. Move both curvePos's and targetPos
-			curvePos += curveSpeed * cupT;
+			curvePos += curveSpeed * curvePosStep;
 			while (curvePos >= curveTableSize)
 				curvePos -= curveTableSize;
 			
-			curvePos2 += curveSpeed * cupT2;
+			curvePos2 += curveSpeed * curvePos2Step;
 			while (curvePos2 >= curveTableSize2)
 				curvePos2 -= curveTableSize2;
 
 	    	lastTargetPos = targetPos;
-			targetPos += targetSpeed * ttT;
+			targetPos += targetSpeed * targetPosStep;
 			while (targetPos >= targetTextureWidth)
 			{
 				targetPos -= targetTextureWidth;
@@ -302,8 +300,8 @@ public partial class Oscilloscope : MonoBehaviour {
 		
 		// Curve samples passed per texture column, so the trail drawn back from the head matches
 		// how far each curve advanced per column.
-		curveTrailStep = ((cupT / ttT) * (curveSpeed/targetSpeed));
-		curveTrailStep2 = ((cupT2 / ttT) * (curveSpeed/targetSpeed));
+		curveTrailStep = ((curvePosStep / targetPosStep) * (curveSpeed/targetSpeed));
+		curveTrailStep2 = ((curvePos2Step / targetPosStep) * (curveSpeed/targetSpeed));
 		curveBlendAlpha = Mathf.Clamp01(curveBlendAlpha);
 		
 		// Add oscilloscope lines

@@ -216,10 +216,9 @@ public partial class OscilloscopeAorta : MonoBehaviour
         curve = new float[curveTableSize + 1];
         for (int i = 0; i < curveTableSize; i++)
         {
-            float a = heartBeat[i];
             // Table values are treated as signed 16-bit, so dividing by 32768 brings them to
             // roughly -1..1 before yScale applies.
-            curve[i] = a / 32768f;
+            curve[i] = heartBeat[i] / 32768f;
         }
         curve[curveTableSize] = curve[0];
 
@@ -229,8 +228,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
         curve2 = new float[curveTableSize2 + 1];
         for (int i = 0; i < curveTableSize2; i++)
         {
-            float a = heartBeat2[i];
-            curve2[i] = a / 32768f;
+            curve2[i] = heartBeat2[i] / 32768f;
         }
         curve2[curveTableSize2] = curve2[0];
     }	
@@ -442,7 +440,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
     public void SetRhythmDefectLevel(int _level)
     {
         int[] _nextcurve = null;
-        float _nextCylinder = 1;
+        float _nextCycles = 1;
         
         // Out-of-range levels are logged here and reach the switch default, leaving the next table
         // null.
@@ -454,27 +452,27 @@ public partial class OscilloscopeAorta : MonoBehaviour
         switch (_level)
         {
             case 0:
-                _nextCylinder = gCurveArrhythmiaCylces0;
+                _nextCycles = gCurveArrhythmiaCylces0;
                 _nextcurve = gCurveArrhythmia0;
                 break;
             case 1:
-                _nextCylinder = gCurveArrhythmiaCylces1;
+                _nextCycles = gCurveArrhythmiaCylces1;
                 _nextcurve = gCurveArrhythmia1;
                 break;
             case 2:
-                _nextCylinder = gCurveArrhythmiaCylces2;
+                _nextCycles = gCurveArrhythmiaCylces2;
                 _nextcurve = gCurveArrhythmia2;
                 break;
             case 3:
-                _nextCylinder = gCurveArrhythmiaCylces3;
+                _nextCycles = gCurveArrhythmiaCylces3;
                 _nextcurve = gCurveArrhythmia3;
                 break;
             case 4:
-                _nextCylinder = gCurveArrhythmiaCylces4;
+                _nextCycles = gCurveArrhythmiaCylces4;
                 _nextcurve = gCurveArrhythmia4;
                 break;
             case 5:
-                _nextCylinder = gCurveArrhythmiaCylces5;
+                _nextCycles = gCurveArrhythmiaCylces5;
                 _nextcurve = gCurveArrhythmia5;
                 break;
             default:
@@ -487,7 +485,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
         // branch mirrors this with the second slot.
         if(curveBlendingDirection == 1)
         {
-            curveCylcesInTable = _nextCylinder;
+            curveCylcesInTable = _nextCycles;
             heartBeat = _nextcurve;
             curveBlendAlpha = 1;
             curveBlendingDirection = -1;
@@ -496,7 +494,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
         }
         else
         {
-            curveCylcesInTable2 = _nextCylinder;
+            curveCylcesInTable2 = _nextCycles;
             heartBeat2 = _nextcurve;
             curveBlendAlpha = 0;
             curveBlendingDirection = 1;
@@ -514,31 +512,31 @@ public partial class OscilloscopeAorta : MonoBehaviour
     public void setStartCurve(int _index)
     {
         int[] _nextcurve = null;
-        float _nextCylinder = 1;
+        float _nextCycles = 1;
         switch (_index)
         {
             case 0:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 1:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 2:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 3:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 4:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 5:
-                _nextCylinder = gCurveCylces5;
+                _nextCycles = gCurveCylces5;
                 _nextcurve = gCurve5;
                 break;
             default:
@@ -546,9 +544,9 @@ public partial class OscilloscopeAorta : MonoBehaviour
                 break;
         }
 
-        curveCylcesInTable = _nextCylinder;
+        curveCylcesInTable = _nextCycles;
         heartBeat = _nextcurve;
-        curveCylcesInTable2 = _nextCylinder;
+        curveCylcesInTable2 = _nextCycles;
         heartBeat2 = _nextcurve;
         curveBlendAlpha = 0;
         curveBlendingDirection = 1;
@@ -569,31 +567,31 @@ public partial class OscilloscopeAorta : MonoBehaviour
     public void setNewCurve(int _index)
     {
         int[] _nextcurve = null;
-        float _nextCylinder = 1;
+        float _nextCycles = 1;
         switch (_index)
         {
             case 0:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 1:
-                _nextCylinder = gCurveCylces1;
+                _nextCycles = gCurveCylces1;
                 _nextcurve = gCurve1;
                 break;
             case 2:
-                _nextCylinder = gCurveCylces2;
+                _nextCycles = gCurveCylces2;
                 _nextcurve = gCurve2;
                 break;
             case 3:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 4:
-                _nextCylinder = gCurveCylces0;
+                _nextCycles = gCurveCylces0;
                 _nextcurve = gCurve0;
                 break;
             case 5:
-                _nextCylinder = gCurveCylces5;
+                _nextCycles = gCurveCylces5;
                 _nextcurve = gCurve5;
                 break;
             default:
@@ -603,7 +601,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
 
         if(curveBlendingDirection == 1)
         {
-            curveCylcesInTable = _nextCylinder;
+            curveCylcesInTable = _nextCycles;
             heartBeat = _nextcurve;
             curveBlendAlpha = 1;
             curveBlendingDirection = -1;
@@ -612,7 +610,7 @@ public partial class OscilloscopeAorta : MonoBehaviour
         }
         else
         {
-            curveCylcesInTable2 = _nextCylinder;
+            curveCylcesInTable2 = _nextCycles;
             heartBeat2 = _nextcurve;
             curveBlendAlpha = 0;
             curveBlendingDirection = 1;

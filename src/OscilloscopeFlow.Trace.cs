@@ -287,45 +287,45 @@ public partial class OscilloscopeFlow : MonoBehaviour
     /// </summary>
     public void setStartCurve(int _index)
     {
-        int[] curveInt = null;
-        float curveFloat = 1;
+        int[] _curve = null;
+        float _curveCyclesInTable = 1;
 
         switch (_index)
         {
             case 0:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 1:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 2:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 3:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 4:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 5:
-                curveFloat = gCurveCylces5;
-                curveInt = gCurve5;
+                _curveCyclesInTable = gCurveCylces5;
+                _curve = gCurve5;
                 break;
             default:
                 Debug.Log("Illegal curve index!!!");
                 break;
         }
 
-        curveCylcesInTable = curveFloat;
-        heartBeat = curveInt;
+        curveCylcesInTable = _curveCyclesInTable;
+        heartBeat = _curve;
 
-        curveCylcesInTable2 = curveFloat;
-        heartBeat2 = curveInt;
+        curveCylcesInTable2 = _curveCyclesInTable;
+        heartBeat2 = _curve;
 
         curveBlendAlpha = 0;
         curveBlendingDirection = 1;
@@ -347,34 +347,34 @@ public partial class OscilloscopeFlow : MonoBehaviour
     /// </summary>
     public void setNewCurve(int _index)
     {
-        int[] curveInt = null;
-        float curveFloat = 1;
+        int[] _curve = null;
+        float _curveCyclesInTable = 1;
         // speed change
         switch (_index)
         {
             case 0:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 1:
-                curveFloat = gCurveCylces1;
-                curveInt = gCurve1;
+                _curveCyclesInTable = gCurveCylces1;
+                _curve = gCurve1;
                 break;
             case 2:
-                curveFloat = gCurveCylces2;
-                curveInt = gCurve2;
+                _curveCyclesInTable = gCurveCylces2;
+                _curve = gCurve2;
                 break;
             case 3:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 4:
-                curveFloat = gCurveCylces0;
-                curveInt = gCurve0;
+                _curveCyclesInTable = gCurveCylces0;
+                _curve = gCurve0;
                 break;
             case 5:
-                curveFloat = gCurveCylces5;
-                curveInt = gCurve5;
+                _curveCyclesInTable = gCurveCylces5;
+                _curve = gCurve5;
                 break;
             default:
                 Debug.Log("Illegal curve index!!!");
@@ -385,8 +385,8 @@ public partial class OscilloscopeFlow : MonoBehaviour
         // curve, and alpha is reset to 1 and ramps down to it.
         if (curveBlendingDirection == 1)
         {
-            curveCylcesInTable = curveFloat;
-            heartBeat = curveInt;
+            curveCylcesInTable = _curveCyclesInTable;
+            heartBeat = _curve;
             curveBlendAlpha = 1;
             curveBlendingDirection = -1;
             curveBlendingStarted = true;
@@ -394,8 +394,8 @@ public partial class OscilloscopeFlow : MonoBehaviour
         }
         else
         {
-            curveCylcesInTable2 = curveFloat;
-            heartBeat2 = curveInt;
+            curveCylcesInTable2 = _curveCyclesInTable;
+            heartBeat2 = _curve;
             curveBlendAlpha = 0;
             curveBlendingDirection = 1;
             curveBlendingStarted = true;
@@ -432,41 +432,41 @@ public partial class OscilloscopeFlow : MonoBehaviour
         }
 
         bool[] defeted = null;
-        int[] curveInt = null;
-        float curveFloat = 1;
+        int[] _curve = null;
+        float _curveCyclesInTable = 1;
 
         // speed change
         switch (_level)
         {
             case 0:
                 defeted = gDeffectArrhythmia0;
-                curveFloat = gCurveArrhythmiaCylces0;
-                curveInt = gCurveArrhythmia0;
+                _curveCyclesInTable = gCurveArrhythmiaCylces0;
+                _curve = gCurveArrhythmia0;
                 break;
             case 1:
                 defeted = gDeffectArrhythmia1;
-                curveFloat = gCurveArrhythmiaCylces1;
-                curveInt = gCurveArrhythmia1;
+                _curveCyclesInTable = gCurveArrhythmiaCylces1;
+                _curve = gCurveArrhythmia1;
                 break;
             case 2:
                 defeted = gDeffectArrhythmia2;
-                curveFloat = gCurveArrhythmiaCylces2;
-                curveInt = gCurveArrhythmia2;
+                _curveCyclesInTable = gCurveArrhythmiaCylces2;
+                _curve = gCurveArrhythmia2;
                 break;
             case 3:
                 defeted = gDeffectArrhythmia3;
-                curveFloat = gCurveArrhythmiaCylces3;
-                curveInt = gCurveArrhythmia3;
+                _curveCyclesInTable = gCurveArrhythmiaCylces3;
+                _curve = gCurveArrhythmia3;
                 break;
             case 4:
                 defeted = gDeffectArrhythmia4;
-                curveFloat = gCurveArrhythmiaCylces4;
-                curveInt = gCurveArrhythmia4;
+                _curveCyclesInTable = gCurveArrhythmiaCylces4;
+                _curve = gCurveArrhythmia4;
                 break;
             case 5:
                 defeted = gDeffectArrhythmia5;
-                curveFloat = gCurveArrhythmiaCylces5;
-                curveInt = gCurveArrhythmia5;
+                _curveCyclesInTable = gCurveArrhythmiaCylces5;
+                _curve = gCurveArrhythmia5;
                 break;
             default:
                 Debug.Log("Illegal curve index!!!");
@@ -475,8 +475,8 @@ public partial class OscilloscopeFlow : MonoBehaviour
 
         if (curveBlendingDirection == 1)
         {
-            curveCylcesInTable = curveFloat;
-            heartBeat = curveInt;
+            curveCylcesInTable = _curveCyclesInTable;
+            heartBeat = _curve;
             curveBlendAlpha = 1;
             curveBlendingDirection = -1;
             curveBlendingStarted = true;
@@ -484,8 +484,8 @@ public partial class OscilloscopeFlow : MonoBehaviour
         }
         else
         {
-            curveCylcesInTable2 = curveFloat;
-            heartBeat2 = curveInt;
+            curveCylcesInTable2 = _curveCyclesInTable;
+            heartBeat2 = _curve;
             curveBlendAlpha = 0;
             curveBlendingDirection = 1;
             curveBlendingStarted = true;

@@ -43,9 +43,9 @@ public class SocialLinkControl : MonoBehaviour
 		// The indices follow the SocialNetworkType order, so the enum and this array must stay
 		// aligned.
 		logos = new Texture2D[3];
-		logos[0] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/FacebookImage");
-		logos[1] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/TwitterImage");
-		logos[2] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/GooglePlusImage");
+		logos[(int)SocialNetworkType.FACEBOOK] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/FacebookImage");
+		logos[(int)SocialNetworkType.TWITTER] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/TwitterImage");
+		logos[(int)SocialNetworkType.GOOGLE_PLUS] = ResourceSupplier.LoadTexture2D(resourcesPath + "graphics/GooglePlusImage");
 
 		if (useFacebook)
 		{
@@ -143,7 +143,7 @@ public class SocialLinkControl : MonoBehaviour
 		print(name);
 		print(description);
 
-		Dictionary<string,object> data2 = new Dictionary<string,object>(){
+		Dictionary<string,object> shareParams = new Dictionary<string,object>(){
 									{"link", "http://www.anatomy-app.example"},
 									{"name", name},
 									{"picture", "http://intranet.studio.example/data/pics/facebook_heart.png"},
@@ -151,7 +151,7 @@ public class SocialLinkControl : MonoBehaviour
 									{"description", description} 
 		};
 	
-		FacebookCombo.showFacebookShareDialog(data2);
+		FacebookCombo.showFacebookShareDialog(shareParams);
 	}
 
 	private static void CreateFacebookData()

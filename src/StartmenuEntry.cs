@@ -77,20 +77,20 @@ public class StartmenuEntry : GUITextObject {
 		
 		// Pixel height of one headline line; the "test" text only measures it, with width 1000 as
 		// a generous limit.
-		float height = s.CalcHeight (new GUIContent ("test"), 1000);
+		float lineHeight = s.CalcHeight (new GUIContent ("test"), 1000);
 		
 		onScreenX = Screen.width * x;
 		onScreenY = Screen.height * y;
 		onScreenWidth = Screen.width * width;
 		// This multiplies the screen height by a pixel height, so onScreenHeight is not used for
 		// the rects below.
-		onScreenHeight = Screen.height * height;
+		onScreenHeight = Screen.height * lineHeight;
 		
 		// The arrow box is a square at 65% of the line height, nudged down by 15% of the line
 		// height plus 0.25% of the screen height.
-		rectBox = new Rect (onScreenX, onScreenY + 0.0025f*Screen.height + 0.15f*height, height * 0.65f, height * 0.65f);
+		rectBox = new Rect (onScreenX, onScreenY + 0.0025f*Screen.height + 0.15f*lineHeight, lineHeight * 0.65f, lineHeight * 0.65f);
 		// The title starts 30% of a line height to the right of x and is exactly one line tall.
-		rectMain = new Rect (onScreenX + 0.3f * height, onScreenY, onScreenWidth, height);
+		rectMain = new Rect (onScreenX + 0.3f * lineHeight, onScreenY, onScreenWidth, lineHeight);
 		base.bounds = rectMain;
 	}
 }
