@@ -275,18 +275,18 @@ using UnityEngine;
      public void SetWanne(int sollWert)
      {
          cholesterinSollwert = sollWert;
-         int a = 0;
+         int offCount = 0;
          // Removal runs at full rate only when the target is below the actual level. Otherwise it
          // is set to zero. This method never starts adding; adding is left to SetCholesterinCount.
          if(cholesterinSollwert > cholesterinIstwert) 
-             a = 0;
+             offCount = 0;
          else if(cholesterinSollwert < cholesterinIstwert) 
-             a = maxCholesterinSpawnCount;
+             offCount = maxCholesterinSpawnCount;
          
          if(cholesterinIstwert <= 0)
-            a = 0;
+            offCount = 0;
          
-         SetCholesterinOffCount(a);
+         SetCholesterinOffCount(offCount);
      }
      
      public void SetMaxCholesterinSpawnCount(int count)

@@ -306,7 +306,6 @@ public class CSInterface
 	/// </summary>
 	public static InterfaceVariable ConnectToVariable(string varName)
 	{
-		GameObject gameObject = GameObject.Find(prefix + varName);
-		return new InterfaceVariable(gameObject, varName);
+		return new InterfaceVariable(GameObject.Find(prefix + varName), varName);
 	}
 }

@@ -112,18 +112,18 @@ public class CoreModules {
 			
 			if (termEditor) {
 				// Each available module is instantiated from its prefab under the container.
-				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/termEditor/termEditor",typeof(GameObject)) as GameObject) as GameObject;
+				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/termEditor/termEditor",typeof(GameObject))) as GameObject;
 				obj.transform.parent = _parent;
 			}
 
 
 			if (sketch) {
-				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/sketch/sketchControl",typeof(GameObject)) as GameObject) as GameObject;
+				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/sketch/sketchControl",typeof(GameObject))) as GameObject;
 				obj.transform.parent = _parent;
 			}
 
 			if (socialLink) {
-				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/socialLink/socialLinkControl",typeof(GameObject)) as GameObject) as GameObject;
+				GameObject obj = Object.Instantiate (ResourceSupplier.LoadResource ("core/modules/socialLink/socialLinkControl",typeof(GameObject))) as GameObject;
 				obj.transform.parent = _parent;
 			}
 		}

@@ -27,10 +27,10 @@ public class GlobalControl : EventDispatcher {
 
 	private void BuildCoreObject(){
 		
-		GameObject background = Instantiate (ResourceSupplier.LoadResource("core/global/background",typeof(GameObject)) as GameObject) as GameObject;
+		GameObject background = Instantiate (ResourceSupplier.LoadResource("core/global/background",typeof(GameObject))) as GameObject;
 		background.transform.parent = transform;
 		
-		GameObject camera = Instantiate (ResourceSupplier.LoadResource("core/global/coreCamera",typeof(GameObject)) as GameObject) as GameObject;
+		GameObject camera = Instantiate (ResourceSupplier.LoadResource("core/global/coreCamera",typeof(GameObject))) as GameObject;
 		camera.transform.parent = transform;
 		
 	

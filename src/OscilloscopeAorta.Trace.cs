@@ -238,23 +238,23 @@ public partial class OscilloscopeAorta : MonoBehaviour
     {
         curveSpeed = HeartWidgetManager.bPMSlider.sliderValue;
         // Calculate time offset scaling parameters
-        float scl_t2c = time2CurveScale * Time.deltaTime;
-        float scl_t2c2 = time2CurveScale2 * Time.deltaTime;
-        float scl_t2t = time2TextureScale * Time.deltaTime;
+        float curvePosStep = time2CurveScale * Time.deltaTime;
+        float curvePos2Step = time2CurveScale2 * Time.deltaTime;
+        float targetPosStep = time2TextureScale * Time.deltaTime;
 
         // Only update three values that control animation speed if we're not paused, otherwise the animation will still draw.
         if (!GlobalControl.isPaused || doStep)
         {
             // Calculate positions in curve and texture
-            curvePos += curveSpeed * scl_t2c;
+            curvePos += curveSpeed * curvePosStep;
             while (curvePos >= curveTableSize) curvePos -= curveTableSize;
 
             // Calculate positions in curve2 and texture
-            curvePos2 += curveSpeed * scl_t2c2;
+            curvePos2 += curveSpeed * curvePos2Step;
             while (curvePos2 >= curveTableSize2) curvePos2 -= curveTableSize2;
 
             lastTargetPos = targetPos;
-            targetPos += targetSpeed * scl_t2t;
+            targetPos += targetSpeed * targetPosStep;
             while (targetPos >= targetTextureWidth)
             {
                 targetPos -= targetTextureWidth;
@@ -314,8 +314,8 @@ public partial class OscilloscopeAorta : MonoBehaviour
 
         // Curve samples that pass per texture column, used to reach back in time for the older
         // columns drawn this frame; it assumes a non-zero targetSpeed and frame time.
-        curveTrailStep = (scl_t2c / scl_t2t) * (curveSpeed / targetSpeed);
-        curveTrailStep2 = (scl_t2c2 / scl_t2t) * (curveSpeed / targetSpeed);
+        curveTrailStep = (curvePosStep / targetPosStep) * (curveSpeed / targetSpeed);
+        curveTrailStep2 = (curvePos2Step / targetPosStep) * (curveSpeed / targetSpeed);
 		
 		
         // Keeps the blend weight within 0..1 whichever path set it.

@@ -69,13 +69,10 @@ public partial class OscilloscopeFlow : MonoBehaviour
 
         curve = new float[curveTableSize+1];
         var i = 0;
-        float iTemp;
         while (i < curveTableSize)
         {
-            iTemp = heartBeat[i];
-            // Maps 16-bit sample values into about -1..1. The iTemp float keeps this from being
-            // integer division.
-            curve[i] = iTemp / 32768;
+            // Maps 16-bit sample values into about -1..1.
+            curve[i] = heartBeat[i] / 32768f;
             i++;
         }
 
@@ -92,8 +89,7 @@ public partial class OscilloscopeFlow : MonoBehaviour
         i = 0;
         while (i < curveTableSize2)
         {
-            iTemp = heartBeat2[i];
-            curve2[i] = iTemp / 32768;
+            curve2[i] = heartBeat2[i] / 32768f;
             i++;
         }
 
